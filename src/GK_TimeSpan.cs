@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Time window of leaderboard scores to fetch.
+/// </summary>
+public enum GK_TimeSpan
+{
+	TODAY,
+	WEEK,
+	ALL_TIME
+}

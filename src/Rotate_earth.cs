@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Spins around the local X axis at rotate_speed degrees per second, independent of frame rate.
+/// </summary>
+public class Rotate_earth : MonoBehaviour
+{
+
+	
+	public bool isStoped;
+	public float rotate_speed = 20f;
+	
+	void Start ()
+	{	
+		
+	}
+	
+	void Update ()
+	{
+		if(isStoped == false) {
+			float tmpRotate = rotate_speed * Time.deltaTime;
+			
+			this.transform.Rotate(tmpRotate,0,0);
+		}
+	}
+
+
+
+}
