@@ -1,5 +1,5 @@
 using UnityEngine;
-using StateDictionary;
+using static StateDictionary;
 
 public class BasketBall_Tutorial : MonoBehaviour 
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using RootMotion.FinalIK;
 using System.Collections.Generic;
-using StateDictionary;
+using static StateDictionary;
 using System;
 
 public enum BoosterEffectAnimationType {
@@ -159,7 +159,7 @@ public class PlayerAnimationControl : MonoBehaviour {
         }
 
         // Layer 1 is forced back to None every frame unless the AI is in its receive state.
-        if (player.aiSystem.currentState.stateEnum != AIState.AISTATE_RECEIVE) {
+        if (player.aiSystem.currentState.stateEnum != StateDictionary.AIState.AISTATE_RECEIVE) {
             Play_Layer1None();
         }
     }

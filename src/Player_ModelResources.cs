@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using StateDictionary;
+using static StateDictionary;
 
 /// <summary>
 /// Scene singleton that maps team, colour and position to player prefabs. The static entry points

@@ -1,5 +1,5 @@
 using UnityEngine;
-using StateDictionary;
+using static StateDictionary;
 
 public class Team : MonoBehaviour 
 {
@@ -538,7 +538,7 @@ public class Team : MonoBehaviour
             {
                 continue;
             }
-            player[i].aiSystem.ChangeAIState_ToWanted(AIState.AISTATE_QUATEREND, false);
+            player[i].aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_QUATEREND, false);
         }
     }
 
@@ -553,7 +553,7 @@ public class Team : MonoBehaviour
             {
                 continue;
             }
-            player[i].aiSystem.ChangeAIState_ToWanted(AIState.AISTATE_QUATERSTART, false);
+            player[i].aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_QUATERSTART, false);
         }
     }
 
@@ -565,7 +565,7 @@ public class Team : MonoBehaviour
             {
                 continue;
             }
-            player[i].aiSystem.ChangeAIState_ToWanted(AIState.AISTATE_BACKCOURT, false);
+            player[i].aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_BACKCOURT, false);
         }
     }
 
@@ -583,7 +583,7 @@ public class Team : MonoBehaviour
             {
                 continue;
             }
-            player[i].aiSystem.ChangeAIState_ToWanted(AIState.AISTATE_RESULT, false);
+            player[i].aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_RESULT, false);
         }
     }
 

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The marker over the user-controlled player, on while enabled.
+/// </summary>
+public class LocatorHUD : MonoBehaviour {
+}

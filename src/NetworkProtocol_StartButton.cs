@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Shot derby packet: the waiting room's start button was pressed.
+/// </summary>
+public class NetworkProtocol_StartButton {
+
+	public NetworkProtocol_StartButton()
+	{
+	}
+
+	public void send()
+	{
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for the engine's maths (engine not available here): UnityEngine.Vector2.
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x;
+		public float y;
+
+		public Vector2 (float x, float y) { this.x = x; this.y = y; }
+
+		public override string ToString () { return "(" + Vector3.F1(x) + ", " + Vector3.F1(y) + ")"; }
+	}
+}

@@ -1,0 +1,81 @@
+// Stand-in for UnityEngine's NavMeshAgent (engine not available here): no navmesh; the agent walks straight to its destination.
+using System;
+
+namespace UnityEngine
+{
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public float angularSpeed = 120f;	// degrees a second, turning the transform toward the way it walks
+		public float acceleration = 8f;
+		public float stoppingDistance;
+		public float radius = 0.5f;
+		Vector3 target;
+		bool hasPath, stopped;
+		Vector3 moved;
+
+		public Vector3 destination {
+			get { return hasPath ? target : transform.position; }
+			set { SetDestination(value); }
+		}
+
+		// Straight-line distance left (0 without a path).
+		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0f; } }
+
+		public Vector3 velocity { get { return moved; } }
+
+		public bool SetDestination (Vector3 target)
+		{
+			if (!isActiveAndEnabled) return false;
+			this.target = target;
+			hasPath = true;
+			return true;
+		}
+
+		// Puts the agent there at once and drops its path.
+		public bool Warp (Vector3 newPosition)
+		{
+			transform.position = newPosition;
+			hasPath = false;
+			moved = Vector3.zero;
+			return true;
+		}
+
+		public void Stop ()
+		{
+			stopped = true;
+			moved = Vector3.zero;
+		}
+
+		public void Resume () { stopped = false; }
+
+		internal static void UpdateAll (float dt)
+		{
+			if (dt <= 0f) return;
+			foreach (NavMeshAgent a in Object.FindObjectsOfType<NavMeshAgent>())
+				if (a.isActiveAndEnabled) a.Step(dt);
+		}
+
+		void Step (float dt)
+		{
+			moved = Vector3.zero;
+			if (!hasPath || stopped) return;
+			Transform t = transform;
+			Vector3 to = target - t.position;
+			float left = to.magnitude - stoppingDistance;
+			if (left <= 1e-4f) return;
+			Vector3 dir = to / to.magnitude;
+			float step = Math.Min(speed * dt, left);
+			t.position = t.position + dir * step;
+			moved = dir * (step / dt);
+
+			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+			if (flat.sqrMagnitude < 1e-8f) return;
+			Quaternion from = t.rotation, look = Quaternion.LookRotation(flat);
+			float dot = Math.Min(1f, Math.Abs(from.x * look.x + from.y * look.y + from.z * look.z + from.w * look.w));
+			float angle = (float)(2.0 * Math.Acos(dot) * 180.0 / Math.PI);
+			float turn = angularSpeed * dt;
+			t.rotation = angle <= turn ? look : Quaternion.Slerp(from, look, turn / angle);
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A fresh start of the host, as a new process would be: the engine, the game's statics and the save folder.
+public static class Game
+{
+	public static List<string> Log = new List<string>();
+
+	public static void Start(string saveFolder = null)
+	{
+		EngineHost.Reset();
+		ResetStatics(typeof(SceneControl).Assembly);
+		EngineHost.SaveFolder = saveFolder ?? Directory.CreateTempSubdirectory("save").FullName;
+		EngineHost.RandomSeed = 1;
+		Log = new List<string>();
+		EngineHost.Output = Log.Add;
+		Scenes.RegisterAll();
+		EngineHost.Boot();
+	}
+
+	static void ResetStatics(Assembly assembly)
+	{
+		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!field.IsLiteral && !field.IsInitOnly)
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			if (type.TypeInitializer != null)
+				type.TypeInitializer.Invoke(null, null);
+		}
+	}
+
+	// Types commands as a user of the host would, and returns what they printed.
+	public static List<string> Type(params string[] lines)
+	{
+		int from = Log.Count;
+		foreach (string line in lines)
+			Commands.Run(line);
+		return Log.Skip(from).ToList();
+	}
+
+	public static GameObject Find(string name)
+	{
+		return EngineHost.AllObjects().FirstOrDefault(o => o.name == name);
+	}
+}
