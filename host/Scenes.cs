@@ -12,8 +12,15 @@ public static partial class Scenes
 		EngineHost.RegisterScene(Splash, BuildSplash);	// build index 0
 		EngineHost.RegisterScene("_Game_Scn_FirstMain", BuildFirstMain);
 		EngineHost.RegisterScene("_Menu_Only_FirstMain", BuildMenuOnly);
-		EngineHost.RegisterScene("_Game_Scn_Tutorial", () => { });
+		RegisterMatch();
+		RegisterTutorial();
+		RegisterShotDerby();
 	}
+
+	// Each part of the game registers its scenes in its own file.
+	static partial void RegisterMatch();
+	static partial void RegisterTutorial();
+	static partial void RegisterShotDerby();
 
 	// A new object, under parent when one is given.
 	public static GameObject Obj(string name, GameObject parent = null, bool active = true)
