@@ -42,4 +42,34 @@ public class Account_GameData {
 	public int Extra_Var_08;
 	public int Extra_Var_09;
 	public int Extra_Var_10;
+
+	/// <summary>
+	/// Fresh data for a first start or a reset: ten single mode teams (the save keeps ten), the
+	/// default abilities, one daily mission per MissionType, no country picked yet, sound and music on.
+	/// </summary>
+	public Account_GameData() {
+		myTeamID = StateDictionary.TeamID.SOUTH_TEAM;
+		abilitySet = new PlayerAbilityInfoSet();
+		getCoinList = new List<string>();
+
+		dailyMissionList = new List<Account_Mission>();
+		foreach(MissionType missionType in System.Enum.GetValues(typeof(MissionType))) {
+			Account_Mission mission = new Account_Mission();
+			mission.displayeStr = missionType.ToString().Replace('_', ' ');
+			mission.rewardCount = 5;
+			mission.rewardCoin = 100;
+			dailyMissionList.Add(mission);
+		}
+
+		Latest_Selected_Idx = -1;
+		Data_SingleMode_Team_List = new List<Data_SingleMode_Team>();
+		for(int i = 0; i < 10; ++i) {
+			Data_SingleMode_Team_List.Add(new Data_SingleMode_Team(i));
+		}
+
+		Is_Music_ON = true;
+		Is_Sound_ON = true;
+		Volume_Music = 1f;
+		Volume_Sound = 1f;
+	}
 }

@@ -31,8 +31,9 @@ public class SceneControl : MonoBehaviour {
 			DontDestroyOnLoad(this.gameObject);
 		} else {
 			// Disabled before Destroy so the duplicate runs no more updates in the frame before it
-			// is removed.
+			// is removed; deactivated so its child managers never register in its place.
 			enabled = false;
+			gameObject.SetActive(false);
 			Destroy (gameObject);
 		}
 	}
