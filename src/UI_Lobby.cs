@@ -1,9 +1,61 @@
 using UnityEngine;
 
 /// <summary>
-/// The lobby screen.
+/// The lobby screen. It registers itself with SceneControl (UI_Lobby_Obj) and its buttons open the
+/// single match team select, My Team, the missions and the shot derby; those screens come back here.
 /// </summary>
 public class UI_Lobby : MonoBehaviour {
 
 	public GameObject root_SingleTeamSelect;
+	public GameObject root_MyTeam;
+	public GameObject root_Mission;
+	public GameObject root_ShotDerby;
+
+	public SceneControl _SceneControl;
+
+	void Awake()
+	{
+		_SceneControl = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneControl>();
+		_SceneControl.UI_Lobby_Obj = this.gameObject;
+	}
+
+	void OnDestroy()
+	{
+		if (_SceneControl != null && _SceneControl.UI_Lobby_Obj == this.gameObject)
+			_SceneControl.UI_Lobby_Obj = null;
+	}
+
+	/// <summary>
+	/// A single match against the computer: the team select opens (it hides the lobby itself).
+	/// </summary>
+	public void ButtonDelegate_Single()
+	{
+		_SceneControl.current_GameMode = StateDictionary.GameModeState.SINGLE;
+		if (InPlayManager.Instnace != null)
+			InPlayManager.Instnace.gameMode = StateDictionary.GameModeState.SINGLE;
+		root_SingleTeamSelect.SetActive(true);
+	}
+
+	public void ButtonDelegate_MyTeam()
+	{
+		Open(root_MyTeam);
+	}
+
+	public void ButtonDelegate_Mission()
+	{
+		Open(root_Mission);
+	}
+
+	public void ButtonDelegate_ShotDerby()
+	{
+		Open(root_ShotDerby);
+	}
+
+	void Open(GameObject root)
+	{
+		if (root == null)
+			return;
+		gameObject.SetActive(false);
+		root.SetActive(true);
+	}
 }

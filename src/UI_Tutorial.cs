@@ -1,9 +1,21 @@
 using UnityEngine;
 
 /// <summary>
-/// The tutorial screen.
+/// The tutorial screen in the lobby. prevUI tells which screen opened it (0: the single team select),
+/// and Back returns there.
 /// </summary>
 public class UI_Tutorial : MonoBehaviour {
 
 	public static int prevUI;
+
+	public GameObject[] root_PrevUI;
+
+	public void ButtonDelegate_Back()
+	{
+		gameObject.SetActive(false);
+		if (InPlayManager.Instnace != null)
+			InPlayManager.Instnace.gameViewCamera.Set_LobbyCam();
+		if (root_PrevUI != null && prevUI < root_PrevUI.Length)
+			root_PrevUI[prevUI].SetActive(true);
+	}
 }
