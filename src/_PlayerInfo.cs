@@ -127,6 +127,10 @@ public class _PlayerInfo : MonoBehaviour {
 		if (aiSystem)
 		{
 			aiSystem.player = this;
+			// The states learn their player in Start, but the moving control's first pass may call
+			// the current state before that.
+			foreach (AIState state in aiSystem.GetComponentsInChildren<AIState>(true))
+				state.player = this;
 		}
 	}
 
