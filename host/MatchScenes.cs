@@ -23,7 +23,6 @@ public static partial class Scenes
 	{
 		// Built inactive so that every Awake sees its references; switched on at the end.
 		GameObject main = Obj("GameMain", null, false);
-		BuildPopupsIfMissing(main);
 
 		InPlayManager inPlay = Add<InPlayManager>("InPlayManager", main);
 		GameLogic logic = inPlay.gameObject.AddComponent<GameLogic>();
@@ -467,26 +466,6 @@ public static partial class Scenes
 	{
 		string s = position.ToString().ToLowerInvariant();
 		return char.ToUpperInvariant(s[0]) + s.Substring(1);
-	}
-
-	// The match pauses through the popup manager; the start scenes may already have made one.
-	static void BuildPopupsIfMissing(GameObject main)
-	{
-		if (SceneControl.instance == null || SceneControl.instance.popup_manager != null)
-			return;
-		PopupManager popups = Add<PopupManager>("PopupManager", main);
-		string[] names = { "_popup_Normal_Type_1", "_popup_Pause_InMenu", "_popup_Reward_Ad", "_popup_Reward_Ad_For_Continue",
-			"_popup_Setting", "_popup_Log_In", "_popup_Log_Off", "_popup_Stage_Clear", "_popup_Retry_Stage", "_popup_Retry_Stage_Pause",
-			"_popup_Not_Enough_Money", "_Dlg_Coin_Info", "_popup_Confirm_Exit", "_popup_Overwrite_Warning" };
-		foreach (string name in names)
-			typeof(PopupManager).GetField(name).SetValue(popups, Obj(name, popups.gameObject, false));
-		Popup_Pause_InGame pause = Add<Popup_Pause_InGame>("_popup_Pause_InGame", popups.gameObject, false);
-		pause.PopupMsg = Label("Label", pause.gameObject, "PAUSE");
-		popups._popup_Pause_InGame = pause.gameObject;
-		Button("Btn_Resume", pause.gameObject, pause, "Button_Resume");
-		Button("Btn_Restart", pause.gameObject, pause, "Button_Restart");
-		Button("Btn_PauseLobby", pause.gameObject, pause, "Button_Lobby");
-		Button("Btn_Exit", pause.gameObject, pause, "Button_Exit");
 	}
 
 	// The stage: CourtInfo dresses the court; the scenery cars drive by.

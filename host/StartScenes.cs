@@ -77,7 +77,13 @@ public static partial class Scenes
 		popups._popup_Reward_Ad = Obj("Popup_Reward_Ad", popups.gameObject, false);
 		popups._popup_Log_In = Obj("Popup_Log_In", popups.gameObject, false);
 		popups._popup_Log_Off = Obj("Popup_Log_Off", popups.gameObject, false);
-		popups._popup_Pause_InGame = Obj("Popup_Pause_InGame", popups.gameObject, false);
+		Popup_Pause_InGame pause = Add<Popup_Pause_InGame>("_popup_Pause_InGame", popups.gameObject, false);
+		pause.PopupMsg = Label("Label", pause.gameObject, "PAUSE");
+		popups._popup_Pause_InGame = pause.gameObject;
+		Button("Btn_Resume", pause.gameObject, pause, "Button_Resume");
+		Button("Btn_Restart", pause.gameObject, pause, "Button_Restart");
+		Button("Btn_PauseLobby", pause.gameObject, pause, "Button_Lobby");
+		Button("Btn_Exit", pause.gameObject, pause, "Button_Exit");
 	}
 
 	static GameObject PopupSprite(string name, GameObject parent, string spriteName)

@@ -7,28 +7,12 @@ using Xunit;
 // The single match: lobby, team select, the match with its AI, the user's controls, the result.
 public class MatchTests
 {
-	// Until the account part is in, its manager is stood in here by the skeleton with a fresh save.
-	static void Account()
-	{
-		if (Account_Manager.instance != null)
-			return;
-		GameObject go = new GameObject("AccountManager");
-		UnityEngine.Object.DontDestroyOnLoad(go);
-		Account_Manager.instance = go.AddComponent<Account_Manager>();
-		Account_GameData data = new Account_GameData { Latest_Selected_Idx = -1, abilitySet = new PlayerAbilityInfoSet() };
-		data.Data_SingleMode_Team_List = new List<Data_SingleMode_Team>();
-		for (int i = 0; i < 10; i++)
-			data.Data_SingleMode_Team_List.Add(new Data_SingleMode_Team(i));
-		Account_Manager.instance.gameData = data;
-	}
-
 	static string Text(string name) { return Game.Find(name).GetComponent<UILabel>().text; }
 
 	// From the title to the tip-off, with one quarter.
 	static void StartMatch()
 	{
 		Game.Start();
-		Account();
 		Game.Type("wait 4", "click Btn_Play", "wait 2", "click Btn_Single", "wait 0.5");
 		while (InPlayManager.quaterCount != 1)
 			Game.Type("click Btn_Quarter");
@@ -39,7 +23,6 @@ public class MatchTests
 	public void TeamSelectPicksAnOpponentAndTheVsIntroStartsTheMatch()
 	{
 		Game.Start();
-		Account();
 		Game.Type("wait 4", "click Btn_Play", "wait 2");
 		Assert.Contains("_Game_Scn_GameMain", EngineHost.LoadedScenes);
 		Assert.True(Game.Find("UI_TitleLogoMain") == null || !Game.Find("UI_TitleLogoMain").activeSelf);
