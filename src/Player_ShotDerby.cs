@@ -165,7 +165,9 @@ public class Player_ShotDerby : MonoBehaviour {
 		float t2 = Mathf.Sqrt(2 * (height - goalPos.y) / gravity);
 
 		Vector3 vel = horiVel.normalized * (horiVel.magnitude / (t1 + t2));
-		vel.y = v;
+		// The physics step adds gravity before it moves the ball, which takes half a step of gravity
+		// off the rise: it is given back so that the ball comes down where it was aimed.
+		vel.y = v + 0.5f * gravity * Time.fixedDeltaTime;
 		return vel;
 	}
 

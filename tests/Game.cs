@@ -25,16 +25,28 @@ public static class Game
 		EngineHost.Boot();
 	}
 
+	// The statics as the type initializers left them, taken before the first start (invoking a type initializer
+	// again does not run it, so its values are put back from here); arrays are copied.
+	static Dictionary<FieldInfo, object> initial;
+
 	static void ResetStatics(Assembly assembly)
 	{
-		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
+		if (initial == null)
 		{
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!field.IsLiteral && !field.IsInitOnly)
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			if (type.TypeInitializer != null)
-				type.TypeInitializer.Invoke(null, null);
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsLiteral && !field.IsInitOnly)
+						initial[field] = Copy(field.GetValue(null));
 		}
+		foreach (KeyValuePair<FieldInfo, object> field in initial)
+			field.Key.SetValue(null, Copy(field.Value));
+	}
+
+	static object Copy(object value)
+	{
+		Array array = value as Array;
+		return array != null ? array.Clone() : value;
 	}
 
 	// Types commands as a user of the host would, and returns what they printed.

@@ -117,7 +117,7 @@ namespace UnityEngine
 		{
 			// A plain load asked for after the last frame's loads (by a tap between frames, or by a scene as it
 			// loaded) is done before this frame runs, as the engine does it for the next frame.
-			if (loads.Exists(l => l.op == null)) ProcessLoads();
+			while (loads.Exists(l => l.op == null)) ProcessLoads();
 			Time.BeginFrame();
 			double fdt = Math.Round(Time.fixedDeltaTime, 6);
 			while (fdt > 0 && Time.fixedNow + fdt <= Time.now + 1e-7) {
