@@ -8,6 +8,7 @@ namespace UnityEngine
 			UnityEngine.Advertisements.Advertisement.NextResult = UnityEngine.Advertisements.ShowResult.Finished;
 			SWS.WaypointManager.Paths.Clear();
 			Localization.language = null;
+			GameCenter_RTM.Reset();
 		}
 	}
 }
