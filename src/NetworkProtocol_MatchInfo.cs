@@ -5,11 +5,17 @@ using UnityEngine;
 /// </summary>
 public class NetworkProtocol_MatchInfo {
 
+	string alias;
+	int court;
+
 	public NetworkProtocol_MatchInfo(string alias, int court)
 	{
+		this.alias = alias;
+		this.court = court;
 	}
 
 	public void send()
 	{
+		Account_Manager.instance.SendPacket(NetworkHandler_Shotderby.MakePacket(NetworkHandler_Shotderby.PacketType.PacketType_MatchInfo, alias, court));
 	}
 }

@@ -11,5 +11,6 @@ public class NetworkProtocol_StartButton {
 
 	public void send()
 	{
+		Account_Manager.instance.SendPacket(NetworkHandler_Shotderby.MakePacket(NetworkHandler_Shotderby.PacketType.PacketType_StartButton));
 	}
 }

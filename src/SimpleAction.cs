@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A shot derby network action with no data.
+/// A shot derby network action with no data. Sent as its number, so the order is fixed.
 /// </summary>
 public enum SimpleAction
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -25,15 +26,23 @@ public static class Game
 		EngineHost.Boot();
 	}
 
+	// A type initialiser runs once a process, so each static field gets back the value it had after it (an array as a copy).
+	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
+
 	static void ResetStatics(Assembly assembly)
 	{
 		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
 		{
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!field.IsLiteral && !field.IsInitOnly)
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			if (type.TypeInitializer != null)
-				type.TypeInitializer.Invoke(null, null);
+				{
+					object first;
+					if (!firstValues.TryGetValue(field, out first))
+						firstValues[field] = first = field.GetValue(null);
+					Array array = first as Array;
+					field.SetValue(null, array != null ? array.Clone() : first);
+				}
 		}
 	}
 
