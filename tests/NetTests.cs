@@ -159,6 +159,14 @@ public class NetTests
 		Game.Type("click Btn_Test_GameCenter_Init_Success");
 		Assert.Equal(AccountType.AccountType_AppleGameCenter, Account.loginedAccountType);
 
+		Game.Type("click Btn_Test_Google_Play_01");
+		Assert.Equal(9999, Account.gameData.coin);
+		Assert.Equal(string.Format("{0:n0}", 9999), Text("Label_Coin"));
+		string save = Path.Combine(EngineHost.SaveFolder, "playerprefs.json");
+		Assert.Contains("9999", File.ReadAllText(save));
+		Game.Type("click Btn_Delete_All_PlayerPrefs");
+		Assert.DoesNotContain("version_first", File.ReadAllText(save));
+
 		OpenRoom();
 		Game.Type("click Btn_Test_Net_OnMatchStart", "click Btn_Test_Net_MatchInfo");
 		Assert.True(Account.bIsHost);
@@ -170,12 +178,5 @@ public class NetTests
 		Assert.True(Active("UI_EnemyDisconnectedPopUp(Clone)"));
 		Game.Type("click Btn_EnemyDisconnected_Yes");
 
-		Game.Type("click Btn_Test_Google_Play_01");
-		Assert.Equal(9999, Account.gameData.coin);
-		Assert.Equal(string.Format("{0:n0}", 9999), Text("Label_Coin"));
-		string save = Path.Combine(EngineHost.SaveFolder, "playerprefs.json");
-		Assert.Contains("9999", File.ReadAllText(save));
-		Game.Type("click Btn_Delete_All_PlayerPrefs");
-		Assert.DoesNotContain("version_first", File.ReadAllText(save));
 	}
 }
