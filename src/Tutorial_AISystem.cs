@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A tutorial player's AI state machine: the Tutorial_AIState components register in aistateDic, currentState is the one running.
+/// The states sit on this object (they require it); currentState is set in the prefab to the state the player starts in.
 /// </summary>
 public class Tutorial_AISystem : MonoBehaviour {
 
@@ -12,7 +13,17 @@ public class Tutorial_AISystem : MonoBehaviour {
 	public Tutorial_AIState currentState;
 	public StateDictionary.AIState prevStateEnum;
 
+	/// <summary>
+	/// Switches to the wanted state whatever its condition says. A state the prefab does not hold is ignored.
+	/// </summary>
 	public void ChangeAIState_ToWanted(StateDictionary.AIState wantedState, bool isUserInput)
 	{
+		Tutorial_AIState state;
+		if(!aistateDic.TryGetValue(wantedState, out state)) {
+			return;
+		}
+
+		state.isUserInputChange = isUserInput;
+		currentState.ChangeTo(state);
 	}
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -168,10 +169,27 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType(); !IsCore(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(to, Map(f.GetValue(from), map));
+					if (Serialized(f))
+						f.SetValue(to, Map(f.GetValue(from), map));
 		}
 
-		// Objects inside the tree become their copies; arrays and lists are new collections; everything else is shared.
+		// As the engine's serialiser: the stand-ins keep all their state; the game's scripts copy their public fields
+		// of types it can serialise, the others keep what the new instance's initialisers gave them.
+		static bool Serialized (FieldInfo f)
+		{
+			return f.DeclaringType.Assembly == typeof(Object).Assembly
+				|| f.IsPublic && !f.IsInitOnly && !f.IsNotSerialized && CanSerialize(f.FieldType);
+		}
+
+		static bool CanSerialize (Type t)
+		{
+			if (t.IsArray) return t.GetArrayRank() == 1 && CanSerialize(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && CanSerialize(t.GetGenericArguments()[0]);
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+				|| t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+		}
+
+		// Objects inside the tree become their copies; arrays, lists and serialisable objects are copied; everything else is shared.
 		static object Map (object v, Dictionary<object, object> map)
 		{
 			if (v == null) return null;
@@ -189,6 +207,16 @@ namespace UnityEngine
 			if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>)) {
 				IList copy = (IList)Activator.CreateInstance(vt);
 				foreach (object e in (IList)v) copy.Add(Map(e, map));
+				return copy;
+			}
+			if (!vt.IsValueType && vt.IsSerializable && vt.Assembly != typeof(object).Assembly && !(v is Delegate)) {
+				object m;
+				if (map.TryGetValue(v, out m)) return m;
+				object copy = RuntimeHelpers.GetUninitializedObject(vt);
+				map[v] = copy;
+				for (Type t = vt; t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(copy, Map(f.GetValue(v), map));
 				return copy;
 			}
 			return v;
