@@ -98,6 +98,10 @@ public class _PlayerInfo_Tutorial : MonoBehaviour {
         {
             aiSystem.player = this;
             aiSystem._Tutorial_Mgr = _Tutorial_Mgr;
+            // The states learn their player in Start, but the moving control's first pass may call
+            // the current state before that.
+            foreach (Tutorial_AIState state in aiSystem.GetComponentsInChildren<Tutorial_AIState>(true))
+                state.player = this;
         }
     }
 
