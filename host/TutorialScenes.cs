@@ -18,11 +18,11 @@ public static partial class Scenes
 
 		// the court: the user attacks the goal at -z
 		GameObject court = Obj("Court");
-		Solid("Floor", court, "Floor", new Vector3(0f, -0.5f, 0f), new Vector3(20f, 1f, 34f), 0.6f);
-		Solid("Wall_Left", court, "Wall", new Vector3(-8.5f, 3f, 0f), new Vector3(1f, 6f, 32f), 0.5f);
-		Solid("Wall_Right", court, "Wall", new Vector3(8.5f, 3f, 0f), new Vector3(1f, 6f, 32f), 0.5f);
-		Solid("Wall_Enemy", court, "Wall", new Vector3(0f, 3f, -15.5f), new Vector3(18f, 6f, 1f), 0.5f);
-		Solid("Wall_Our", court, "Wall", new Vector3(0f, 3f, 15.5f), new Vector3(18f, 6f, 1f), 0.5f);
+		TutorialSolid("Floor", court, "Floor", new Vector3(0f, -0.5f, 0f), new Vector3(20f, 1f, 34f), 0.6f);
+		TutorialSolid("Wall_Left", court, "Wall", new Vector3(-8.5f, 3f, 0f), new Vector3(1f, 6f, 32f), 0.5f);
+		TutorialSolid("Wall_Right", court, "Wall", new Vector3(8.5f, 3f, 0f), new Vector3(1f, 6f, 32f), 0.5f);
+		TutorialSolid("Wall_Enemy", court, "Wall", new Vector3(0f, 3f, -15.5f), new Vector3(18f, 6f, 1f), 0.5f);
+		TutorialSolid("Wall_Our", court, "Wall", new Vector3(0f, 3f, 15.5f), new Vector3(18f, 6f, 1f), 0.5f);
 		Transform leftTop = Obj("LeftTop_Court", court).transform;
 		leftTop.position = new Vector3(-8f, 0f, 15f);
 		Transform rightBottom = Obj("RightBottom_Court", court).transform;
@@ -55,8 +55,8 @@ public static partial class Scenes
 		ourGoal.transform.position = new Vector3(0f, 3.05f, 14f);
 
 		// the user's player, taken over by its AI where the steps say so
-		_PlayerInfo_Tutorial user = Player("Player_User", mgr, ball, new Vector3(0f, 0f, -2f), false);
-		user.aiSystemPrefab = AISystemPrefab();
+		_PlayerInfo_Tutorial user = TutorialPlayer("Player_User", mgr, ball, new Vector3(0f, 0f, -2f), false);
+		user.aiSystemPrefab = TutorialAIPrefab();
 		user.curUserInput = true;
 		user.gameObject.AddComponent<PlayerMovingControl_Tutorial>();
 		PlayerMovingControl_Tutorial moving = user.GetComponent<PlayerMovingControl_Tutorial>();
@@ -64,8 +64,8 @@ public static partial class Scenes
 		moving.rightBottom_Court = rightBottom;
 
 		// the teammates A and B
-		_PlayerInfo_Tutorial npc1 = Player("NPC_01", mgr, ball, new Vector3(-4f, 0f, -3f), true);
-		_PlayerInfo_Tutorial npc2 = Player("NPC_02", mgr, ball, new Vector3(4f, 0f, -3f), true);
+		_PlayerInfo_Tutorial npc1 = TutorialPlayer("NPC_01", mgr, ball, new Vector3(-4f, 0f, -3f), true);
+		_PlayerInfo_Tutorial npc2 = TutorialPlayer("NPC_02", mgr, ball, new Vector3(4f, 0f, -3f), true);
 		foreach (_PlayerInfo_Tutorial npc in new[] { npc1, npc2 }) {
 			Tutorial_NPC logic = npc.gameObject.AddComponent<Tutorial_NPC>();
 			logic._Anim_Ctrl = npc.GetComponentInChildren<PlayerAnimationControl_Tutorial>();
@@ -75,12 +75,12 @@ public static partial class Scenes
 
 		// SWS paths: the user's (its end shows the buttons) and the teammates' (they stop there)
 		GameObject paths = Obj("WaypointManager");
-		Path("Path_0_Player", paths, new Vector3(0f, 0f, -6f), new Vector3(0f, 0f, -9.5f));
-		Path("Path_1_NPC_01", paths, new Vector3(-4f, 0f, -6f), new Vector3(-5f, 0f, -9.5f));
-		Path("Path_2_NPC_02", paths, new Vector3(4f, 0f, -6f), new Vector3(5f, 0f, -9.5f));
-		mgr.moveRef = Mover(user.gameObject, 2, mgr.Event_Tutorial_Pass_Show_Button);
-		Mover(npc1.gameObject, 2, npc1.GetComponent<Tutorial_NPC>().NPC_Event_Idle_Animation);
-		Mover(npc2.gameObject, 2, npc2.GetComponent<Tutorial_NPC>().NPC_Event_Idle_Animation);
+		TutorialPath("Path_0_Player", paths, new Vector3(0f, 0f, -6f), new Vector3(0f, 0f, -9.5f));
+		TutorialPath("Path_1_NPC_01", paths, new Vector3(-4f, 0f, -6f), new Vector3(-5f, 0f, -9.5f));
+		TutorialPath("Path_2_NPC_02", paths, new Vector3(4f, 0f, -6f), new Vector3(5f, 0f, -9.5f));
+		mgr.moveRef = TutorialMover(user.gameObject, 2, mgr.Event_Tutorial_Pass_Show_Button);
+		TutorialMover(npc1.gameObject, 2, npc1.GetComponent<Tutorial_NPC>().NPC_Event_Idle_Animation);
+		TutorialMover(npc2.gameObject, 2, npc2.GetComponent<Tutorial_NPC>().NPC_Event_Idle_Animation);
 		mgr.Tutorial_Path_Array = new TutorialManager.Struct_Tutorial_Path[] { new TutorialManager.Struct_Tutorial_Path { pathName = "Path_0_Player" } };
 		mgr.path_magic = Add<Jacovone.PathMagic>("Pass_Route");
 		mgr.path_magic.Waypoints = new Jacovone.Waypoint[] { new Jacovone.Waypoint(), new Jacovone.Waypoint(), new Jacovone.Waypoint() };
@@ -115,15 +115,15 @@ public static partial class Scenes
 		fade.duration = 1f;
 		fade.onFinished.Add(new EventDelegate(mgr, "Finish_Fade_Black"));
 
-		Sprite(Button("Btn_Home", ui, mgr, "Launch_HomeMenu"), "btn_home");
+		TutorialSprite(Button("Btn_Home", ui, mgr, "Launch_HomeMenu"), "btn_home");
 		mgr.label_RedScore = Label("Score_Red", ui, "0");
 		mgr.label_BlueScore = Label("Score_Blue", ui, "0");
 
 		mgr.Msg_Object = Obj("Msg_Box", ui, false);
 		mgr.Msg_Title = Label("Msg_Title", mgr.Msg_Object);
 		mgr.Msg_Body = Label("Msg_Body", mgr.Msg_Object);
-		mgr.Button_OK = Sprite(Button("Btn_OK", mgr.Msg_Object, mgr, "Button_Ok"), "btn_ok").gameObject;
-		mgr.Button_Back = Sprite(Button("Btn_Back", mgr.Msg_Object, mgr, "Launch_HomeMenu"), "btn_back").gameObject;
+		mgr.Button_OK = TutorialSprite(Button("Btn_OK", mgr.Msg_Object, mgr, "Button_Ok"), "btn_ok").gameObject;
+		mgr.Button_Back = TutorialSprite(Button("Btn_Back", mgr.Msg_Object, mgr, "Launch_HomeMenu"), "btn_back").gameObject;
 
 		mgr.Sub_Desc_box_BoosterBar = Label("Sub_Desc_BoosterBar", ui, "Booster gauge").gameObject;
 		mgr.Sub_Desc_box_Joystick = Label("Sub_Desc_Joystick", ui, "Move (arrow keys)").gameObject;
@@ -143,11 +143,11 @@ public static partial class Scenes
 		mgr.Obj_UI_Booster.GetComponent<UISprite>().spriteName = "booster_gauge";
 
 		// the buttons: a tap of C or D presses and releases at once
-		mgr.sprite_A = Sprite(Button("Btn_A", ui, mgr, "Input_A_Button"), "btn_pass_a");
-		mgr.sprite_B = Sprite(Button("Btn_B", ui, mgr, "Input_B_Button"), "btn_pass_b");
-		mgr.sprite_C = Sprite(Button("Btn_C", ui, mgr, "Input_C_Button"), "btn_shoot");
+		mgr.sprite_A = TutorialSprite(Button("Btn_A", ui, mgr, "Input_A_Button"), "btn_pass_a");
+		mgr.sprite_B = TutorialSprite(Button("Btn_B", ui, mgr, "Input_B_Button"), "btn_pass_b");
+		mgr.sprite_C = TutorialSprite(Button("Btn_C", ui, mgr, "Input_C_Button"), "btn_shoot");
 		mgr.sprite_C.onClick.Add(new EventDelegate(mgr, "Input_C_Button_Release"));
-		mgr.sprite_D = Sprite(Button("Btn_D", ui, mgr, "Input_D_Button", false), "btn_booster");
+		mgr.sprite_D = TutorialSprite(Button("Btn_D", ui, mgr, "Input_D_Button", false), "btn_booster");
 		mgr.sprite_D.onClick.Add(new EventDelegate(mgr, "Input_D_Button_Release"));
 
 		mgr.Percent_Slider = Obj("Percent_Slider", ui, false);
@@ -175,7 +175,7 @@ public static partial class Scenes
 	}
 
 	// A tutorial player: the root (info), the model (animator, IK, animation control, hands, ball bone).
-	static _PlayerInfo_Tutorial Player(string name, TutorialManager mgr, BasketBall_Tutorial ball, Vector3 at, bool npc)
+	static _PlayerInfo_Tutorial TutorialPlayer(string name, TutorialManager mgr, BasketBall_Tutorial ball, Vector3 at, bool npc)
 	{
 		_PlayerInfo_Tutorial p = Add<_PlayerInfo_Tutorial>(name);
 		p.transform.position = at;
@@ -210,7 +210,7 @@ public static partial class Scenes
 	// The prefab every user player instantiates: the system and its states on one object (the states require
 	// it), chasing first; a grab hands over to the shoot state, which keeps the ball; after a pass, roaming is
 	// the chase; after a shot, the chase (its child) goes for the ball.
-	static Tutorial_AISystem AISystemPrefab()
+	static Tutorial_AISystem TutorialAIPrefab()
 	{
 		GameObject go = Obj("Tutorial_AISystem");
 		Tutorial_AISystem system = go.AddComponent<Tutorial_AISystem>();
@@ -228,7 +228,7 @@ public static partial class Scenes
 		return system;
 	}
 
-	static void Solid(string name, GameObject parent, string tag, Vector3 at, Vector3 size, float bounce)
+	static void TutorialSolid(string name, GameObject parent, string tag, Vector3 at, Vector3 size, float bounce)
 	{
 		GameObject go = Obj(name, parent);
 		go.tag = tag;
@@ -238,7 +238,7 @@ public static partial class Scenes
 		box.material = new PhysicMaterial { bounciness = bounce };
 	}
 
-	static void Path(string name, GameObject parent, params Vector3[] points)
+	static void TutorialPath(string name, GameObject parent, params Vector3[] points)
 	{
 		SWS.PathManager path = Add<SWS.PathManager>(name, parent);
 		path.waypoints = new Transform[points.Length];
@@ -249,7 +249,7 @@ public static partial class Scenes
 	}
 
 	// A path walker whose event at the last of count waypoints calls atEnd.
-	static SWS.splineMove Mover(GameObject go, int count, UnityAction atEnd)
+	static SWS.splineMove TutorialMover(GameObject go, int count, UnityAction atEnd)
 	{
 		SWS.splineMove move = go.AddComponent<SWS.splineMove>();
 		for (int i = 0; i < count; i++)
@@ -258,7 +258,7 @@ public static partial class Scenes
 		return move;
 	}
 
-	static UIButton Sprite(UIButton button, string sprite)
+	static UIButton TutorialSprite(UIButton button, string sprite)
 	{
 		button.gameObject.AddComponent<UISprite>();
 		button.normalSprite = sprite;
