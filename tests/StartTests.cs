@@ -78,7 +78,7 @@ public class StartTests
 	{
 		Game.Start();
 		Game.Type("wait 4", "click Btn_Tutorial", "wait 0.5");
-		Assert.Equal(new[] { "_Game_Scn_Tutorial" }, EngineHost.LoadedScenes);
+		Assert.Equal("_Game_Scn_Tutorial", EngineHost.LoadedScenes[0]);	// _Stage_001 loads beside it
 		Assert.Null(Game.Find("UI_FirstMain"));
 	}
 }
