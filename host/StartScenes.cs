@@ -73,10 +73,38 @@ public static partial class Scenes
 		Button("Btn_Exit_Cancel", exit, popups, "Button_popup_Confirm_Exit_Cancel");
 		popups._popup_Confirm_Exit = exit;
 
-		// Read by the Back key on every press.
-		popups._popup_Reward_Ad = Obj("Popup_Reward_Ad", popups.gameObject, false);
-		popups._popup_Log_In = Obj("Popup_Log_In", popups.gameObject, false);
-		popups._popup_Log_Off = Obj("Popup_Log_Off", popups.gameObject, false);
+		// The rewarded video offered from the lobby's coins; a finished one opens no retry popup.
+		popups._popup_Reward_Ad = RewardAd("Popup_Reward_Ad", popups, "Btn_RewardAd",
+			"Button_popup_Reward_Ad_OK", "Button_popup_Reward_Ad_Cancel", "Watch a video for 300 coins?").gameObject;
+		popups._popup_Reward_Ad.GetComponent<Ad_Reward_Ctrl>().Is_More_Coin = true;
+		popups._popup_Reward_Ad_For_Continue = RewardAd("Popup_Reward_Ad_For_Continue", popups, "Btn_ContinueAd",
+			"Button_popup_Reward_Ad_For_Continue_OK", "Button_popup_Reward_Ad_For_Continue_Cancel",
+			"Not enough coins. Watch a video for 300 coins?").gameObject;
+
+		popups._popup_Stage_Clear = Popup("Popup_Stage_Clear", popups, "STAGE CLEAR! +500 coins");
+		Button("Btn_StageClear_OK", popups._popup_Stage_Clear, popups, "Button_popup_Stage_Clear_OK");
+		popups._popup_Retry_Stage = Popup("Popup_Retry_Stage", popups, "Continue for 100 coins?");
+		Button("Btn_Retry_OK", popups._popup_Retry_Stage, popups, "Button_popup_Retry_Stage_OK");
+		Button("Btn_Retry_Cancel", popups._popup_Retry_Stage, popups, "Button_popup_Retry_Stage_Cancel");
+		popups._popup_Retry_Stage_Pause = Popup("Popup_Retry_Stage_Pause", popups, "Restart for 100 coins?");
+		Button("Btn_RetryPause_OK", popups._popup_Retry_Stage_Pause, popups, "Button_popup_Retry_Stage_Pause_OK");
+		Button("Btn_RetryPause_Cancel", popups._popup_Retry_Stage_Pause, popups, "Button_popup_Retry_Stage_Pause_Cancel");
+		popups._popup_Not_Enough_Money = Popup("Popup_Not_Enough_Money", popups, "Not enough coins");
+
+		Dlg_Coin_Info coinInfo = Add<Dlg_Coin_Info>("Dlg_Coin_Info", popups.gameObject, false);
+		coinInfo.Label_Current_Coin = Label("Label_Coin", coinInfo.gameObject);
+		coinInfo.OBJ_Button_More_Coin = Button("Btn_DlgMoreCoin", coinInfo.gameObject, coinInfo, "Button_More_Coin").gameObject;
+		popups._Dlg_Coin_Info = coinInfo.gameObject;
+
+		popups._popup_Log_In = Popup("Popup_Log_In", popups, "Log in?");
+		Button("Btn_LogIn_Login", popups._popup_Log_In, popups, "Button_popup_Log_In_Login");
+		Button("Btn_LogIn_Later", popups._popup_Log_In, popups, "Button_popup_Log_In_Later");
+		popups._popup_Log_Off = Popup("Popup_Log_Off", popups, "Log off?");
+		Button("Btn_LogOff_LogOff", popups._popup_Log_Off, popups, "Button_popup_Log_Off_LogOff");
+		Button("Btn_LogOff_Cancel", popups._popup_Log_Off, popups, "Button_popup_Log_Off_Cancel");
+		popups._popup_Overwrite_Warning = Popup("Popup_Overwrite_Warning", popups, "Overwrite the saved data?");
+		Button("Btn_Overwrite_LogIn", popups._popup_Overwrite_Warning, popups, "Button_popup_Overwrite_Warning_LogIn");
+		Button("Btn_Overwrite_Cancel", popups._popup_Overwrite_Warning, popups, "Button_popup_Overwrite_Warning_cancel");
 		Popup_Pause_InGame pause = Add<Popup_Pause_InGame>("_popup_Pause_InGame", popups.gameObject, false);
 		pause.PopupMsg = Label("Label", pause.gameObject, "PAUSE");
 		popups._popup_Pause_InGame = pause.gameObject;
@@ -84,6 +112,26 @@ public static partial class Scenes
 		Button("Btn_Restart", pause.gameObject, pause, "Button_Restart");
 		Button("Btn_PauseLobby", pause.gameObject, pause, "Button_Lobby");
 		Button("Btn_Exit", pause.gameObject, pause, "Button_Exit");
+	}
+
+	// An inactive popup under the popup manager with its message.
+	static GameObject Popup(string name, PopupManager popups, string message)
+	{
+		GameObject popup = Obj(name, popups.gameObject, false);
+		Label("Label_Msg", popup, message);
+		return popup;
+	}
+
+	// A rewarded-video popup: the offer (watch or not), and the waiting state with its cancel.
+	static Ad_Reward_Ctrl RewardAd(string name, PopupManager popups, string prefix, string ok, string cancel, string offer)
+	{
+		Ad_Reward_Ctrl ad = Add<Ad_Reward_Ctrl>(name, popups.gameObject, false);
+		ad.Msg_Default = Label("Msg_Default", ad.gameObject, offer).gameObject;
+		ad.Msg_Waiting = Label("Msg_Waiting", ad.gameObject, "Loading the video...").gameObject;
+		ad.Button_Watch_Reward = Button(prefix + "_Watch", ad.gameObject, popups, ok).gameObject;
+		ad.Button_Not_Watch_Reward = Button(prefix + "_NotWatch", ad.gameObject, popups, cancel).gameObject;
+		ad.Button_Cancel = Button(prefix + "_Cancel", ad.gameObject, popups, cancel).gameObject;
+		return ad;
 	}
 
 	static GameObject PopupSprite(string name, GameObject parent, string spriteName)
@@ -122,7 +170,9 @@ public static partial class Scenes
 
 	static void BuildMenuOnly()
 	{
-		UI_FirstMain menu = Add<UI_FirstMain>("UI_FirstMain");
+		// On the title's kill list, so that it goes when the game main has loaded over it.
+		SceneControl control = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneControl>();
+		UI_FirstMain menu = Add<UI_FirstMain>("UI_FirstMain", control.Scn_TitleLogo_Kill_List);
 		Button("Btn_Options", menu.gameObject, menu, "Button_MainMenu_Options");
 		Button("Btn_Ranking", menu.gameObject, menu, "Button_MainMenu_Ranking");
 		Button("Btn_Tutorial", menu.gameObject, menu, "Button_MainMenu_Tutorial");
