@@ -24,10 +24,11 @@ public static partial class Scenes
 		// Built inactive so that every Awake sees its references; switched on at the end.
 		GameObject main = Obj("GameMain", null, false);
 
-		InPlayManager inPlay = Add<InPlayManager>("InPlayManager", main);
+		// The difficulty table reads its CSV in Start, before InPlayManager's Start plays a restarted match.
+		DifficultTable difficult = Add<DifficultTable>("InPlayManager", main);
+		InPlayManager inPlay = difficult.gameObject.AddComponent<InPlayManager>();
 		GameLogic logic = inPlay.gameObject.AddComponent<GameLogic>();
 		GameRule rule = inPlay.gameObject.AddComponent<GameRule>();
-		DifficultTable difficult = inPlay.gameObject.AddComponent<DifficultTable>();
 		ShootScope scope = inPlay.gameObject.AddComponent<ShootScope>();
 		inPlay.gameLogic = logic;
 		inPlay.gameRule = rule;
@@ -353,6 +354,8 @@ public static partial class Scenes
 		inPlay.Button_Next_Stage = Button("Btn_NextStage", single, inPlay, "Next_Stage_Button").gameObject;
 		inPlay.Button_Retry_Stage = Button("Btn_Retry", single, inPlay, "Button_Retry_SingleMode").gameObject;
 		inPlay.Button_Return_To_Lobby = Button("Btn_ResultLobby", single, inPlay, "Button_Result_To_Lobby").gameObject;
+		Button("Btn_ResultRestart", single, inPlay, "Restart_New_Button");
+		Button("Btn_ResultMyTeam", single, ui, "ButtonDelegate_MyTeam");
 		ui.root_Morecoin = Obj("Morecoin", result, false);
 		ui.root_CareerResult = Obj("CareerResult", result, false);
 	}

@@ -36,7 +36,8 @@ public static partial class Scenes
 		UI_TitleLogo_KillList killList = Add<UI_TitleLogo_KillList>("UI_TitleLogo_KillList");
 		killList.UI_TitleLogoMain = Obj("UI_TitleLogoMain", null, false);
 		Label("Title", killList.UI_TitleLogoMain, "BASKETBALL");
-		UIButton play = Button("Btn_Play", killList.UI_TitleLogoMain, control, "loadingScene");
+		// The persistent controller: on a return to this scene, the scene's own copy destroys itself.
+		UIButton play = Button("Btn_Play", killList.UI_TitleLogoMain, SceneControl.instance != null ? SceneControl.instance : control, "loadingScene");
 		play.onClick[0].parameters[0].value = "_Game_Scn_GameMain";
 		killList._Kill_List = Obj("Scn_TitleLogo_Kill_List", null, false);
 

@@ -331,6 +331,8 @@ public class InPlayManager : MonoBehaviour {
 						}
 					}
 					
+					// The saved opponent, as the freshly loaded select has not picked one yet.
+					_SceneControl.UI_Lobby_Obj.GetComponent<UI_Lobby>().root_SingleTeamSelect.GetComponent<UI_TeamSelect>().selected_country_2P = _slot;
 					_SceneControl.UI_Lobby_Obj.GetComponent<UI_Lobby>().root_SingleTeamSelect.GetComponent<UI_TeamSelect>().ButtonDelegate_Play();
 				}
 				if(_SceneControl.Reload_GameMode == StateDictionary.ReloadModeState.SINGLE_NEXT_STAGE) {

@@ -233,6 +233,8 @@ public class PopupManager : MonoBehaviour {
     public void Button_popup_Confirm_Exit_Cancel()
     {
         Time.timeScale = 1.0f;
+        // Play goes on, so the pause that opened this popup is over.
+        InPlayManager.Instnace.isShowingPausePopUp = false;
         _popup_Confirm_Exit.SetActive(false);
     }
 

@@ -96,6 +96,7 @@ public class Popup_Pause_InGame : MonoBehaviour {
 		
 		public void Button_Lobby () {
 			
+				gameObject.SetActive(false);
 				if(_SceneControl != null && _SceneControl.UI_InGame_Root_Obj != null) {
 						
 					_SceneControl.UI_InGame_Root_Obj.GetComponent<UI_InGame>().ButtonDelegate_PauseLobby();

@@ -41,9 +41,10 @@ public class UI_Lobby : MonoBehaviour {
 		Open(root_MyTeam);
 	}
 
+	// The missions show over the lobby: their Back only closes them.
 	public void ButtonDelegate_Mission()
 	{
-		Open(root_Mission);
+		root_Mission.SetActive(true);
 	}
 
 	public void ButtonDelegate_ShotDerby()
