@@ -93,7 +93,7 @@ public static partial class Scenes
 		popups._popup_Not_Enough_Money = Popup("Popup_Not_Enough_Money", popups, "Not enough coins");
 
 		Dlg_Coin_Info coinInfo = Add<Dlg_Coin_Info>("Dlg_Coin_Info", popups.gameObject, false);
-		coinInfo.Label_Current_Coin = Label("Label_Coin", coinInfo.gameObject);
+		coinInfo.Label_Current_Coin = Label("Label_Current_Coin", coinInfo.gameObject);
 		coinInfo.OBJ_Button_More_Coin = Button("Btn_DlgMoreCoin", coinInfo.gameObject, coinInfo, "Button_More_Coin").gameObject;
 		popups._Dlg_Coin_Info = coinInfo.gameObject;
 
