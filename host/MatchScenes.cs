@@ -356,6 +356,7 @@ public static partial class Scenes
 		inPlay.Button_Return_To_Lobby = Button("Btn_ResultLobby", single, inPlay, "Button_Result_To_Lobby").gameObject;
 		Button("Btn_ResultRestart", single, inPlay, "Restart_New_Button");
 		Button("Btn_ResultMyTeam", single, ui, "ButtonDelegate_MyTeam");
+		Button("Btn_ResultExit", single, ui, "ButtonDelegate_Exit");
 		ui.root_Morecoin = Obj("Morecoin", result, false);
 		ui.root_CareerResult = Obj("CareerResult", result, false);
 	}

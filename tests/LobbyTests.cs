@@ -256,7 +256,7 @@ public class LobbyTests
 		Assert.Equal(50, Data.Insert_Coin);
 	}
 
-	// Cancelling the exit ends the pause (the result camera waits on it); the pause's Lobby goes back to the title.
+	// Cancelling either exit confirmation plays on (the result camera waits on it); the pause's Lobby goes back to the title.
 	[Fact]
 	public void ExitCancelPlaysOnAndThePausesLobbyReturnsToTheTitle()
 	{
@@ -265,6 +265,13 @@ public class LobbyTests
 		Game.Type("click Btn_Pause", "click Btn_Exit", "click Btn_Exit_Cancel");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(InPlayManager.Instnace.isShowingPausePopUp);
+
+		InPlayManager.Instnace.root_InGameUI.ButtonDelegate_Exit();	// the result's Exit
+		Assert.True(Active("UI_ExitPopUp(Clone)"));
+		Assert.Equal(0f, Time.timeScale);
+		Game.Type("click Btn_ExitNo");
+		Assert.Null(Game.Find("UI_ExitPopUp(Clone)"));
+		Assert.Equal(1f, Time.timeScale);
 
 		Game.Type("click Btn_Pause", "click Btn_PauseLobby", "wait 4");
 		Assert.False(Active("_popup_Pause_InGame"));
