@@ -110,14 +110,6 @@ public static partial class Scenes
 		root.SetActive(true);
 	}
 
-	// The main scene's lobby screens that other parts build (MatchScenes.BuildLobby calls this once): the shot derby's.
-	static partial void BuildLobbyScreens(UI_Lobby lobby, UI_TeamSelect teamSelect, InPlayManager inPlay)
-	{
-		GameObject uiRoot = lobby.transform.parent.gameObject;
-		BuildShotDerbyPanel(uiRoot);
-		lobby.root_ShotDerby = uiRoot.transform.FindChild("UI_ShotDerby").gameObject;
-	}
-
 	// For the main scene's builder: under lobbyRoot (the UI root holding the UI_Lobby screen), the shot derby
 	// screen "UI_ShotDerby" (the lobby's root_ShotDerby) with its buttons and its court, and the in-game HUD
 	// and results. The game camera (CameraControl, built before this) gets the TweenRotation that tilts it on a shot.

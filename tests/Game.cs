@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -25,28 +26,24 @@ public static class Game
 		EngineHost.Boot();
 	}
 
-	// The statics as the type initializers left them, taken before the first start (invoking a type initializer
-	// again does not run it, so its values are put back from here); arrays are copied.
-	static Dictionary<FieldInfo, object> initial;
+	// A type initialiser runs once a process, so each static field gets back the value it had after it (an array as a copy).
+	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
 
 	static void ResetStatics(Assembly assembly)
 	{
-		if (initial == null)
+		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
 		{
-			initial = new Dictionary<FieldInfo, object>();
-			foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!field.IsLiteral && !field.IsInitOnly)
-						initial[field] = Copy(field.GetValue(null));
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!field.IsLiteral && !field.IsInitOnly)
+				{
+					object first;
+					if (!firstValues.TryGetValue(field, out first))
+						firstValues[field] = first = field.GetValue(null);
+					Array array = first as Array;
+					field.SetValue(null, array != null ? array.Clone() : first);
+				}
 		}
-		foreach (KeyValuePair<FieldInfo, object> field in initial)
-			field.Key.SetValue(null, Copy(field.Value));
-	}
-
-	static object Copy(object value)
-	{
-		Array array = value as Array;
-		return array != null ? array.Clone() : value;
 	}
 
 	// Types commands as a user of the host would, and returns what they printed.
