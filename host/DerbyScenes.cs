@@ -110,9 +110,10 @@ public static partial class Scenes
 		root.SetActive(true);
 	}
 
-	// For the main scene's builder: under lobbyRoot (the UI root holding the UI_Lobby screen), the shot derby
-	// screen "UI_ShotDerby" (the lobby's root_ShotDerby) with its buttons and its court, and the in-game HUD
-	// and results. The game camera (CameraControl, built before this) gets the TweenRotation that tilts it on a shot.
+	// For the main scene's builder (LobbyScenes.BuildLobbyScreens): under lobbyRoot (the UI root holding the
+	// UI_Lobby screen), the shot derby screen "UI_ShotDerby" (the lobby's root_ShotDerby) with its buttons and its
+	// court, the in-game HUD and results, and the two players' waiting room (NetScenes) that its two-player button
+	// opens. The game camera (CameraControl, built before this) gets the TweenRotation that tilts it on a shot.
 	public static void BuildShotDerbyPanel(GameObject lobbyRoot)
 	{
 		UI_ShotDerby panel = Add<UI_ShotDerby>("UI_ShotDerby", lobbyRoot);
@@ -126,6 +127,9 @@ public static partial class Scenes
 		panel.check_ItemMiss = Obj("Check", Button("Btn_ItemMiss", panel.gameObject, panel, "ButtonDelegate_ItemMiss").gameObject, false);
 		panel.check_ItemClean = Obj("Check", Button("Btn_ItemClean", panel.gameObject, panel, "ButtonDelegate_ItemClean").gameObject, false);
 		panel.root_ShotDerbyIngame = BuildShotDerbyIngame(lobbyRoot);
+		BuildWaitingRoom(lobbyRoot);
+		panel.root_WaitingRoom = lobbyRoot.transform.FindChild("UI_WaitingRoom").gameObject;
+		Button("Btn_MultiPlay", panel.gameObject, panel, "ButtonDelegate_Multi");
 
 		Transform top = lobbyRoot.transform;
 		while (top.parent != null)

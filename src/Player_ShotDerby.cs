@@ -55,6 +55,12 @@ public class Player_ShotDerby : MonoBehaviour {
 
 	void Update_Swipe()
 	{
+		// Until both players are ready, the waiting panel covers the screen.
+		if(UI_ShotDerbyIngame.instance.root_Sync.activeSelf == true)
+		{
+			return;
+		}
+
 		if(Input.GetKeyDown(KeyCode.C))
 		{
 			isSwipeStart = true;

@@ -3,7 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The shot derby screen with its court, opened from the lobby: the best score, the items for the
-/// next round, and the single play, which starts a round the way UI_WaitingRoom starts one for two.
+/// next round, the single play, which starts a round the way UI_WaitingRoom starts one for two, and
+/// the two-player play, which opens the waiting room.
 /// The screen is on when the main scene loads: after the result's Restart (GameLogic_Shotderby.isRestart)
 /// the next round starts at once, otherwise the screen hides itself until the lobby opens it.
 /// </summary>
@@ -12,6 +13,7 @@ public class UI_ShotDerby : MonoBehaviour {
 	public GameObject root_Court;
 	public GameObject root_Lobby;
 	public GameObject root_ShotDerbyIngame;
+	public GameObject root_WaitingRoom;
 
 	public UILabel label_BestScore;
 
@@ -51,6 +53,12 @@ public class UI_ShotDerby : MonoBehaviour {
 	public void ButtonDelegate_Single()
 	{
 		StartCoroutine(Co_ChangeScene());
+	}
+
+	// Two players: the waiting room opens over this screen and starts the round itself.
+	public void ButtonDelegate_Multi()
+	{
+		root_WaitingRoom.SetActive(true);
 	}
 
 	public void ButtonDelegate_Back()
