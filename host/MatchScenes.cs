@@ -357,11 +357,14 @@ public static partial class Scenes
 		ui.root_CareerResult = Obj("CareerResult", result, false);
 	}
 
+	// The label sits on the follower's own object: UI_InGame shows and hides a text by its label's object
+	// and takes a free action label by the follower's.
 	static UI_Follow3D Follow(string name, GameObject parent, Camera uiCam, string text, bool active = true)
 	{
 		UI_Follow3D follow = Add<UI_Follow3D>(name, parent, active);
 		follow.uiCam = uiCam;
-		follow.label = Label("Label", follow.gameObject, text);
+		follow.label = follow.gameObject.AddComponent<UILabel>();
+		follow.label.text = text;
 		return follow;
 	}
 

@@ -16,6 +16,7 @@ public class UI_JoyStick : MonoBehaviour {
 
 	public Transform thumb;
 	public float radius = 60f;		// how far the thumb moves, in pixels
+	public float tapTime = 0.1f;	// how long a tap on a button lasts
 
 	Vector3 dragOffset;
 	bool isBoosting;
@@ -117,10 +118,18 @@ public class UI_JoyStick : MonoBehaviour {
 		Send_Action(UIEventEnum_Action.UIGameEvent_Bbutton);
 	}
 
-	// A tap: press and release at once (a shot released early).
+	// A tap: pressed, then let go a finger's tap later (a shot released early). A release within
+	// 0.05 s of the press would be a pump fake (AIStateShoot).
 	public void ButtonDelegate_C()
 	{
 		Send_Action(UIEventEnum_Action.UIGameEvent_CbuttonPress);
+		StartCoroutine(Co_ReleaseC(Time.realtimeSinceStartup));
+	}
+
+	IEnumerator Co_ReleaseC(float pressTime)
+	{
+		while (Time.realtimeSinceStartup - pressTime < tapTime)
+			yield return null;
 		Send_Action(UIEventEnum_Action.UIGameEvent_CbuttonRelese);
 	}
 
