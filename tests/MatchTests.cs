@@ -19,6 +19,31 @@ public class MatchTests
 		Game.Type("click Btn_China", "wait 4", "click Btn_Start", "wait 7");
 	}
 
+	static InPlayManager InPlay { get { return InPlayManager.Instnace; } }
+	static bool Shown(string name) { return Game.Find(name).activeInHierarchy; }
+	static IEnumerable<string> Labels(string root) { return Game.Find(root).GetComponentsInChildren<UILabel>().Select(l => l.text); }
+
+	// Puts a player on the court and gives him the ball as a steal does; a user team's holder is the user's.
+	static _PlayerInfo GiveBall(_PlayerInfo p, Vector3 at)
+	{
+		p.movingControl.SetPosition(at);
+		_PlayerInfo holder = InPlay.ballOwner;
+		InPlay.north.LostBall();
+		InPlay.south.LostBall();
+		if (holder != null && holder != p)
+			holder.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_CHASETHEBALL, false);
+		BasketBall ball = p.ball;
+		ball.GetComponent<Rigidbody>().isKinematic = true;
+		ball.transform.parent = p.rightHand.transform;
+		ball.transform.localPosition = Vector3.zero;
+		ball.state = p.teamID == StateDictionary.TeamID.SOUTH_TEAM ? StateDictionary.BallState.BELONG_TO_SOUTH : StateDictionary.BallState.BELONG_TO_NORTH;
+		p.team.HaveBall(p);
+		p.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_DRIBBLE, false);
+		if (p.team.isUserTeam)
+			p.team.Change_UserInput(p);
+		return p;
+	}
+
 	[Fact]
 	public void TeamSelectPicksAnOpponentAndTheVsIntroStartsTheMatch()
 	{
@@ -71,6 +96,10 @@ public class MatchTests
 			Assert.True(seen.Contains(s), s.ToString());
 
 		Assert.True(Game.Find("Result").activeSelf);
+		// the result camera has come down from its follow height to the user's side of the centre line
+		Transform cam = inPlay.gameViewCamera_SideView.transform;
+		Assert.True(Vector3.Distance(new Vector3(-7f, 1.5f, 0f), cam.position) < 0.01f);
+		Assert.True(Vector3.Dot(Vector3.right, cam.forward) > 0.99f);
 		string result = Text("Result_WinLose");
 		Assert.Contains(result, new[] { "YOU WIN !!", "YOU LOSE !!", "YOU DRAW !!" });
 		Assert.Equal(result == "YOU WIN !!" ? 50 : 0, Account_Manager.instance.gameData.Insert_Coin);
@@ -101,5 +130,115 @@ public class MatchTests
 		Game.Type("click Btn_Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Game.Find("_popup_Pause_InGame").activeSelf);
+	}
+
+	// The user's team attacks +z in the first quarter: held 15 s, or carried back over the centre line, the ball goes to the other side.
+	[Fact]
+	public void HoldingTheBallFifteenSecondsOrReturningOverHalfCourtTurnsItOver()
+	{
+		StartMatch();
+		foreach (_PlayerInfo p in InPlay.north.player)
+			p.stealSuccessProbability = 0f;
+		GiveBall(InPlay.south.center, new Vector3(0f, 0f, -4f));
+		Game.Type("wait 14");
+		Assert.True(InPlay.south.havingBall);
+		Game.Type("wait 2");
+		Assert.True(Shown("Alarm_OffenseTime"));
+		Assert.False(InPlay.south.havingBall);
+		Assert.Equal(StateDictionary.BallState.THROW_IN_NORTH, InPlay.ball.state);
+		Assert.Equal(InPlay.northThrowIn.position.z, InPlay.ball.transform.position.z, 1);
+
+		GiveBall(InPlay.south.guard, new Vector3(2f, 0f, 1f));
+		Game.Type("wait 0.5", "key RightArrow 0.6");
+		Assert.True(Shown("Alarm_HalfCourt"));
+		Assert.Equal(StateDictionary.BallState.THROW_IN_NORTH, InPlay.ball.state);
+		Assert.Equal(2.2f, InPlay.ball.transform.position.z, 1);	// 10.625 m out from the north hoop
+	}
+
+	// North attacks -z in the first quarter. A marker close to the dribbler steals; one between the shooter and the hoop blocks.
+	[Fact]
+	public void TheAiStealsFromADribblerAndBlocksAShot()
+	{
+		StartMatch();
+		_PlayerInfo stealer = InPlay.north.guard;
+		stealer.stealSuccessProbability = 100f;
+		stealer.stealTryIntervalTime = 0.1f;
+		GiveBall(InPlay.south.guard, new Vector3(0f, 0f, -3f));
+		stealer.movingControl.SetPosition(new Vector3(0f, 0f, -4f));
+		Game.Type("wait 2");
+		Assert.True(stealer.havingBall);
+		Assert.Equal(StateDictionary.BallState.BELONG_TO_NORTH, InPlay.ball.state);
+		Assert.Contains("STEAL", Labels("PlayerText"));
+
+		// the guard shoots from 4 m with a marker 1.2 m in front of him
+		_PlayerInfo blocker = InPlay.south.guard;
+		InPlay.south.Change_UserInput(InPlay.south.center);
+		blocker.blockProbability = 100f;
+		GiveBall(stealer, new Vector3(0f, 0f, -8.8f));
+		blocker.movingControl.SetPosition(new Vector3(0f, 0f, -10f));
+		blocker.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_MANMARKING, false);
+		stealer.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_SHOOT, false);
+		Game.Type("wait 0.8");
+		Assert.Equal(StateDictionary.AIState.AISTATE_BLOCK, blocker.aiSystem.currentState.stateEnum);
+		Assert.Equal(StateDictionary.BallState.FREE, InPlay.ball.state);
+		Assert.Contains("BLOCK", Labels("PlayerText"));
+	}
+
+	// The user's team attacks +z in the first quarter; the markers are sent far back so that none is near the shot.
+	[Fact]
+	public void TheUserPassesWithAAndBShootsWithTheReleaseTimingAndBoosts()
+	{
+		StartMatch();
+		GiveBall(InPlay.south.center, new Vector3(0f, 0f, -2f));
+		Game.Type("wait 0.5");
+		Assert.False(Shown("Text_Center"));
+		Assert.True(Shown("Text_Guard") && Shown("Text_Forward") && Shown("Text_PassA") && Shown("Text_PassB"));
+		Game.Type("key A", "wait 1.5");
+		Assert.True(InPlay.south.forward.havingBall && InPlay.south.forward.curUserInput);
+		Game.Type("key S", "wait 1.5");
+		Assert.True(InPlay.south.guard.havingBall && InPlay.south.guard.curUserInput);
+
+		for (int i = 0; i < 3; i++)
+			InPlay.north.player[i].movingControl.SetPosition(new Vector3(3f * i - 3f, 0f, -10f));
+		GiveBall(InPlay.south.guard, new Vector3(0f, 0f, 8f));
+		Game.Type("key D 0.5");
+		Assert.Equal("Good", Text("ShootTiming"));
+		Game.Type("wait 2");
+		Assert.Equal(2, InPlay.northGoal.score);
+		Assert.Equal("2 Points", Text("Text_ShootSuccess_South"));
+
+		GiveBall(InPlay.south.guard, new Vector3(0f, 0f, 8f));
+		Game.Type("wait 0.5", "click Btn_C", "wait 0.6");
+		Assert.Equal("Too Fast", Text("ShootTiming"));
+
+		Game.Type("click Btn_D", "key LeftArrow 0.5");
+		Assert.True(InPlay.south.isBooster);
+		Assert.True(EngineHost.AllObjects().Count(o => o.GetComponent<Animator>() != null && !o.GetComponent<Animator>().enabled) > 0);	// afterimages
+		Assert.True(Game.Find("BoosterGage").GetComponent<UISprite>().fillAmount < 1f);
+		Game.Type("click Btn_D");
+		Assert.False(InPlay.south.isBooster);
+	}
+
+	// North attacks -z: B next to the dribbler steals, C in front of a shooter blocks.
+	[Fact]
+	public void TheUserStealsWithBAndBlocksWithC()
+	{
+		StartMatch();
+		_PlayerInfo user = InPlay.south.guard;
+		user.stealUserSuccessProbability = 100f;
+		GiveBall(InPlay.north.guard, new Vector3(0f, 0f, -3f));
+		InPlay.south.Change_UserInput(user);
+		user.movingControl.SetPosition(new Vector3(0f, 0f, -4.2f));
+		Game.Type("key S", "wait 1");
+		Assert.True(user.havingBall);
+		Assert.Contains("STEAL", Labels("PlayerText"));
+
+		GiveBall(InPlay.north.guard, new Vector3(0f, 0f, -8.8f));
+		user.movingControl.SetPosition(new Vector3(0f, 0f, -10f));
+		user.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_MANMARKING, false);
+		InPlay.north.guard.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_SHOOT, false);
+		Game.Type("key LeftArrow 0.2", "key D", "wait 0.8");	// turns to the shooter, jumps
+		Assert.Equal(StateDictionary.BallState.FREE, InPlay.ball.state);
+		Assert.Contains("BLOCK", Labels("PlayerText"));
 	}
 }
