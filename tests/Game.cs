@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -26,23 +26,22 @@ public static class Game
 		EngineHost.Boot();
 	}
 
-	// A type initialiser runs once a process, so each static field gets back the value it had after it (an array as a copy).
-	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
-
 	static void ResetStatics(Assembly assembly)
 	{
 		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
 		{
-			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!field.IsLiteral && !field.IsInitOnly)
-				{
-					object first;
-					if (!firstValues.TryGetValue(field, out first))
-						firstValues[field] = first = field.GetValue(null);
-					Array array = first as Array;
-					field.SetValue(null, array != null ? array.Clone() : first);
-				}
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			// Invoking a type initializer that has run already does nothing; a call from a dynamic method runs it again.
+			if (type.TypeInitializer != null)
+			{
+				DynamicMethod rerun = new DynamicMethod("cctor", null, System.Type.EmptyTypes, type.Module, true);
+				ILGenerator il = rerun.GetILGenerator();
+				il.Emit(OpCodes.Call, type.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				rerun.Invoke(null, null);
+			}
 		}
 	}
 
