@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // The lobby's own screens in _Game_Scn_GameMain: My Team with its skill up, the missions, the lobby's
-// "more coins" button, and the exit popup prefab that InPlayManager holds.
+// "more coins" button, the exit popup prefab that InPlayManager holds, and the developer panel (NetScenes).
 public static partial class Scenes
 {
 	static readonly string[] Skills = { "Speed", "Block", "Steal", "Shoot", "Rebound", "Agility" };
@@ -18,6 +18,8 @@ public static partial class Scenes
 		lobby.root_Mission = BuildMission(uiRoot, account);
 		BuildShotDerbyPanel(uiRoot);
 		lobby.root_ShotDerby = uiRoot.transform.FindChild("UI_ShotDerby").gameObject;
+		// The developer panel stays over every screen of the lobby's UI root, the shot derby round too.
+		BuildTestPanel(uiRoot, account.gameObject);
 
 		// A prefab (its OnEnable pauses the match): built inactive, made an asset, then active as saved.
 		UI_ExitPopUp exit = Add<UI_ExitPopUp>("UI_ExitPopUp", null, false);

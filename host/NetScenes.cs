@@ -42,8 +42,9 @@ public static partial class Scenes
 		EngineHost.RegisterResource("UI_EnemyDisconnectedPopUp", popup.gameObject);
 	}
 
-	// The developer panel (Test_Mgr, Test_UILabel_Hide) under lobbyRoot: its two on/off buttons and label stay
-	// shown, each on/off button shows or hides its panel of test buttons. uiAccount is the lobby's UI_Account.
+	// The developer panel (Test_Mgr, Test_UILabel_Hide) under lobbyRoot, the UI root of _Game_Scn_GameMain's lobby:
+	// its two on/off buttons and label stay shown, each on/off button shows or hides its panel of test buttons; its
+	// hooks find the first scene's "AccountManager". uiAccount is the lobby's UI_Account.
 	public static void BuildTestPanel(GameObject lobbyRoot, GameObject uiAccount)
 	{
 		GameObject go = Obj("Test_Mgr", lobbyRoot);
