@@ -10,21 +10,14 @@ public class CameraControl : MonoBehaviour {
 	public Transform pos_MyTeamCam;
 	public Transform pos_TutorialCam;
 
-	// the basketball turning in the lobby
-	public Rotate_earth lobbyBall;
-
 	public void Set_LobbyCam()
 	{
 		Move_To(pos_LobbyCam);
-		if (lobbyBall != null)
-			lobbyBall.isStoped = false;
 	}
 
 	public void Set_MyTeamCam()
 	{
 		Move_To(pos_MyTeamCam);
-		if (lobbyBall != null)
-			lobbyBall.isStoped = true;
 	}
 
 	public void Set_TutorialCam()
@@ -34,8 +27,6 @@ public class CameraControl : MonoBehaviour {
 
 	void Move_To(Transform mark)
 	{
-		if (mark == null)
-			return;
 		transform.position = mark.position;
 		transform.rotation = mark.rotation;
 	}
