@@ -74,7 +74,7 @@ public class AccountTests
 		Game.Start();
 		Game.Type("wait 4");
 		Assert.DoesNotContain("[app] quit", Game.Type("key Escape", "wait 1"));
-		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, EngineHost.LoadedScenes);
+		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, Game.LoadedScenes());
 		Assert.True(Active("UI_FirstMain"));
 		Assert.DoesNotContain(Game.Find("PopupManager").GetComponentsInChildren<Transform>(true), t => t.name.StartsWith("Popup_") && t.gameObject.activeSelf);
 	}

@@ -35,7 +35,7 @@ public class DerbyTests
 		StartRound();
 		GameObject court = GameObject.FindWithTag("Root_Court");
 		Assert.Contains(court.name, GameLogic_Shotderby.sceneAraay);
-		Assert.Contains(court.name, EngineHost.LoadedScenes);
+		Assert.Contains(court.name, Game.LoadedScenes());
 		Assert.Same(Logic, court.GetComponent<GameLogic_Shotderby>());
 		Assert.False(Game.Find("UI_ShotDerby").activeSelf);
 		Assert.False(InPlayManager.Instnace.ball.gameObject.activeSelf);
@@ -155,7 +155,7 @@ public class DerbyTests
 		Game.Start();
 		Scenes.Add<LoadScene>("LoadScene");
 		Game.Type("wait 0.2");
-		Assert.Equal(new[] { "_ShootDerby_Scn_Root", "2. Game_Championship" }, EngineHost.LoadedScenes);
+		Assert.Equal(new[] { "_ShootDerby_Scn_Root", "2. Game_Championship" }, Game.LoadedScenes());
 		Assert.Equal("2. Game_Championship", GameObject.FindWithTag("Root_Court").name);
 		Assert.Null(Game.Find("LoadScene"));
 	}

@@ -16,10 +16,11 @@ public static class Game
 
 	public static void Start(string saveFolder = null)
 	{
-		EngineHost.Reset();
+		GameCenter_RTM.Instance.Disconnect();
+		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", saveFolder ?? Directory.CreateTempSubdirectory("save").FullName);
+		Environment.SetEnvironmentVariable("GAME_SEED", "1");
+		ResetStatics(typeof(EngineHost).Assembly);
 		ResetStatics(typeof(SceneControl).Assembly);
-		EngineHost.SaveFolder = saveFolder ?? Directory.CreateTempSubdirectory("save").FullName;
-		EngineHost.RandomSeed = 1;
 		Log = new List<string>();
 		EngineHost.Output = Log.Add;
 		Scenes.RegisterAll();
@@ -28,7 +29,7 @@ public static class Game
 
 	static void ResetStatics(Assembly assembly)
 	{
-		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition && t.Namespace != "UnityEngine"))
+		foreach (Type type in assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 		{
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!field.IsLiteral && !field.IsInitOnly)
@@ -52,6 +53,25 @@ public static class Game
 		foreach (string line in lines)
 			Commands.Run(line);
 		return Log.Skip(from).ToList();
+	}
+
+	// The scenes loaded now, in load order, as the log tells them: a plain load replaces them all, an additive one joins them.
+	public static string[] LoadedScenes()
+	{
+		List<string> scenes = new List<string>();
+		foreach (string line in Log)
+		{
+			if (line.StartsWith("[scene] unload "))
+				scenes.Remove(line.Substring("[scene] unload ".Length));
+			else if (line.StartsWith("[scene] load ") && line.EndsWith(" (additive)"))
+				scenes.Add(line["[scene] load ".Length..^" (additive)".Length]);
+			else if (line.StartsWith("[scene] load "))
+			{
+				scenes.Clear();
+				scenes.Add(line.Substring("[scene] load ".Length));
+			}
+		}
+		return scenes.ToArray();
 	}
 
 	public static GameObject Find(string name)

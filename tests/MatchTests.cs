@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -49,7 +50,7 @@ public class MatchTests
 	{
 		Game.Start();
 		Game.Type("wait 4", "click Btn_Play", "wait 2");
-		Assert.Contains("_Game_Scn_GameMain", EngineHost.LoadedScenes);
+		Assert.Contains("_Game_Scn_GameMain", Game.LoadedScenes());
 		Assert.True(Game.Find("UI_TitleLogoMain") == null || !Game.Find("UI_TitleLogoMain").activeSelf);
 		Game.Type("click Btn_Single", "wait 0.5");
 		Assert.True(Game.Find("UI_TeamSelect").activeSelf);
@@ -118,9 +119,9 @@ public class MatchTests
 
 		user = InPlayManager.Instnace.player.First(p => p.curUserInput);
 		from = user.transform.position;
-		GameObject stick = Game.Find("Stick");
-		stick.SendMessage("OnPress", true);
-		stick.SendMessage("OnDrag", new Vector2(0f, 60f));
+		UI_JoyStick stick = Game.Find("Stick").GetComponent<UI_JoyStick>();
+		typeof(UI_JoyStick).GetMethod("OnPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(stick, new object[] { true });
+		typeof(UI_JoyStick).GetMethod("OnDrag", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(stick, new object[] { new Vector2(0f, 60f) });
 		Game.Type("wait 1");
 		Assert.True(Vector3.Distance(from, user.transform.position) > 1f);
 

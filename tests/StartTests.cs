@@ -21,7 +21,7 @@ public class StartTests
 		Assert.NotNull(Game.Find("SplashController"));
 		Game.Type("wait 1");
 		Assert.Null(Game.Find("SplashController"));
-		Assert.Contains("_Game_Scn_FirstMain", EngineHost.LoadedScenes);
+		Assert.Contains("_Game_Scn_FirstMain", Game.LoadedScenes());
 	}
 
 	[Fact]
@@ -32,7 +32,7 @@ public class StartTests
 		Assert.False(Game.Find("UI_TitleLogoMain").activeSelf);
 		Assert.NotNull(Game.Find("Loading_Manager(Clone)"));
 		Game.Type("wait 1");
-		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, EngineHost.LoadedScenes);
+		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, Game.LoadedScenes());
 		Assert.True(Game.Find("UI_TitleLogoMain").activeSelf);
 		Assert.True(Game.Find("Scn_TitleLogo_Kill_List").activeSelf);
 		Assert.Null(Game.Find("Loading_Manager(Clone)"));
@@ -78,7 +78,7 @@ public class StartTests
 	{
 		Game.Start();
 		Game.Type("wait 4", "click Btn_Tutorial", "wait 0.5");
-		Assert.Equal("_Game_Scn_Tutorial", EngineHost.LoadedScenes[0]);	// _Stage_001 loads beside it
+		Assert.Equal("_Game_Scn_Tutorial", Game.LoadedScenes()[0]);	// _Stage_001 loads beside it
 		Assert.Null(Game.Find("UI_FirstMain"));
 	}
 }

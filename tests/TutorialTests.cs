@@ -6,7 +6,7 @@ using Xunit;
 // The tutorial, from the menu's Tutorial button to its DONE screen.
 public class TutorialTests
 {
-	static TutorialManager Mgr { get { return UnityEngine.Object.FindObjectOfType<TutorialManager>(); } }
+	static TutorialManager Mgr { get { return UnityEngine.Object.FindObjectsOfType<TutorialManager>().FirstOrDefault(); } }
 	static _PlayerInfo_Tutorial User { get { return Game.Find("Player_User").GetComponent<_PlayerInfo_Tutorial>(); } }
 
 	// Waits in quarter seconds, up to limit seconds, until done holds.
@@ -66,7 +66,7 @@ public class TutorialTests
 	{
 		Game.Start();
 		Game.Type("wait 4", "click Btn_Tutorial", "wait 0.5");
-		Assert.Equal("_Game_Scn_Tutorial", EngineHost.LoadedScenes[0]);
+		Assert.Equal("_Game_Scn_Tutorial", Game.LoadedScenes()[0]);
 		Assert.False(Game.Find("Msg_Box").activeSelf);
 		Game.Type("wait 2.5");
 		Assert.Contains("label  UI_Tutorial/Msg_Box/Msg_Title : TUTOURIAL", Game.Type("screen"));
@@ -156,7 +156,7 @@ public class TutorialTests
 			Assert.True(Game.Find(shown).activeSelf, shown);
 		Assert.Contains("label  UI_Tutorial/Msg_Box/Msg_Title : DONE", Game.Type("screen"));
 		Game.Type("click Btn_OK", "wait 3");
-		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, EngineHost.LoadedScenes);
+		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, Game.LoadedScenes());
 		Assert.Null(Mgr);
 	}
 
@@ -166,7 +166,7 @@ public class TutorialTests
 		foreach (Action to in new Action[] { ToWelcome, ToPass }) {
 			to();
 			Game.Type("click Btn_Home", "wait 3");
-			Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, EngineHost.LoadedScenes);
+			Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, Game.LoadedScenes());
 			Assert.NotNull(Game.Find("Btn_Tutorial"));
 		}
 	}

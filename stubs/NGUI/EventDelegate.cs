@@ -16,10 +16,6 @@ public class EventDelegate
 		internal Type expectedType = typeof(void);
 		object mValue;
 
-		public Parameter () { }
-		public Parameter (UnityEngine.Object obj) { this.obj = obj; }
-		public Parameter (object value) { mValue = value; }
-
 		// The set value, else obj (a GameObject gives its component of the expected type, a component its GameObject).
 		public object value {
 			get {
@@ -100,12 +96,5 @@ public class EventDelegate
 		EventDelegate added = new EventDelegate(callback);
 		list.Add(added);
 		return added;
-	}
-
-	public static void Add (List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null || ev == null) return;
-		foreach (EventDelegate ed in list) if (ed == ev || (ed != null && ev.mCallback == null && ReferenceEquals(ed.target, ev.target) && ed.methodName == ev.methodName)) return;
-		list.Add(ev);
 	}
 }

@@ -40,10 +40,6 @@ namespace Jacovone
 			mPlaying = waypoints.Length > 1;
 		}
 
-		public void Stop () { mPlaying = false; }
-
-		public bool IsPlaying () { return mPlaying; }
-
 		void Update ()
 		{
 			float step = Time.deltaTime;

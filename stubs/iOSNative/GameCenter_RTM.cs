@@ -213,10 +213,4 @@ public class GameCenter_RTM
 		client = null;
 		stream = null;
 	}
-
-	internal static void Reset ()
-	{
-		if (instance != null) instance.Disconnect();
-		instance = null;
-	}
 }

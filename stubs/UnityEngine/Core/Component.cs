@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour (engine not available here): lookups, enabling, coroutines, Invoke.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -20,14 +19,11 @@ namespace UnityEngine
 		public bool CompareTag (string tag) { return go.CompareTag(tag); }
 
 		public T GetComponent<T> () { return go.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return go.GetComponent(type); }
 		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage (string methodName) { go.SendMessage(methodName); }
-		public void SendMessage (string methodName, object value) { go.SendMessage(methodName, value); }
 		public void SendMessage (string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -88,7 +84,5 @@ namespace UnityEngine
 		public void Invoke (string methodName, float time) { Scheduler.Invoke(this, methodName, time); }
 
 		public void CancelInvoke () { Scheduler.CancelInvoke(this); }
-
-		public static void print (object message) { Debug.Log(message); }
 	}
 }

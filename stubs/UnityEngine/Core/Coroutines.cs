@@ -58,15 +58,6 @@ namespace UnityEngine
 			internal long seq;
 		}
 
-		internal static void Reset ()
-		{
-			running.Clear();
-			invokes.Clear();
-			invokeSeq = 0;
-			fixedSteps = 0;
-			resumingFixed = false;
-		}
-
 		internal static Coroutine Start (MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			if (routine == null) return null;

@@ -22,10 +22,10 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 
 		// PlayerPrefs folder: GAME_SAVE_DIR, else $HOME/.basketball-save.
-		public static string SaveFolder { get; set; } = DefaultSaveFolder();
+		public static string SaveFolder { get; } = DefaultSaveFolder();
 
 		// Random's seed: GAME_SEED, else 1.
-		public static int RandomSeed { get; set; } = DefaultSeed();
+		public static int RandomSeed { get; } = DefaultSeed();
 
 		internal static readonly List<GameObject> gameObjects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -76,34 +76,6 @@ namespace UnityEngine
 			int i = IndexOf(name);
 			if (i >= 0) registry[i] = new KeyValuePair<string, Action>(name, build);
 			else registry.Add(new KeyValuePair<string, Action>(name, build));
-		}
-
-		// Drops every object (no messages), scenes, registry, resources, time, input, coroutines, Invokes, prefs cache.
-		public static void Reset ()
-		{
-			foreach (GameObject go in gameObjects) {
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
-			gameObjects.Clear();
-			behaviours.Clear();
-			deferDepth = 0;
-			building = active = null;
-			loaded.Clear();
-			registry.Clear();
-			resources.Clear();
-			pendingDestroy.Clear();
-			timedDestroy.Clear();
-			loads.Clear();
-			QuitRequested = false;
-			Scheduler.Reset();
-			Time.Reset();
-			Input.Reset();
-			PlayerPrefs.Reset();
-			Screen.Reset();
-			Random.ResetSeed();
-			ModuleStatics.Reset();
-			PluginStatics.Reset();
 		}
 
 		// Loads build index 0 at once.
@@ -189,23 +161,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		public static string[] LoadedScenes {
-			get { return loaded.ConvertAll(s => s.name).ToArray(); }
-		}
-
 		// ---- for the other stand-ins ----
-
-		// Live scene components of type T (any activity), in creation order.
-		internal static List<T> LiveComponents<T> ()
-		{
-			List<T> list = new List<T>();
-			foreach (GameObject go in gameObjects) {
-				if (go.destroyed || go.isAsset) continue;
-				foreach (Component c in go.components)
-					if (!c.destroyed && c is T) list.Add((T)(object)c);
-			}
-			return list;
-		}
 
 		internal static Object LoadResource (string path)
 		{

@@ -13,8 +13,6 @@ namespace UnityEngine
 		Transform tr;
 		string mTag = "Untagged";
 
-		public GameObject () : this("New Game Object") { }
-
 		public GameObject (string name)
 		{
 			objName = name;
@@ -118,7 +116,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage (string methodName) { EngineHost.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, object value) { EngineHost.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage (string methodName, SendMessageOptions options) { EngineHost.SendMessage(this, methodName, null, false, options); }
 		public void SendMessage (string methodName, object value, SendMessageOptions options) { EngineHost.SendMessage(this, methodName, value, true, options); }
 
@@ -148,13 +145,5 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag (string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in EngineHost.gameObjects)
-				if (Findable(go) && go.mTag == tag) found.Add(go);
-			return found.ToArray();
-		}
 	}
 }

@@ -26,14 +26,6 @@ namespace UnityEngine
 		static HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 
-		internal static void Reset ()
-		{
-			holds.Clear();
-			held.Clear();
-			down.Clear();
-			up.Clear();
-		}
-
 		internal static void Press (KeyCode key, float seconds)
 		{
 			holds.Add(new Hold { key = key, frames = Math.Max(1, (int)Math.Ceiling(seconds / Time.Step - 1e-4)) });
@@ -57,7 +49,6 @@ namespace UnityEngine
 			held = now;
 		}
 
-		public static bool GetKey (KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown (KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp (KeyCode key) { return up.Contains(key); }
 

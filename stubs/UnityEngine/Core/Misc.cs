@@ -16,12 +16,6 @@ namespace UnityEngine
 	{
 		static int h = 720;
 
-		internal static void Reset ()
-		{
-			h = 720;
-			sleepTimeout = SleepTimeout.SystemSetting;
-		}
-
 		public static int height { get { return h; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 

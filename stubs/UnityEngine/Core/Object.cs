@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public int GetInstanceID () { return instanceId; }
 
-		public override string ToString () { return name + " (" + GetType().Name + ")"; }
-
 		internal static bool IsNull (Object o) { return o is null || o.destroyed; }
 
 		public static implicit operator bool (Object exists) { return !IsNull(exists); }
@@ -43,8 +41,6 @@ namespace UnityEngine
 		// Takes effect at the end of the frame once t seconds of game time have passed.
 		public static void Destroy (Object obj, float t) { EngineHost.RequestDestroy(obj, t); }
 
-		public static void DestroyImmediate (Object obj) { EngineHost.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad (Object target) { EngineHost.KeepOnLoad(target); }
 
 		public static T Instantiate<T> (T original) where T : Object { return (T)Cloner.Clone(original, false, Vector3.zero, Quaternion.identity); }
@@ -55,19 +51,6 @@ namespace UnityEngine
 		}
 
 		// Active, live scene objects only (not assets), in creation order.
-		public static Object FindObjectOfType (Type type)
-		{
-			foreach (GameObject go in EngineHost.gameObjects) {
-				if (go.destroyed || go.isAsset || !go.ActiveChain) continue;
-				if (type.IsInstanceOfType(go)) return go;
-				foreach (Component c in go.components)
-					if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-			}
-			return null;
-		}
-
-		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
 			List<T> found = new List<T>();

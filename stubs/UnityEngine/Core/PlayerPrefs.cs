@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		static string FilePath { get { return Path.Combine(EngineHost.SaveFolder, "playerprefs.json"); } }
 
-		internal static void Reset () { store = null; }
-
 		// Read lazily, on first use.
 		static Store Data {
 			get {

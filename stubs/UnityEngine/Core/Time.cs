@@ -11,16 +11,6 @@ namespace UnityEngine
 		internal static int frameCount;
 		static float frameDelta, scale = 1f;
 
-		internal static void Reset ()
-		{
-			now = fixedNow = unscaledNow = 0;
-			inFixed = false;
-			frameCount = 0;
-			frameDelta = 0f;
-			scale = 1f;
-			fixedDeltaTime = 0.02f;
-		}
-
 		internal static void BeginFrame ()
 		{
 			frameCount++;
@@ -39,7 +29,7 @@ namespace UnityEngine
 			set { scale = value < 0f ? 0f : value; }
 		}
 
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 
 		// Unscaled time since start, in frame steps.
 		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }

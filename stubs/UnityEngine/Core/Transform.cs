@@ -59,9 +59,6 @@ namespace UnityEngine
 			return Divide(Quaternion.Inverse(lr) * (p - lp), ls);
 		}
 
-		internal Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		internal Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
 		static Vector3 Divide (Vector3 a, Vector3 b)
 		{
 			return new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);

@@ -1,6 +1,4 @@
 // Stand-in for the engine's maths (engine not available here): UnityEngine.Color (RGBA floats 0..1).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Color
@@ -11,10 +9,5 @@ namespace UnityEngine
 		public float a;
 
 		public static Color yellow { get { return new Color { r = 1f, g = 0.921568632f, b = 0.0156862754f, a = 1f }; } }
-
-		public override string ToString ()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 }

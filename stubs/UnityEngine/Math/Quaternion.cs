@@ -153,10 +153,5 @@ namespace UnityEngine
 			if (n < 1e-6f) return identity;
 			return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
-
-		public override string ToString ()
-		{
-			return "(" + Vector3.F1(x) + ", " + Vector3.F1(y) + ", " + Vector3.F1(z) + ", " + Vector3.F1(w) + ")";
-		}
 	}
 }

@@ -7,9 +7,6 @@ namespace UnityEngine
 
 		static global::System.Random Rng { get { if (rng == null) rng = new global::System.Random(EngineHost.RandomSeed); return rng; } }
 
-		// Called by EngineHost.Reset: the next draw restarts the sequence from EngineHost.RandomSeed as it is then.
-		internal static void ResetSeed () { rng = null; }
-
 		// 0..1, both ends included, as in Unity.
 		public static float value { get { return (float)(Rng.Next(0, (1 << 24) + 1) / (double)(1 << 24)); } }
 

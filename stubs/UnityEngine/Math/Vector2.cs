@@ -7,7 +7,5 @@ namespace UnityEngine
 		public float y;
 
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-
-		public override string ToString () { return "(" + Vector3.F1(x) + ", " + Vector3.F1(y) + ")"; }
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the engine's maths (engine not available here): UnityEngine.Vector3, a mutable struct with public fields.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -80,14 +79,5 @@ namespace UnityEngine
 		public static Vector3 operator - (Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-		public override string ToString () { return "(" + F1(x) + ", " + F1(y) + ", " + F1(z) + ")"; }
-
-		// One decimal, invariant culture, no "-0.0" (as the engine prints).
-		internal static string F1 (float f)
-		{
-			string s = f.ToString("F1", CultureInfo.InvariantCulture);
-			return s == "-0.0" ? "0.0" : s;
-		}
 	}
 }

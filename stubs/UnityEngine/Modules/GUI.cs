@@ -17,12 +17,6 @@ namespace UnityEngine
 
 		internal static void BeginFrame () { drawn.Clear(); }
 
-		internal static void Reset ()
-		{
-			drawn.Clear();
-			skin = null;
-		}
-
 		public static void Label (Rect position, string text) { Record("Label", position, text); }
 
 		static void Record (string control, Rect r, string text)

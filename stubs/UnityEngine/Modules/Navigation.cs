@@ -12,17 +12,10 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		Vector3 target;
 		bool hasPath, stopped;
-		Vector3 moved;
 
 		public Vector3 destination {
 			get { return hasPath ? target : transform.position; }
-			set { SetDestination(value); }
 		}
-
-		// Straight-line distance left (0 without a path).
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, target) : 0f; } }
-
-		public Vector3 velocity { get { return moved; } }
 
 		public bool SetDestination (Vector3 target)
 		{
@@ -37,14 +30,12 @@ namespace UnityEngine
 		{
 			transform.position = newPosition;
 			hasPath = false;
-			moved = Vector3.zero;
 			return true;
 		}
 
 		public void Stop ()
 		{
 			stopped = true;
-			moved = Vector3.zero;
 		}
 
 		public void Resume () { stopped = false; }
@@ -58,7 +49,6 @@ namespace UnityEngine
 
 		void Step (float dt)
 		{
-			moved = Vector3.zero;
 			if (!hasPath || stopped) return;
 			Transform t = transform;
 			Vector3 to = target - t.position;
@@ -67,7 +57,6 @@ namespace UnityEngine
 			Vector3 dir = to / to.magnitude;
 			float step = Math.Min(speed * dt, left);
 			t.position = t.position + dir * step;
-			moved = dir * (step / dt);
 
 			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
 			if (flat.sqrMagnitude < 1e-8f) return;

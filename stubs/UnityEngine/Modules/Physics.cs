@@ -89,16 +89,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		public float height = 2f;
-		public int direction = 1;	// 0 X, 1 Y, 2 Z
-
-		internal override Shape GetShape () { return Shape.Capsule(transform, center, radius, height, direction); }
-	}
-
 	// Moved by Move only, as a Y capsule (radius 0.5, height 2); pushed out of solid colliders.
 	public class CharacterController : Collider
 	{
@@ -133,7 +123,6 @@ namespace UnityEngine
 		internal Collision (Collider other) { this.other = other; }
 
 		public Collider collider { get { return other; } }
-		public GameObject gameObject { get { return other.gameObject; } }
 	}
 
 	// A collider in world space: a segment a-b swept by radius r (sphere: a == b), or an oriented box.
@@ -192,12 +181,6 @@ namespace UnityEngine
 		const float BounceThreshold = 2f;	// slower contacts do not bounce (the engine's default)
 		static Dictionary<long, Collider[]> triggers = new Dictionary<long, Collider[]>();
 		static HashSet<long> contacts = new HashSet<long>();
-
-		internal static void Reset ()
-		{
-			triggers.Clear();
-			contacts.Clear();
-		}
 
 		// One fixed step: integrate the free bodies, then overlap tests, push-out and bounce, then the messages.
 		internal static void Simulate (float dt)

@@ -106,24 +106,13 @@ namespace UnityEngine
 		}
 	}
 
-	// A particle effect: playing or not (Play and Stop act on the child systems too). No particles are simulated.
+	// A particle effect: no particles are simulated, so Play, Stop and Clear have nothing to do.
 	public class ParticleSystem : Component
 	{
-		bool playing;
+		public void Play () { }
 
-		public bool isPlaying { get { return playing; } }
+		public void Stop () { }
 
-		public void Play ()
-		{
-			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = true;
-		}
-
-		public void Stop ()
-		{
-			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false;
-		}
-
-		// Removes the live particles (none are simulated here); the system keeps playing if it was.
 		public void Clear () { }
 	}
 
