@@ -60,7 +60,7 @@ public class Account_Manager : MonoBehaviour {
 			account.LoadGameData(null);
 			account.SaveGameData_Local_Only();
 
-			// Game Center match events come in Update, on the main thread.
+			// Game Center match events come on the main thread.
 			GameCenter_RTM.Instance.ActionMatchStarted += OnMatchStarted;
 			GameCenter_RTM.Instance.ActionDataReceived += OnDataReceived;
 			GameCenter_RTM.Instance.ActionPlayerDisconnected += __OnPlayerDisconnected;
@@ -162,10 +162,6 @@ public class Account_Manager : MonoBehaviour {
 	public void ReportScore_Shotderby(int score, string leaderBoardID)
 	{
 		PlayGamesPlatform.Instance.ReportScore(score, leaderBoardID, null);
-	}
-
-	void Update () {
-		GameCenter_RTM.Instance.Poll();
 	}
 
 	/// <summary>

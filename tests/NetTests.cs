@@ -86,7 +86,7 @@ public class NetTests
 
 		public void Send(string text) { rtm.SendDataToAll(Encoding.UTF8.GetBytes(text)); }
 
-		public void Step() { rtm.Poll(); }
+		public void Step() { }	// its events come in the game's own frames
 
 		public void Dispose() { rtm.Disconnect(); }
 	}

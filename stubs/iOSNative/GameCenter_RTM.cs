@@ -2,8 +2,8 @@
 // It pairs two host processes on this machine over TCP on 127.0.0.1, port from env GAME_PORT (default 47801): the
 // first to search listens and waits, the second connects. Each side first sends its alias
 // (GameCenterManager.Player.Alias); after that it carries the game's own packets (bytes) both ways, and the other
-// side's leaving is reported as a disconnect. The socket threads only queue what they get: Poll, called from the
-// game's loop, raises the events on the main thread.
+// side's leaving is reported as a disconnect. The socket threads only queue what they get: a hidden object's Update
+// raises the events on the main thread, as the plug-in's own message receiver does.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -11,6 +11,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GameCenter_RTM
@@ -23,6 +24,27 @@ public class GameCenter_RTM
 		get {
 			if (instance == null) instance = new GameCenter_RTM();
 			return instance;
+		}
+	}
+
+	static readonly List<GameCenter_RTM> live = new List<GameCenter_RTM>();
+	static GameObject receiver;
+
+	public GameCenter_RTM ()
+	{
+		live.Add(this);
+		if (receiver == null) {
+			receiver = new GameObject("GameCenter_RTM");
+			UnityEngine.Object.DontDestroyOnLoad(receiver);
+			receiver.AddComponent<Receiver>();
+		}
+	}
+
+	class Receiver : MonoBehaviour
+	{
+		void Update ()
+		{
+			foreach (GameCenter_RTM match in live.ToArray()) match.Poll();
 		}
 	}
 
@@ -182,7 +204,7 @@ public class GameCenter_RTM
 	}
 
 	// Raises what the socket threads queued, on the calling thread.
-	public void Poll ()
+	void Poll ()
 	{
 		Queued item;
 		while (inbox.TryDequeue(out item))
