@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// An account kind (Account_Local and the like): login, the leaderboard and achievement screens, and where the game data is saved.
+/// An account kind (Account_Local and the like): login, the leaderboard and achievement screens,
+/// and where the game data is saved.
 /// </summary>
 public abstract class Account_Base {
 

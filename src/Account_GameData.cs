@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The player's saved progress and settings, as the game reads and changes it (saved through Account_GameData_Switcher).
+/// The player's saved progress and settings (saved through Account_GameData_Switcher).
 /// </summary>
 public class Account_GameData {
 

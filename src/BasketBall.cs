@@ -181,8 +181,7 @@ public class BasketBall : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows the points over the scoring team's goal and cheers; the shot data is then cleared, so a
-	/// second call for the same shot does nothing.
+	/// Shows the points over the scoring team's goal and cheers, then clears the shot.
 	/// </summary>
 	public void Proccess_ShootSuccess()
 	{

@@ -9,13 +9,11 @@ public class LocatorHUD : MonoBehaviour {
 
 	void OnEnable()
 	{
-		if (marker != null)
-			marker.SetActive(true);
+		marker.SetActive(true);
 	}
 
 	void OnDisable()
 	{
-		if (marker != null)
-			marker.SetActive(false);
+		marker.SetActive(false);
 	}
 }

@@ -2,10 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// A shot derby player (me or the enemy): its spot on the court, its state and the ball it throws.
-/// It stands on one of GameLogic_Shotderby's spots with a ball in its hand (Dribble), throws it at the
-/// hoop (Shoot) and, when the ball has come down, walks to the next spot (Move). Me is played with the
-/// C key, held and let go as the swipe of the touch screen; the enemy replays the other player's packets.
+/// A shot derby player (me or the enemy): it holds a ball on its spot, shoots it at the hoop and
+/// walks to the next spot. Me is played with the C key; the enemy replays the other player's packets.
 /// </summary>
 public class Player_ShotDerby : MonoBehaviour {
 
@@ -158,7 +156,7 @@ public class Player_ShotDerby : MonoBehaviour {
 	/// The velocity that takes the ball from shootPos to goalPos over an apex that rises with the
 	/// distance (as AIStateShoot throws it); both players compute the same flight from the same two points.
 	/// </summary>
-	public Vector3 Get_BallVelocity(Vector3 shootPos, Vector3 goalPos)
+	Vector3 Get_BallVelocity(Vector3 shootPos, Vector3 goalPos)
 	{
 		Vector3 horiVel = goalPos - shootPos;
 		horiVel.y = 0;

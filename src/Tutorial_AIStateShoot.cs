@@ -1,12 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shot practice. The tutorial has no dribble state, so this state also keeps the ball between
-/// shots (grab and receive hand over to it); the C press starts the shot, and the ball leaves the
-/// hand when the animation raises enableShoot, flying on a clean arc into the enemy goal (the
-/// tutorial does not score the button timing). Once the ball is loose again the chase takes over;
-/// the grab that gets it back brings the player here again, and the practice goes on from the next
-/// spot.
+/// Shot practice: this state also holds the ball between shots (the tutorial has no dribble); a C press
+/// shoots on a clean arc into the enemy goal when the animation raises enableShoot.
 /// </summary>
 public class Tutorial_AIStateShoot : Tutorial_AIState
 {

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A tutorial player's AI state machine: the Tutorial_AIState components register in aistateDic, currentState is the one running.
-/// The states sit on this object (they require it); currentState is set in the prefab to the state the player starts in.
+/// A tutorial player's AI state machine: the states on this object register in aistateDic;
+/// currentState is the one running, set in the prefab to the state the player starts in.
 /// </summary>
 public class Tutorial_AISystem : MonoBehaviour {
 

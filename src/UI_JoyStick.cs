@@ -2,21 +2,19 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The on-screen move stick and buttons, with the booster gauge. The stick (NGUI press and drag on
-/// this object) and the buttons send the same events as the keyboard through UI_GameEvent. The
-/// gauge drains while the D button (booster) is held, from the pad or the keyboard, refills while
-/// it is not, and lets go of the booster when it runs empty.
+/// The on-screen move stick and buttons, sent through UI_GameEvent like the keys, and the booster
+/// gauge, which drains while the booster is on and refills while it is off.
 /// </summary>
 public class UI_JoyStick : MonoBehaviour {
 
 	public float boosterGage;
-	public float boosterUseSpeed = 0.25f;	// gauge a second while boosting
-	public float boosterFillSpeed = 0.1f;	// gauge a second while not
+	const float boosterUseSpeed = 0.25f;	// gauge a second while boosting
+	const float boosterFillSpeed = 0.1f;	// gauge a second while not
 	public UISprite sprite_BoosterGage;
 
 	public Transform thumb;
-	public float radius = 60f;		// how far the thumb moves, in pixels
-	public float tapTime = 0.1f;	// how long a tap on a button lasts
+	const float radius = 60f;		// how far the thumb moves, in pixels
+	const float tapTime = 0.1f;	// how long a tap on a button lasts
 
 	Vector3 dragOffset;
 	bool isBoosting;
@@ -26,19 +24,13 @@ public class UI_JoyStick : MonoBehaviour {
 	{
 		boosterGage = 1f;
 		isBoosting = false;
-		if (!isRegistered && UI_GameEvent.Instance != null)
+		if (!isRegistered)
 		{
 			UI_GameEvent.Instance.RegisterDelegate_Action(UIEvent_Action);
 			isRegistered = true;
 		}
 		StopAllCoroutines();
 		StartCoroutine(Co_BoosterGage());
-	}
-
-	void OnDestroy()
-	{
-		if (isRegistered && UI_GameEvent.Instance != null)
-			UI_GameEvent.Instance.RemoveDelegate_Action(UIEvent_Action);
 	}
 
 	void UIEvent_Action(UIEventEnum_Action action)
@@ -67,6 +59,7 @@ public class UI_JoyStick : MonoBehaviour {
 			{
 				boosterGage = Mathf.Clamp(boosterGage + boosterFillSpeed * Time.deltaTime, 0f, 1f);
 			}
+			// the tutorial's pad has no gauge sprite
 			if (sprite_BoosterGage != null)
 				sprite_BoosterGage.fillAmount = boosterGage;
 			yield return null;
@@ -80,10 +73,8 @@ public class UI_JoyStick : MonoBehaviour {
 		if (!isPressed)
 		{
 			dragOffset = Vector3.zero;
-			if (thumb != null)
-				thumb.localPosition = Vector3.zero;
-			if (UI_GameEvent.Instance != null)
-				UI_GameEvent.Instance.DistributeDelegate_Move(Vector3.zero, false);
+			thumb.localPosition = Vector3.zero;
+			UI_GameEvent.Instance.DistributeDelegate_Move(Vector3.zero, false);
 		}
 	}
 
@@ -96,9 +87,8 @@ public class UI_JoyStick : MonoBehaviour {
 		dragOffset += new Vector3(delta.x, delta.y, 0f);
 		if (dragOffset.magnitude > radius)
 			dragOffset = dragOffset.normalized * radius;
-		if (thumb != null)
-			thumb.localPosition = dragOffset;
-		if (UI_GameEvent.Instance == null || dragOffset.magnitude < radius * 0.3f)
+		thumb.localPosition = dragOffset;
+		if (dragOffset.magnitude < radius * 0.3f)
 			return;
 
 		Vector3 direction = new Vector3(dragOffset.y, -dragOffset.x, 0f);
@@ -144,7 +134,6 @@ public class UI_JoyStick : MonoBehaviour {
 
 	void Send_Action(UIEventEnum_Action action)
 	{
-		if (UI_GameEvent.Instance != null)
-			UI_GameEvent.Instance.DistributeDelegate_Action(action);
+		UI_GameEvent.Instance.DistributeDelegate_Action(action);
 	}
 }

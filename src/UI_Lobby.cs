@@ -19,20 +19,13 @@ public class UI_Lobby : MonoBehaviour {
 		_SceneControl.UI_Lobby_Obj = this.gameObject;
 	}
 
-	void OnDestroy()
-	{
-		if (_SceneControl != null && _SceneControl.UI_Lobby_Obj == this.gameObject)
-			_SceneControl.UI_Lobby_Obj = null;
-	}
-
 	/// <summary>
 	/// A single match against the computer: the team select opens (it hides the lobby itself).
 	/// </summary>
 	public void ButtonDelegate_Single()
 	{
 		_SceneControl.current_GameMode = StateDictionary.GameModeState.SINGLE;
-		if (InPlayManager.Instnace != null)
-			InPlayManager.Instnace.gameMode = StateDictionary.GameModeState.SINGLE;
+		InPlayManager.Instnace.gameMode = StateDictionary.GameModeState.SINGLE;
 		root_SingleTeamSelect.SetActive(true);
 	}
 
@@ -54,8 +47,6 @@ public class UI_Lobby : MonoBehaviour {
 
 	void Open(GameObject root)
 	{
-		if (root == null)
-			return;
 		gameObject.SetActive(false);
 		root.SetActive(true);
 	}

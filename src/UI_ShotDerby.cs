@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The shot derby screen with its court, opened from the lobby: the best score, the items for the
-/// next round, the single play, which starts a round the way UI_WaitingRoom starts one for two, and
-/// the two-player play, which opens the waiting room.
-/// The screen is on when the main scene loads: after the result's Restart (GameLogic_Shotderby.isRestart)
-/// the next round starts at once, otherwise the screen hides itself until the lobby opens it.
+/// The shot derby screen, opened from the lobby: the best score, the items, single play and the
+/// two-player waiting room. After a result's Restart the next round starts at once.
 /// </summary>
 public class UI_ShotDerby : MonoBehaviour {
 

@@ -13,9 +13,7 @@ public class UI_Tutorial : MonoBehaviour {
 	public void ButtonDelegate_Back()
 	{
 		gameObject.SetActive(false);
-		if (InPlayManager.Instnace != null)
-			InPlayManager.Instnace.gameViewCamera.Set_LobbyCam();
-		if (root_PrevUI != null && prevUI < root_PrevUI.Length)
-			root_PrevUI[prevUI].SetActive(true);
+		InPlayManager.Instnace.gameViewCamera.Set_LobbyCam();
+		root_PrevUI[prevUI].SetActive(true);
 	}
 }

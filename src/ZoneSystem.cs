@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The court zones: the field bounds (leftTop has the min x and max z, rightBottom the max x and min z) and zone queries.
+/// The court zones: the field bounds (leftTop has the min x and max z, rightBottom the max x
+/// and min z) and zone queries.
 /// </summary>
 public class ZoneSystem : MonoBehaviour {
 
@@ -10,7 +11,7 @@ public class ZoneSystem : MonoBehaviour {
 	public Transform rightBottom;
 
 	// ground distance from a hoop that counts as right under it
-	public float underTheGoalDistance = 1.5f;
+	const float underTheGoalDistance = 1.5f;
 
 	/// <summary>
 	/// How open a spot is for the player: a third of each active enemy's distance from it, up to 6 m each.

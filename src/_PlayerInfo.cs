@@ -12,7 +12,7 @@ public class _PlayerInfo : MonoBehaviour {
 	// bone the HUD labels follow, looked up again in each new model
 	public const string headBoneName = "Bip001 Head";
 	// enemies within this distance are neighbours
-	public float neighborDistance = 3f;
+	const float neighborDistance = 3f;
 
 	// location in the court
 	public StateDictionary.PlayerPosition playerPosition;
@@ -162,7 +162,7 @@ public class _PlayerInfo : MonoBehaviour {
 				havingBallBonus = 0f;
 			offensiveDegree = locationDegree + openDegree + havingBallBonus;
 
-			if (ball != null && (ball.state == StateDictionary.BallState.FREE || ball.state == StateDictionary.BallState.SHOOTING_BALL))
+			if (ball.state == StateDictionary.BallState.FREE || ball.state == StateDictionary.BallState.SHOOTING_BALL)
 			{
 				// Builds up only while the ball is free or a shot and in front of the player.
 				if (Vector3.Dot(transform.forward, ballDirection) > 0f)
@@ -192,10 +192,11 @@ public class _PlayerInfo : MonoBehaviour {
 
 	/// <summary>
 	/// locationDegree grows toward the enemy goal: 10 minus the ground distance to it (0 at 10 m, 7 at 3 m).
+	/// The goals are set when the match starts; in the lobby there is none yet.
 	/// </summary>
 	void UpdateCourtPosition()
 	{
-		if(team == null || team.enemyGoal == null) return;
+		if(team.enemyGoal == null) return;
 
 		Vector3 toGoal = team.enemyGoal.position - transform.position;
 		toGoal.y = 0f;
@@ -210,8 +211,6 @@ public class _PlayerInfo : MonoBehaviour {
 	/// </summary>
 	void UpdateNeighbors()
 	{
-		if(team == null || team.enemyTeam == null || team.enemyTeam.player == null) return;
-
 		neighbors.Clear();
 		nearestEnemy = null;
 		nearestTeamMate = null;
@@ -278,7 +277,7 @@ public class _PlayerInfo : MonoBehaviour {
 	/// </summary>
 	void Change_Model(GameObject modelPrefab)
 	{
-		if(modelPrefab == null || modelPrefab.GetComponent<PlayerAnimationControl>() == null)
+		if(modelPrefab == null)
 			return;
 
 		GameObject model = Instantiate(modelPrefab) as GameObject;
@@ -286,14 +285,7 @@ public class _PlayerInfo : MonoBehaviour {
 		model.transform.localPosition = Vector3.zero;
 		model.transform.localRotation = Quaternion.identity;
 
-		if(animationControl != null && animationControl.gameObject != model)
-		{
-			// The ball is never thrown away with an old model.
-			BasketBall held = animationControl.GetComponentInChildren<BasketBall>();
-			if(held != null)
-				held.transform.parent = null;
-			Destroy(animationControl.gameObject);
-		}
+		Destroy(animationControl.gameObject);
 
 		animationControl = model.GetComponent<PlayerAnimationControl>();
 		animationControl.player = this;
@@ -309,9 +301,7 @@ public class _PlayerInfo : MonoBehaviour {
 				rightHand = hands[i].gameObject;
 		}
 
-		Transform head = Player_ModelResources.FindChild_Recur(headBoneName, model.transform);
-		if(head != null)
-			headBone = head;
+		headBone = Player_ModelResources.FindChild_Recur(headBoneName, model.transform);
 	}
 
 	/// <summary>
@@ -335,11 +325,8 @@ public class _PlayerInfo : MonoBehaviour {
 	{
 		movingControl.AllClear();
 		Set_ColliderSig(false);
-		if(inputController != null)
-			inputController.DontShow_SelectedSprite();
-		LocatorHUD locator = GetComponent<LocatorHUD>();
-		if(locator != null)
-			locator.enabled = false;
+		inputController.DontShow_SelectedSprite();
+		GetComponent<LocatorHUD>().enabled = false;
 		aiSystem.gameObject.SetActive(false);
 	}
 }
