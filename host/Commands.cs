@@ -69,18 +69,28 @@ public static class Commands
 
 	static void Screen_()
 	{
+		EngineHost.Output("language " + Localization.language);
 		foreach (GameObject go in EngineHost.AllObjects().Where(o => o.activeInHierarchy))
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null && label.enabled)
+			if (label != null && label.enabled && label.color.a > 0f)
 				EngineHost.Output("label  " + Path(go.transform) + " : " + label.text);
 			if (go.GetComponent<UIButton>() != null)
 				EngineHost.Output("button " + Path(go.transform));
 			UISprite sprite = go.GetComponent<UISprite>();
-			if (sprite != null && sprite.enabled)
-				EngineHost.Output("sprite " + Path(go.transform) + " : " + sprite.spriteName);
+			if (sprite != null && sprite.enabled && sprite.color.a > 0f)
+				EngineHost.Output("sprite " + Path(go.transform) + " : " + sprite.spriteName
+					+ (sprite.fillAmount < 1f ? " (fill " + Number(sprite.fillAmount) + ")" : ""));
+			UIProgressBar bar = go.GetComponent<UIProgressBar>();
+			if (bar != null)
+				EngineHost.Output("slider " + Path(go.transform) + " : " + Number(bar.value));
 		}
 		foreach (string drawn in GUI.DrawnLastFrame)
 			EngineHost.Output("gui    " + drawn);
+	}
+
+	static string Number(float value)
+	{
+		return value.ToString("0.00", CultureInfo.InvariantCulture);
 	}
 }

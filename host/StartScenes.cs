@@ -10,7 +10,8 @@ public static partial class Scenes
 		splash.waitingTime_Logo = 1.5f;
 		splash.waitingTime_Bg = 1f;
 		splash.slider = Add<UISlider>("Slider", splash.gameObject, false);
-		splash.Bg = Obj("Bg", splash.gameObject, false);
+		splash.Bg = Add<UISprite>("Bg", splash.gameObject, false).gameObject;
+		splash.Bg.GetComponent<UISprite>().spriteName = "splash_bg";
 		splash.Splash_Message = Obj("Splash_Message", splash.gameObject, false);
 		Label("Label", splash.Splash_Message, "Touch to start");
 	}
