@@ -260,6 +260,7 @@ public static partial class Scenes
 		control.pos_LobbyCam = Mark(main, "Cam_Lobby", new Vector3(-12f, 6f, 0f), new Vector3(20f, 90f, 0f));
 		control.pos_MyTeamCam = Mark(main, "Cam_MyTeam", new Vector3(-6f, 2f, 0f), new Vector3(10f, 90f, 0f));
 		control.pos_TutorialCam = Mark(main, "Cam_Tutorial", new Vector3(-12f, 8f, -8f), new Vector3(30f, 90f, 0f));
+		control.lobbyBall = Add<Rotate_earth>("LobbyBall", main);
 		ARPGCameraController side = cam.AddComponent<ARPGCameraController>();
 		side.target_BasketBall = inPlay.ball;
 		side.team_North = inPlay.north;

@@ -10,14 +10,19 @@ public class CameraControl : MonoBehaviour {
 	public Transform pos_MyTeamCam;
 	public Transform pos_TutorialCam;
 
+	// the basketball turning in the lobby (UI_MyTeam: the lobby camera resumes its turning)
+	public Rotate_earth lobbyBall;
+
 	public void Set_LobbyCam()
 	{
 		Move_To(pos_LobbyCam);
+		lobbyBall.isStoped = false;
 	}
 
 	public void Set_MyTeamCam()
 	{
 		Move_To(pos_MyTeamCam);
+		lobbyBall.isStoped = true;
 	}
 
 	public void Set_TutorialCam()
