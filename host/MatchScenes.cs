@@ -207,7 +207,9 @@ public static partial class Scenes
 		control.body_obj = Obj("Body", model);
 		control.body_obj.AddComponent<SkinnedMeshRenderer>();
 		Obj("Bip001 Head", model).transform.localPosition = new Vector3(0f, 1.8f, 0f);
-		control.ballAnimationBone = Obj("BallBone", model).transform;
+		DunkBallBone bone = Add<DunkBallBone>("BallBone", model);
+		bone.control = control;
+		control.ballAnimationBone = bone.transform;
 		control.ballAnimationBone.localPosition = new Vector3(0f, 2.1f, 0.2f);
 		Hand left = Add<Hand>("Hand_L", model);
 		left.isLeftHand = true;
@@ -296,8 +298,8 @@ public static partial class Scenes
 		GameObject hud = ui.root_Hud = Obj("Hud", ui.gameObject);
 		ui.label_TimeLeft = Label("Time_Min", hud);
 		ui.label_TimeRight = Label("Time_Sec", hud);
-		ui.label_RedScore = Label("Score_North", hud);
-		ui.label_BlueScore = Label("Score_South", hud);
+		ui.label_RedScore = Label("Score_South", hud);
+		ui.label_BlueScore = Label("Score_North", hud);
 		ui.label_Quater = Label("Quarter", hud);
 		ui.label_TeamnameLeft = Label("TeamName_User", hud);
 		ui.label_TeamnameRight = Label("TeamName_Enemy", hud);

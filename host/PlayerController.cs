@@ -72,3 +72,20 @@ public static partial class Scenes
 			.Event(state, jumpEnd, "AnimationEvent_JumpEnd");
 	}
 }
+
+// The dunk clips' ball bone: it rises with the jump and is over the rim at the release (the dunk camera waits for
+// the ball above 3 m, and the release throws it straight at the ring), as the clips' hands carry the ball.
+public class DunkBallBone : MonoBehaviour
+{
+	public PlayerAnimationControl control;
+	Vector3 rest;
+
+	void Start () { rest = transform.localPosition; }
+
+	void LateUpdate ()
+	{
+		float t = control.animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
+		float lift = !control.curState.ToString().Contains("Dunk") || t <= 0.15f || t >= 0.85f ? 0f : 1.35f * Mathf.Sin((t - 0.15f) / 0.7f * Mathf.PI);
+		transform.localPosition = rest + Vector3.up * lift;
+	}
+}

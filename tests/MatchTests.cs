@@ -242,4 +242,19 @@ public class MatchTests
 		Assert.Equal(StateDictionary.BallState.FREE, InPlay.ball.state);
 		Assert.Contains("BLOCK", Labels("PlayerText"));
 	}
+
+	// North attacks -z: its centre dunks from 1.5 m, the ball goes over the rim and drops through; the HUD shows north's points.
+	[Fact]
+	public void ADunkDropsTheBallThroughTheRingAndScores()
+	{
+		StartMatch();
+		for (int i = 0; i < 3; i++)
+			InPlay.south.player[i].movingControl.SetPosition(new Vector3(3f * i - 3f, 0f, 8f));
+		GiveBall(InPlay.north.center, new Vector3(0f, 0f, -11.3f));
+		Game.Type("wait 0.1");
+		InPlay.north.center.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_SHOOT, false);
+		Game.Type("wait 4");
+		Assert.Equal(2, InPlay.southGoal.score);
+		Assert.Equal("2", Text("Score_North"));
+	}
 }
