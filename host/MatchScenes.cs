@@ -89,6 +89,7 @@ public static partial class Scenes
 		Wall(court, "Wall_West", new Vector3(-8f, 5f, 0f), new Vector3(0.5f, 10f, 30f));
 		Wall(court, "Wall_North", new Vector3(0f, 5f, 14.5f), new Vector3(16f, 10f, 0.5f));
 		Wall(court, "Wall_South", new Vector3(0f, 5f, -14.5f), new Vector3(16f, 10f, 0.5f));
+		NavMesh.walkableArea = new Rect(-7.25f, -13.75f, 14.5f, 27.5f);	// the floor within the walls, less an agent's radius
 
 		ZoneSystem zone = Add<ZoneSystem>("ZoneSystem", court);
 		zone.leftTop = Obj("LeftTop", zone.gameObject).transform;
@@ -112,6 +113,7 @@ public static partial class Scenes
 		ball.transform.position = new Vector3(0f, 0.12f, 0f);
 		Rigidbody body = ball.gameObject.AddComponent<Rigidbody>();
 		body.useGravity = false;	// LaunchJumpBall turns gravity on
+		ball.state = StateDictionary.BallState.JUMP_BALL;	// held until the tip-off, as the players' AI and moving control expect
 		SphereCollider sphere = ball.gameObject.AddComponent<SphereCollider>();
 		sphere.radius = 0.12f;
 		sphere.material = new PhysicMaterial { bounciness = 0.8f };
@@ -153,6 +155,10 @@ public static partial class Scenes
 
 	static readonly StateDictionary.PlayerPosition[] Positions = {
 		StateDictionary.PlayerPosition.GUARD, StateDictionary.PlayerPosition.FORWARD, StateDictionary.PlayerPosition.CENTER };
+	// The jump ball's formation, as InPlayManager.GameStart_SetPlayerPosition places them (north first).
+	static readonly Vector3[] Places = {
+		new Vector3(0f, 0f, 4f), new Vector3(3f, 0f, 0f), new Vector3(0f, 0f, 0.6f),
+		new Vector3(0f, 0f, -4f), new Vector3(-3f, 0f, 0f), new Vector3(0f, 0f, -0.6f) };
 
 	static void BuildPlayers(GameObject main, InPlayManager inPlay)
 	{
@@ -171,6 +177,8 @@ public static partial class Scenes
 			StateDictionary.TeamID team = i < 3 ? StateDictionary.TeamID.NORTH_TEAM : StateDictionary.TeamID.SOUTH_TEAM;
 			StateDictionary.PlayerPosition position = Positions[i % 3];
 			GameObject root = Obj((i < 3 ? "North_" : "South_") + position, main);
+			root.transform.position = Places[i];
+			root.transform.LookAt(Vector3.zero);
 			root.AddComponent<NavMeshAgent>();
 			_PlayerInfo info = root.AddComponent<_PlayerInfo>();
 			info.teamID = team;
@@ -234,6 +242,7 @@ public static partial class Scenes
 		AIStateSteal steal = Add<AIStateSteal>("Steal", system.gameObject);
 		AIStateBlcok block = Add<AIStateBlcok>("Block", system.gameObject);
 		AIStateBackCourt backCourt = Add<AIStateBackCourt>("BackCourt", system.gameObject);
+		AIStateTryAirGrab airGrab = Add<AIStateTryAirGrab>("TryAirGrab", system.gameObject);
 		Add<AIStateDribbleDamaged>("DribbleDamaged", system.gameObject);
 		Add<AIStateQuaterStart>("QuaterStart", system.gameObject);
 		Add<AIStateQuaterEnd>("QuaterEnd", system.gameObject);
@@ -247,6 +256,7 @@ public static partial class Scenes
 		roaming.children = new AIState[] { chase, backCourt, marking };
 		marking.children = new AIState[] { steal, block, chase, roaming, backCourt };
 		block.children = new AIState[] { chase, marking, roaming };
+		airGrab.children = new AIState[] { grab };
 		backCourt.children = new AIState[] { chase, marking, roaming };
 		system.currentState = chase;	// the jump ball
 		EngineHost.MarkAsset(system.gameObject);
@@ -268,6 +278,7 @@ public static partial class Scenes
 		side.team_North = inPlay.north;
 		side.team_South = inPlay.south;
 		side.inPlay = inPlay;
+		side.final_rot_y = 90f;	// the side view: looking along +x, as the arrow keys (Right = -z, Up = +x) are laid out
 		inPlay.gameViewCamera = control;
 		inPlay.gameViewCamera_SideView = side;
 	}

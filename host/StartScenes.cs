@@ -150,6 +150,8 @@ public static partial class Scenes
 		simple.source_BGM = Add<AudioSource>("Source_BGM", simple.gameObject);
 		simple.source_Effect = Add<AudioSource>("Source_Effect", simple.gameObject);
 		simple.bgm_Lobby_New = Clip("bgm_Lobby");
+		foreach (Sound_Manager_Simple.SoundClipType_Simple type in Enum.GetValues(typeof(Sound_Manager_Simple.SoundClipType_Simple)))
+			simple.soundInfoList.Add(new Sound_Manager_Simple.SoundClipInfo_Simple { clipType = type, clip = Clip(type.ToString().Replace("SoundClipType_", "")) });
 
 		Sound_Manager sound = Add<Sound_Manager>("Sound_Manager", manager);
 		sound.source_BGM = Add<AudioSource>("Source_BGM", sound.gameObject);

@@ -23,6 +23,7 @@ public static partial class Scenes
 		TutorialSolid("Wall_Right", court, "Wall", new Vector3(8.5f, 3f, 0f), new Vector3(1f, 6f, 32f), 0.5f);
 		TutorialSolid("Wall_Enemy", court, "Wall", new Vector3(0f, 3f, -15.5f), new Vector3(18f, 6f, 1f), 0.5f);
 		TutorialSolid("Wall_Our", court, "Wall", new Vector3(0f, 3f, 15.5f), new Vector3(18f, 6f, 1f), 0.5f);
+		NavMesh.walkableArea = new Rect(-7.5f, -14.5f, 15f, 29f);	// the floor within the walls, less an agent's radius
 		Transform leftTop = Obj("LeftTop_Court", court).transform;
 		leftTop.position = new Vector3(-8f, 0f, 15f);
 		Transform rightBottom = Obj("RightBottom_Court", court).transform;

@@ -13,15 +13,11 @@ public class AISystem : MonoBehaviour {
 	public StateDictionary.AIState prevStateEnum;
 
 	/// <summary>
-	/// Switches to the wanted state whatever its condition says. A state no class registers
-	/// (AISTATE_TRYAIRGRAB) is ignored.
+	/// Switches to the wanted state whatever its condition says.
 	/// </summary>
 	public void ChangeAIState_ToWanted(StateDictionary.AIState wantedState, bool isUserInput)
 	{
-		AIState state;
-		if (!aistateDic.TryGetValue(wantedState, out state))
-			return;
-
+		AIState state = aistateDic[wantedState];
 		state.isUserInputChange = isUserInput;
 		currentState.ChangeTo(state);
 	}

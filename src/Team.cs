@@ -447,7 +447,8 @@ public class Team : MonoBehaviour
 
     /// <summary>
     /// Records the holder on the team, on inPlay and on the player, and clears any pending pass
-    /// receiver. The first possession also fixes prevOffenseTeamID and starts the game timer.
+    /// receiver; an other side's receiver still waiting for an intercepted pass goes back to the
+    /// chase. The first possession also fixes prevOffenseTeamID and starts the game timer.
     /// </summary>
     public void HaveBall(_PlayerInfo player)
     {
@@ -456,6 +457,9 @@ public class Team : MonoBehaviour
         inPlay.ballOwner = player;
         player.havingBall = true;
         passReceiver = null;
+        if (enemyTeam.passReceiver != null && enemyTeam.passReceiver.amIreceiver)
+            enemyTeam.passReceiver.aiSystem.ChangeAIState_ToWanted(StateDictionary.AIState.AISTATE_CHASETHEBALL, false);
+        enemyTeam.passReceiver = null;
         
         player.inPlay.enableGameTimer = true;
 

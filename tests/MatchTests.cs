@@ -76,6 +76,20 @@ public class MatchTests
 		Assert.True(Game.Find("South_CENTER").GetComponent<_PlayerInfo>().curUserInput);
 	}
 
+	// The centres face off on the centre spot and jump for the ball; the side whose hand taps it on its way down gets it.
+	[Fact]
+	public void TheJumpBallGoesToTheSideThatTapsIt()
+	{
+		Game.Start();
+		Game.Type("wait 4", "click Btn_Play", "wait 2", "click Btn_Single", "wait 0.5", "click Btn_China", "wait 4", "click Btn_Start", "wait 4.5");
+		Assert.Equal(StateDictionary.BallState.JUMP_BALL, InPlay.ball.state);
+		Assert.True(Vector3.Distance(new Vector3(0f, 0f, 0.6f), InPlay.north.center.transform.position) < 0.01f);
+		Assert.True(Vector3.Distance(new Vector3(0f, 0f, -0.6f), InPlay.south.center.transform.position) < 0.01f);
+		for (int i = 0; i < 30 && InPlay.ballOwner == null; i++)
+			Game.Type("wait 0.1");
+		Assert.Equal(InPlay.gameRule.prevOffenseTeamID, InPlay.ballOwner.teamID);
+	}
+
 	// Both sides' AI play a quarter: chases, possession, passes, shots and defence, then the result.
 	[Fact]
 	public void AQuarterIsPlayedByTheAiAndEndsInTheResult()
@@ -157,6 +171,27 @@ public class MatchTests
 	}
 
 	// North attacks -z in the first quarter. A marker close to the dribbler steals; one between the shooter and the hoop blocks.
+	// A marker on the way of the user's bounce pass takes the ball: the receiver gives the pass up, the interceptor's
+	// side holds the ball alone and its 15 seconds run.
+	[Fact]
+	public void AnInterceptedPassEndsTheReceiveAndPlayGoesOn()
+	{
+		StartMatch();
+		GiveBall(InPlay.south.center, new Vector3(0f, 0f, -2f));
+		Game.Type("wait 0.5");
+		_PlayerInfo receiver = InPlay.south.receivePlayer_A, interceptor = InPlay.north.center;
+		receiver.movingControl.SetPosition(new Vector3(0f, 0f, 5f));
+		for (int i = 0; i < 3; i++)
+			InPlay.north.player[i].movingControl.SetPosition(new Vector3(3f * i - 3f, 0f, -10f));
+		interceptor.movingControl.SetPosition(new Vector3(0.4f, 0f, 4f));
+		Game.Type("key A", "wait 1");
+		Assert.True(interceptor.havingBall);
+		Assert.False(receiver.havingBall || InPlay.south.havingBall);
+		Assert.NotEqual(StateDictionary.AIState.AISTATE_RECEIVE, receiver.aiSystem.currentState.stateEnum);
+		Game.Type("wait 2");
+		Assert.NotEqual("15", Text("OffenseTime_North"));
+	}
+
 	[Fact]
 	public void TheAiStealsFromADribblerAndBlocksAShot()
 	{
@@ -164,8 +199,8 @@ public class MatchTests
 		_PlayerInfo stealer = InPlay.north.guard;
 		stealer.stealSuccessProbability = 100f;
 		stealer.stealTryIntervalTime = 0.1f;
-		GiveBall(InPlay.south.guard, new Vector3(0f, 0f, -3f));
-		stealer.movingControl.SetPosition(new Vector3(0f, 0f, -4f));
+		_PlayerInfo dribbler = GiveBall(InPlay.south.guard, new Vector3(0f, 0f, -3f));
+		stealer.movingControl.SetPosition(dribbler.transform.position + dribbler.transform.forward * 1.3f);
 		Game.Type("wait 2");
 		Assert.True(stealer.havingBall);
 		Assert.Equal(StateDictionary.BallState.BELONG_TO_NORTH, InPlay.ball.state);
@@ -190,17 +225,22 @@ public class MatchTests
 	public void TheUserPassesWithAAndBShootsWithTheReleaseTimingAndBoosts()
 	{
 		StartMatch();
+		Action markersBack = () => {
+			for (int i = 0; i < 3; i++)
+				InPlay.north.player[i].movingControl.SetPosition(new Vector3(3f * i - 3f, 0f, -10f));
+		};
+		markersBack();
 		GiveBall(InPlay.south.center, new Vector3(0f, 0f, -2f));
 		Game.Type("wait 0.5");
 		Assert.False(Shown("Text_Center"));
 		Assert.True(Shown("Text_Guard") && Shown("Text_Forward") && Shown("Text_PassA") && Shown("Text_PassB"));
+		_PlayerInfo a = InPlay.south.receivePlayer_A, b = InPlay.south.receivePlayer_B;
 		Game.Type("key A", "wait 1.5");
-		Assert.True(InPlay.south.forward.havingBall && InPlay.south.forward.curUserInput);
+		Assert.True(a.havingBall && a.curUserInput);
 		Game.Type("key S", "wait 1.5");
-		Assert.True(InPlay.south.guard.havingBall && InPlay.south.guard.curUserInput);
+		Assert.True(b.havingBall && b.curUserInput);
 
-		for (int i = 0; i < 3; i++)
-			InPlay.north.player[i].movingControl.SetPosition(new Vector3(3f * i - 3f, 0f, -10f));
+		markersBack();
 		GiveBall(InPlay.south.guard, new Vector3(0f, 0f, 8f));
 		Game.Type("key D 0.5");
 		Assert.Equal("Good", Text("ShootTiming"));
@@ -220,9 +260,9 @@ public class MatchTests
 		Assert.False(InPlay.south.isBooster);
 	}
 
-	// North attacks -z: B next to the dribbler steals, C in front of a shooter blocks.
+	// North attacks -z: B next to the dribbler steals, C in front of a shooter blocks, C away from him jumps for the ball.
 	[Fact]
-	public void TheUserStealsWithBAndBlocksWithC()
+	public void TheUserStealsWithBAndBlocksOrJumpsWithC()
 	{
 		StartMatch();
 		_PlayerInfo user = InPlay.south.guard;
@@ -241,6 +281,16 @@ public class MatchTests
 		Game.Type("key LeftArrow 0.2", "key D", "wait 0.8");	// turns to the shooter, jumps
 		Assert.Equal(StateDictionary.BallState.FREE, InPlay.ball.state);
 		Assert.Contains("BLOCK", Labels("PlayerText"));
+
+		// away from the ball carrier, C jumps for the ball in the air, and the chase goes on after the landing
+		GiveBall(InPlay.north.guard, new Vector3(0f, 0f, -3f));
+		user.movingControl.SetPosition(new Vector3(5f, 0f, -9f));
+		Game.Type("key D", "wait 0.4");
+		Assert.Equal(StateDictionary.AIState.AISTATE_TRYAIRGRAB, user.aiSystem.currentState.stateEnum);
+		Assert.True(user.animationControl.isJumping);
+		Game.Type("wait 1");
+		Assert.False(user.animationControl.isJumping);
+		Assert.NotEqual(StateDictionary.AIState.AISTATE_TRYAIRGRAB, user.aiSystem.currentState.stateEnum);
 	}
 
 	// North attacks -z: its centre dunks from 1.5 m, the ball goes over the rim and drops through; the HUD shows north's points.

@@ -1,8 +1,23 @@
-// Stand-in for UnityEngine's NavMeshAgent (engine not available here): no navmesh; the agent walks straight to its destination.
+// Stand-in for UnityEngine's NavMeshAgent (engine not available here): the agent walks straight to its destination,
+// kept on the walkable area that the scene's NavMesh gives.
 using System;
 
 namespace UnityEngine
 {
+	// Stand-in for the scene's baked NavMesh: the floor's walkable rectangle in x and z, set by host/ with a scene that
+	// has one (an empty one holds no agent back).
+	public static class NavMesh
+	{
+		public static Rect walkableArea;
+
+		internal static Vector3 OnArea (Vector3 p)
+		{
+			Rect a = walkableArea;
+			if (a.width <= 0f) return p;
+			return new Vector3(Mathf.Clamp(p.x, a.x, a.x + a.width), p.y, Mathf.Clamp(p.z, a.y, a.y + a.height));
+		}
+	}
+
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -20,7 +35,7 @@ namespace UnityEngine
 		public bool SetDestination (Vector3 target)
 		{
 			if (!isActiveAndEnabled) return false;
-			this.target = target;
+			this.target = NavMesh.OnArea(target);
 			hasPath = true;
 			return true;
 		}
@@ -28,7 +43,7 @@ namespace UnityEngine
 		// Puts the agent there at once and drops its path.
 		public bool Warp (Vector3 newPosition)
 		{
-			transform.position = newPosition;
+			transform.position = NavMesh.OnArea(newPosition);
 			hasPath = false;
 			return true;
 		}
