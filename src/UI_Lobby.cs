@@ -17,6 +17,12 @@ public class UI_Lobby : MonoBehaviour {
 	{
 		_SceneControl = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneControl>();
 		_SceneControl.UI_Lobby_Obj = this.gameObject;
+		// Reloaded by the result's My Team: My Team shows, not the single match's team select.
+		if(InPlayManager.isMyteam)
+		{
+			_SceneControl.current_GameMode = StateDictionary.GameModeState.NONE;
+			Open(root_MyTeam);
+		}
 	}
 
 	/// <summary>

@@ -198,6 +198,17 @@ public class LobbyTests
 		Assert.Equal(200, Data.Insert_Coin);
 	}
 
+	// The result's My Team reloads the game scene on My Team, not on the team select.
+	[Fact]
+	public void TheResultsMyTeamOpensMyTeam()
+	{
+		ToLobby(NewFolder());
+		PlayToResult(true);
+		Game.Type("click Btn_ResultMyTeam", "wait 2");
+		Assert.True(Active("UI_MyTeam"));
+		Assert.False(Active("UI_TeamSelect"));
+	}
+
 	// Every other country cleared: this win clears the stage too, and its popup pays 500.
 	[Fact]
 	public void AWonMatchPaysAndNextOpensTheNextOpponent()
