@@ -380,10 +380,13 @@ public static partial class Scenes
 		GameObject uiRoot = Obj("UI_Root_Lobby", main);
 		UI_Lobby lobby = Add<UI_Lobby>("UI_Root_FirstMain", uiRoot);
 
-		UI_Account account = Add<UI_Account>("UI_Account", uiRoot);
+		// The coin label before the panel that fills it in, as a scene enables them: a logged-in account fills it at once.
+		GameObject panel = Obj("UI_Account", uiRoot);
+		GameObject coin = Obj("Root_Coin", panel);
+		UILabel coinLabel = Label("Label_Coin", coin);
+		UI_Account account = panel.AddComponent<UI_Account>();
 		account.black_BeforeLogin = Obj("Black_BeforeLogin", account.gameObject);
-		GameObject coin = Obj("Root_Coin", account.gameObject);
-		account.label_Coin = Label("Label_Coin", coin);
+		account.label_Coin = coinLabel;
 		account.label_Log_IN = Label("Label_LogIn", account.gameObject, "LOG IN");
 		account.label_Log_OFF = Label("Label_LogOff", account.gameObject, "LOG OFF", false);
 
