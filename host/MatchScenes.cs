@@ -389,6 +389,7 @@ public static partial class Scenes
 		account.label_Coin = coinLabel;
 		account.label_Log_IN = Label("Label_LogIn", account.gameObject, "LOG IN");
 		account.label_Log_OFF = Label("Label_LogOff", account.gameObject, "LOG OFF", false);
+		Button("Btn_Signin", account.gameObject, account, "ButtonDelegate_Signin");
 
 		UI_TeamSelect select = Add<UI_TeamSelect>("UI_TeamSelect", uiRoot, false);
 		select.isMyTeamSelect = false;
