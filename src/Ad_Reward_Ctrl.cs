@@ -68,8 +68,6 @@ public class Ad_Reward_Ctrl : MonoBehaviour {
 				UI_Account.instance.Update_CoinLabel ();
 			}
 
-			gameObject.SetActive (false);
-
 			// 코인 부족 체크
 			if (!Is_More_Coin && !Is_From_Pause) {
 				// 재도전 체크
@@ -78,6 +76,8 @@ public class Ad_Reward_Ctrl : MonoBehaviour {
 				// 일시 정지 에서 넘어 왔음
 				_PopupManager._popup_Retry_Stage_Pause.SetActive(true);
 			}
+
+			gameObject.SetActive (false);
 		}
 		break;
 		case ShowResult.Skipped:

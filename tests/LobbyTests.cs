@@ -267,6 +267,18 @@ public class LobbyTests
 		Assert.Equal(50, Data.Insert_Coin);
 	}
 
+	// Too few coins for the pause's Restart: the ad pays, and the pause's popup restarts with the clock running.
+	[Fact]
+	public void APausedRestartPaidWithTheAdRunsTheReplay()
+	{
+		ToLobby(NewFolder());
+		StartMatch();
+		Game.Type("click Btn_Pause", "click Btn_Restart", "click Btn_RetryPause_OK", "click Btn_ContinueAd_Watch");
+		Assert.True(Active("Popup_Retry_Stage_Pause"));
+		Game.Type("click Btn_RetryPause_OK", "wait 5");
+		Assert.Equal(1f, Time.timeScale);
+	}
+
 	// Cancelling either exit confirmation plays on (the result camera waits on it); the pause's Lobby goes back to the title.
 	[Fact]
 	public void ExitCancelPlaysOnAndThePausesLobbyReturnsToTheTitle()
