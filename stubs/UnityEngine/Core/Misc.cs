@@ -14,7 +14,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		static int h = 720;
+		static int h = 768;	// the player's default window (1024 x 768) until a script sets a resolution
 
 		public static int height { get { return h; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
