@@ -198,6 +198,17 @@ public class LobbyTests
 		Assert.Equal(200, Data.Insert_Coin);
 	}
 
+	// The result's My Team reloads the game scene on My Team, not on the team select.
+	[Fact]
+	public void TheResultsMyTeamOpensMyTeam()
+	{
+		ToLobby(NewFolder());
+		PlayToResult(true);
+		Game.Type("click Btn_ResultMyTeam", "wait 2");
+		Assert.True(Active("UI_MyTeam"));
+		Assert.False(Active("UI_TeamSelect"));
+	}
+
 	// Every other country cleared: this win clears the stage too, and its popup pays 500.
 	[Fact]
 	public void AWonMatchPaysAndNextOpensTheNextOpponent()
@@ -254,6 +265,18 @@ public class LobbyTests
 
 		Start(folder);
 		Assert.Equal(50, Data.Insert_Coin);
+	}
+
+	// Too few coins for the pause's Restart: the ad pays, and the pause's popup restarts with the clock running.
+	[Fact]
+	public void APausedRestartPaidWithTheAdRunsTheReplay()
+	{
+		ToLobby(NewFolder());
+		StartMatch();
+		Game.Type("click Btn_Pause", "click Btn_Restart", "click Btn_RetryPause_OK", "click Btn_ContinueAd_Watch");
+		Assert.True(Active("Popup_Retry_Stage_Pause"));
+		Game.Type("click Btn_RetryPause_OK", "wait 5");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	// Cancelling either exit confirmation plays on (the result camera waits on it); the pause's Lobby goes back to the title.
