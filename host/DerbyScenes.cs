@@ -168,6 +168,8 @@ public static partial class Scenes
 		ui.label_ResultGold = Label("Label_ResultGold", ui.root_SingleResult);
 		ui.sprite_NewRecord = Add<UISprite>("Sprite_NewRecord", ui.root_SingleResult).gameObject;
 		Button("Btn_Restart", ui.root_SingleResult, ui, "ButtonDelegate_Restart");
+		Button("Btn_Lobby", ui.root_SingleResult, ui, "ButtonDelegate_Lobby");
+		Button("Btn_Mode", ui.root_SingleResult, ui, "ButtonDelegate_Mode");
 
 		ui.root_MultiResult = Obj("Root_MultiResult", hud, false);
 		ui.label_MultiResultScore = Label("Label_MultiResultScore", ui.root_MultiResult);
@@ -178,6 +180,9 @@ public static partial class Scenes
 			Add<UISprite>("Sprite_Win", ui.root_MultiResult).gameObject,
 			Add<UISprite>("Sprite_Lose", ui.root_MultiResult).gameObject,
 			Add<UISprite>("Sprite_Draw", ui.root_MultiResult).gameObject };
+		Button("Btn_Rematch", ui.root_MultiResult, ui, "ButtonDelegate_MultiRestart");
+		Button("Btn_Lobby", ui.root_MultiResult, ui, "ButtonDelegate_Lobby");
+		Button("Btn_Mode", ui.root_MultiResult, ui, "ButtonDelegate_Mode");
 		return hud;
 	}
 }

@@ -1098,14 +1098,21 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 	public void Result_MultiRestart()
 	{
+		isMultiRestart = true;
+		Account_Manager.instance.isReMatchShotDerby = true;
+		Result_Mode();
 	}
 
 	public void Result_Lobby()
 	{
+		Sound_Manager.Stop_BGM();
+		Application.LoadLevel("_Game_Scn_GameMain");
 	}
 
 	public void Result_Mode()
 	{
+		isShotderbyUI = true;
+		Result_Lobby();
 	}
 
 

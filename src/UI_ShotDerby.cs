@@ -27,7 +27,7 @@ public class UI_ShotDerby : MonoBehaviour {
 
 	void Awake()
 	{
-		if(GameLogic_Shotderby.isRestart == false)
+		if(GameLogic_Shotderby.isRestart == false && GameLogic_Shotderby.isShotderbyUI == false)
 		{
 			gameObject.SetActive(false);
 		}
@@ -44,6 +44,18 @@ public class UI_ShotDerby : MonoBehaviour {
 			GameLogic_Shotderby.isRestart = false;
 			root_Lobby.SetActive(false);
 			ButtonDelegate_Single();
+		}
+
+		if(GameLogic_Shotderby.isShotderbyUI == true)
+		{
+			GameLogic_Shotderby.isShotderbyUI = false;
+			root_Lobby.SetActive(false);
+		}
+
+		if(GameLogic_Shotderby.isMultiRestart == true)
+		{
+			GameLogic_Shotderby.isMultiRestart = false;
+			ButtonDelegate_Multi();
 		}
 	}
 

@@ -204,6 +204,21 @@ public class UI_ShotDerbyIngame : MonoBehaviour {
 		GameLogic_Shotderby.instance.Result_Restart();
 	}
 
+	public void ButtonDelegate_MultiRestart()
+	{
+		GameLogic_Shotderby.instance.Result_MultiRestart();
+	}
+
+	public void ButtonDelegate_Lobby()
+	{
+		GameLogic_Shotderby.instance.Result_Lobby();
+	}
+
+	public void ButtonDelegate_Mode()
+	{
+		GameLogic_Shotderby.instance.Result_Mode();
+	}
+
 	// Shows the label with text, popping it up from half its size.
 	void Show_Text(UILabel label, string text)
 	{

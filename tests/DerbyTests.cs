@@ -148,6 +148,20 @@ public class DerbyTests
 		Assert.Equal(1, Mission(MissionType.Shotderby_SingleCleanshot));
 	}
 
+	// The result's Lobby: the lobby with the lobby's music only, whose shot derby screen has the new best score and plays again.
+	[Fact]
+	public void TheResultsLobbyLeadsBackToTheLobbyWhoseShotDerbyPlaysAgain()
+	{
+		StartRound();
+		Shoot(0.55f);
+		Game.Type("wait 63", "click Btn_Lobby", "wait 1");
+		Assert.False(Game.Find("Sound_Manager").GetComponent<Sound_Manager>().source_BGM.isPlaying);
+		Game.Type("click Btn_ShotDerby");
+		Assert.Equal("1150", Text("Label_BestScore"));
+		Game.Type("click Btn_SinglePlay", "wait 0.5");
+		Assert.Equal("64", Text("Label_Timer"));
+	}
+
 	// The derby's own start: its root scene replaces the rest, then the Championship court comes on top.
 	[Fact]
 	public void LoadSceneLoadsTheDerbyRootThenTheChampionshipCourt()
