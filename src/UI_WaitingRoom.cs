@@ -8,7 +8,7 @@ using System.Collections;
 public class UI_WaitingRoom : MonoBehaviour
 {
 	/// <summary>
-	/// Set in Awake and cleared in OnDisable, so it is null while the room is inactive.
+	/// Set in OnEnable and cleared in OnDisable, so it is null while the room is inactive.
 	/// </summary>
 	public static UI_WaitingRoom instance = null;
 
@@ -29,11 +29,6 @@ public class UI_WaitingRoom : MonoBehaviour
 
 	bool		receiveMatchInfo = false;
 
-	void Awake()
-	{
-		instance	= this;
-	}
-
 	void OnDisable()
 	{
 		// Reset on disable so a later visit does not treat the previous match info as already
@@ -48,6 +43,7 @@ public class UI_WaitingRoom : MonoBehaviour
 
 	void OnEnable()
 	{
+		instance	= this;
 		if(UI_ShotDerbyIngame.instance != null)
 		{
 			UI_ShotDerbyIngame.instance.gameObject.SetActive(false);
@@ -90,10 +86,15 @@ public class UI_WaitingRoom : MonoBehaviour
 
 	public void ButtonDelegate_Back()
 	{
+		Account_Manager.instance.handler	= null;
+		Account_Manager.instance.__OnPlayerDisconnected(GameCenterManager.Player.Alias);
+		gameObject.SetActive (false);
 	}
 
 	public void ButtonDelegate_Retry()
 	{
+		ButtonDelegate_Back();
+		gameObject.SetActive (true);
 	}
 
 	public void ButtonDelegate_NetworkErrorCheck()

@@ -178,6 +178,21 @@ public class NetTests
 		Assert.False(Account.bIsGuest);
 	}
 
+	// Alone on the port: Back ends the search (a later searcher is not joined) and shows the shot derby screen,
+	// where a single round plays alone.
+	[Fact]
+	public void ALoneSearchersBackEndsTheSearchAndASingleRoundPlaysAlone()
+	{
+		ShotDerbyScreen();
+		Game.Type("click Btn_MultiPlay", "wait 2", "click Btn_Room_Back");
+		Assert.False(Active("UI_WaitingRoom"));
+		using Peer bob = new Peer();
+		Game.Type("click Btn_SinglePlay", "wait 0.5", "key C 0.55", "wait 3");
+		Assert.Equal("1150", Text("Label_Score"));
+		Assert.NotEqual(0, Logic.playerMe.movePosIndex);
+		Assert.DoesNotContain(Game.Log, l => l.Contains("match with"));
+	}
+
 	// The developer panel in the real lobby: its panels, the faked sign-in, the test coins and deleting the save,
 	// then a round with a faked opponent: its match, start, move and shot, and its leaving.
 	[Fact]
