@@ -77,7 +77,7 @@ public class TutorialManager : MonoBehaviour {
 		isPlayingSpecialShootAni = false;
 	}
 
-	void Disable() {
+	void OnDisable() {
 		Sound_Manager.Stop_BGM();
 	}
 
