@@ -142,6 +142,7 @@ public static partial class Scenes
 		finger.target_finger_press.GetComponent<UISprite>().spriteName = "finger_press";
 		mgr.Obj_UI_Booster = Add<UISprite>("Booster_Gauge", ui, false).gameObject;
 		mgr.Obj_UI_Booster.GetComponent<UISprite>().spriteName = "booster_gauge";
+		mgr.uiJoystick.sprite_BoosterGage = mgr.Obj_UI_Booster.GetComponent<UISprite>();
 
 		// the buttons: a tap of C or D presses and releases at once
 		mgr.sprite_A = TutorialSprite(Button("Btn_A", ui, mgr, "Input_A_Button"), "btn_pass_a");

@@ -272,7 +272,7 @@ public class Account_Manager : MonoBehaviour {
 	public void Test_Net_Shoot()
 	{
 		GameLogic_Shotderby logic = GameLogic_Shotderby.instance;
-		if (logic == null || logic.playerEnemy == null)
+		if (logic.playerEnemy == null)
 		{
 			return;
 		}
@@ -285,7 +285,7 @@ public class Account_Manager : MonoBehaviour {
 	public void Test_Net_Move()
 	{
 		GameLogic_Shotderby logic = GameLogic_Shotderby.instance;
-		if (logic == null || logic.playerEnemy == null)
+		if (logic.playerEnemy == null)
 		{
 			return;
 		}

@@ -195,10 +195,7 @@ public class BasketBall : MonoBehaviour {
 			return;
 		}
 
-		if(UI_InGame.instance != null)
-		{
-			UI_InGame.instance.PlayerText_SetShootSuccess(shooter.team, specialText);
-		}
+		UI_InGame.instance.PlayerText_SetShootSuccess(shooter.team, specialText);
 		Sound_Manager.PlaySound_Effect(SoundClipType.SoundClipType_ShottingOk);
 
 		if(isSpecialShoot)

@@ -2,15 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// The shot derby tutorial's game logic. It sits beside GameLogic_Shotderby on the court and takes
-/// the shots over: a made one is shown and counted but not scored (the player then moves on as in
+/// the shots over: a made one is shown but not scored (the player then moves on as in
 /// the derby), a missed one is tried again from the same spot with a new ball.
 /// </summary>
 public class GameLogic_ShotderbyTutorial : MonoBehaviour {
 
 	public static GameLogic_ShotderbyTutorial instance;
-
-	public int goalCount = 0;
-	public int failCount = 0;
 
 	void Awake()
 	{
@@ -24,16 +21,12 @@ public class GameLogic_ShotderbyTutorial : MonoBehaviour {
 
 	public void GoalSuccess(ShotderbyGoalType goalType)
 	{
-		goalCount++;
-
 		UI_ShotDerbyIngame.instance.Set_GoalTypeText(goalType);
 		Sound_Manager.PlaySound_Effect(SoundClipType.SoundClipType_ShottingOk);
 	}
 
 	public void GoalFail()
 	{
-		failCount++;
-
 		GameLogic_Shotderby.instance.playerMe.ChangeState(PlayerState_ShotDerby.ShotDerby_Dribble, false);
 	}
 }

@@ -10,7 +10,6 @@ public class NetworkHandler_Shotderby {
 
 	public enum PacketType
 	{
-		PacketType_None,
 		PacketType_MatchInfo,
 		PacketType_StartButton,
 		PacketType_Shoot,
@@ -62,8 +61,8 @@ public class NetworkHandler_Shotderby {
 		case PacketType.PacketType_Shoot:
 			if (GameLogic_Shotderby.instance != null)
 			{
-				Vector3 goalPos = new Vector3(F(v[1]), F(v[2]), F(v[3]));
-				Vector3 shootPos = new Vector3(F(v[4]), F(v[5]), F(v[6]));
+				Vector3 goalPos = new Vector3(ParseFloat(v[1]), ParseFloat(v[2]), ParseFloat(v[3]));
+				Vector3 shootPos = new Vector3(ParseFloat(v[4]), ParseFloat(v[5]), ParseFloat(v[6]));
 				GameLogic_Shotderby.instance.ReceivePacket_Shoot(goalPos, shootPos, bool.Parse(v[7]), int.Parse(v[8]), bool.Parse(v[9]));
 			}
 			break;
@@ -112,7 +111,7 @@ public class NetworkHandler_Shotderby {
 		}
 	}
 
-	static float F(string s)
+	static float ParseFloat(string s)
 	{
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}

@@ -14,15 +14,11 @@ public class Tutorial_AISystem : MonoBehaviour {
 	public StateDictionary.AIState prevStateEnum;
 
 	/// <summary>
-	/// Switches to the wanted state whatever its condition says. A state the prefab does not hold is ignored.
+	/// Switches to the wanted state whatever its condition says.
 	/// </summary>
 	public void ChangeAIState_ToWanted(StateDictionary.AIState wantedState, bool isUserInput)
 	{
-		Tutorial_AIState state;
-		if(!aistateDic.TryGetValue(wantedState, out state)) {
-			return;
-		}
-
+		Tutorial_AIState state = aistateDic[wantedState];
 		state.isUserInputChange = isUserInput;
 		currentState.ChangeTo(state);
 	}

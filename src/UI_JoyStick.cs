@@ -59,9 +59,7 @@ public class UI_JoyStick : MonoBehaviour {
 			{
 				boosterGage = Mathf.Clamp(boosterGage + boosterFillSpeed * Time.deltaTime, 0f, 1f);
 			}
-			// the tutorial's pad has no gauge sprite
-			if (sprite_BoosterGage != null)
-				sprite_BoosterGage.fillAmount = boosterGage;
+			sprite_BoosterGage.fillAmount = boosterGage;
 			yield return null;
 		}
 	}

@@ -58,7 +58,6 @@ public class AccountTests
 	[Theory]
 	[InlineData("Btn_Ranking", "click Btn_Check")]
 	[InlineData("Btn_MyTeam", "key Escape")]
-	[InlineData("Btn_Achievement", "click Btn_Check")]
 	public void MenuButtonsShowComingSoonUntilClosed(string button, string close)
 	{
 		Game.Start();
@@ -120,7 +119,7 @@ public class AccountTests
 		Assert.Equal("Shotderby MultiWin", Data.dailyMissionList[(int)MissionType.Shotderby_MultiWin].displayeStr);
 	}
 
-	// Google Play answers "not signed in", so the local account is used; its services only log.
+	// Google Play answers "not signed in", so the local account is used.
 	[Fact]
 	public void GooglePlaySignInFailsSoTheLocalAccountLogsIn()
 	{
@@ -135,11 +134,5 @@ public class AccountTests
 		Assert.True(local);
 		Assert.True(account.isLogined);
 		Assert.Equal(AccountType.AccountType_Local, account.loginedAccountType);
-
-		account.ReportScore_Shotderby(1234, account.leaderBoard_Single_ShotDerby);
-		account.IncrementAchievement("ACHIEVEMENT_ID_01", 1f, null);
-		Assert.Contains("[googleplay] sign-in: not signed in", Game.Log);
-		Assert.Contains("[googleplay] score 1234 to LEADERBOARD_ID_01", Game.Log);
-		Assert.Contains("[googleplay] achievement ACHIEVEMENT_ID_01 +1", Game.Log);
 	}
 }

@@ -163,7 +163,7 @@ public class NetTests
 		Peer bob = new Peer();
 		Game.Type("click Btn_MultiPlay");
 		Until(() => bob.got.Count == 1, bob);
-		bob.Send("1\tBob\t4");
+		bob.Send("0\tBob\t4");	// the match info: host Bob, court 4
 		Until(() => Text("Label_Host") == "Bob", bob);
 
 		bob.Dispose();

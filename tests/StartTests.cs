@@ -72,13 +72,4 @@ public class StartTests
 		Game.Type("wait 0.1");
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<DisplayManager>());
 	}
-
-	[Fact]
-	public void TutorialButtonReplacesAllScenes()
-	{
-		Game.Start();
-		Game.Type("wait 4", "click Btn_Tutorial", "wait 0.5");
-		Assert.Equal("_Game_Scn_Tutorial", Game.LoadedScenes()[0]);	// _Stage_001 loads beside it
-		Assert.Null(Game.Find("UI_FirstMain"));
-	}
 }

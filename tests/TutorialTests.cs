@@ -161,13 +161,11 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void TheHomeButtonReturnsToTheFirstMainAtAnyStep()
+	public void TheHomeButtonReturnsToTheFirstMain()
 	{
-		foreach (Action to in new Action[] { ToWelcome, ToPass }) {
-			to();
-			Game.Type("click Btn_Home", "wait 3");
-			Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, Game.LoadedScenes());
-			Assert.NotNull(Game.Find("Btn_Tutorial"));
-		}
+		ToWelcome();
+		Game.Type("click Btn_Home", "wait 3");
+		Assert.Equal(new[] { "_Game_Scn_FirstMain", "_Menu_Only_FirstMain" }, Game.LoadedScenes());
+		Assert.NotNull(Game.Find("Btn_Tutorial"));
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games service (no Google Play here): sign-in answers "not signed in"; each
-// leaderboard and achievement call writes one log line and reports success.
+// leaderboard and achievement call writes one log line.
 using System;
 using UnityEngine;
 
@@ -20,20 +20,17 @@ namespace GooglePlayGames
 		public void ReportScore (long score, string board, Action<bool> callback)
 		{
 			EngineHost.Emit("[googleplay] score " + score + " to " + board);
-			if (callback != null) callback(true);
 		}
 
 		// 100 unlocks the achievement.
 		public void ReportProgress (string achievementID, double progress, Action<bool> callback)
 		{
 			EngineHost.Emit("[googleplay] achievement " + achievementID + " progress " + progress);
-			if (callback != null) callback(true);
 		}
 
 		public void IncrementAchievement (string achievementID, int steps, Action<bool> callback)
 		{
 			EngineHost.Emit("[googleplay] achievement " + achievementID + " +" + steps);
-			if (callback != null) callback(true);
 		}
 
 		public void ShowAchievementsUI ()

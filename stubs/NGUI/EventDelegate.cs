@@ -13,22 +13,11 @@ public class EventDelegate
 	public class Parameter
 	{
 		public UnityEngine.Object obj;
-		internal Type expectedType = typeof(void);
 		object mValue;
 
-		// The set value, else obj (a GameObject gives its component of the expected type, a component its GameObject).
+		// The set value, else obj.
 		public object value {
-			get {
-				if (mValue != null) return mValue;
-				if (obj == null) return null;
-				if (expectedType != null && expectedType != typeof(void) && !expectedType.IsInstanceOfType(obj)) {
-					GameObject go = obj as GameObject;
-					if (go != null && typeof(Component).IsAssignableFrom(expectedType)) return go.GetComponent(expectedType);
-					Component comp = obj as Component;
-					if (comp != null && expectedType == typeof(GameObject)) return comp.gameObject;
-				}
-				return obj;
-			}
+			get { return mValue != null ? mValue : obj; }
 			set { mValue = value; }
 		}
 	}
@@ -52,7 +41,7 @@ public class EventDelegate
 		}
 		ParameterInfo[] infos = mMethod == null ? new ParameterInfo[0] : mMethod.GetParameters();
 		mParameters = new Parameter[infos.Length];
-		for (int i = 0; i < infos.Length; i++) mParameters[i] = new Parameter { expectedType = infos[i].ParameterType };
+		for (int i = 0; i < infos.Length; i++) mParameters[i] = new Parameter();
 	}
 
 	public MonoBehaviour target { get { return mCallback != null ? mCallback.Target as MonoBehaviour : mTarget; } }

@@ -18,7 +18,6 @@ namespace Jacovone
 	{
 		public Waypoint[] waypoints = new Waypoint[0];
 		public Transform target;
-		public bool autoStart;
 
 		bool mPlaying;
 		int mNext;
@@ -29,8 +28,6 @@ namespace Jacovone
 		}
 
 		Transform Moved { get { return target != null ? target : transform; } }
-
-		void Start () { if (autoStart) Play(); }
 
 		public void Play ()
 		{

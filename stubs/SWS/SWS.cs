@@ -30,15 +30,12 @@ namespace SWS
 	public class splineMove : MonoBehaviour
 	{
 		public PathManager pathContainer;
-		public bool onStart;
 		public bool moveToPath;
 		public float speed = 5f;
 		public List<UnityEvent> events = new List<UnityEvent>();
 
 		Vector3[] mPoints = new Vector3[0];
 		int mNext = -1;
-
-		void Start () { if (onStart) StartMove(); }
 
 		public void StartMove ()
 		{

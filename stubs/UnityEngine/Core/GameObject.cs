@@ -64,8 +64,7 @@ namespace UnityEngine
 		{
 			if (destroyed) return null;
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (need != null && GetComponent(need) is null) AddComponent(need);
+				if (GetComponent(req.m_Type0) is null) AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			MonoBehaviour b = c as MonoBehaviour;

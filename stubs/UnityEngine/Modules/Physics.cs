@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0 }
 
 	public class PhysicMaterial : Object
 	{
@@ -89,29 +89,15 @@ namespace UnityEngine
 		}
 	}
 
-	// Moved by Move only, as a Y capsule (radius 0.5, height 2); pushed out of solid colliders.
-	public class CharacterController : Collider
+	// Only what compiles ARPGPlayerMove, which no scene places: Move moves it by the motion.
+	public class CharacterController : Component
 	{
-		bool grounded;
-
-		public bool isGrounded { get { return grounded; } }
-
-		internal override Shape GetShape () { return Shape.Capsule(transform, Vector3.zero, 0.5f, 2f, 1); }
+		public bool isGrounded { get { return false; } }
 
 		public CollisionFlags Move (Vector3 motion)
 		{
-			Transform t = transform;
-			t.position = t.position + motion;
-			CollisionFlags flags = CollisionFlags.None;
-			foreach (Collider other in Object.FindObjectsOfType<Collider>()) {
-				if (other.go == go || other.isTrigger || !other.Live) continue;
-				Vector3 n; float depth;
-				if (!Physics.Contact(GetShape(), other.GetShape(), out n, out depth) || depth <= 0f) continue;
-				t.position = t.position + n * depth;
-				flags |= n.y > 0.7f ? CollisionFlags.Below : n.y < -0.7f ? CollisionFlags.Above : CollisionFlags.Sides;
-			}
-			grounded = (flags & CollisionFlags.Below) != 0;
-			return flags;
+			transform.position = transform.position + motion;
+			return CollisionFlags.None;
 		}
 	}
 
@@ -137,19 +123,6 @@ namespace UnityEngine
 		internal static Shape Point (Vector3 p, float r) { Shape s = new Shape(); s.a = p; s.b = p; s.r = r; return s; }
 
 		internal static Shape Box (Vector3 c, Quaternion q, Vector3 h) { Shape s = new Shape(); s.box = true; s.a = c; s.b = c; s.q = q; s.h = h; return s; }
-
-		internal static Shape Capsule (Transform t, Vector3 center, float radius, float height, int dir)
-		{
-			Vector3 sc = t.lossyScale;
-			float[] k = { Math.Abs(sc.x), Math.Abs(sc.y), Math.Abs(sc.z) };
-			float r = radius * Math.Max(k[(dir + 1) % 3], k[(dir + 2) % 3]);
-			float half = Math.Max(0f, height * 0.5f * k[dir] - r);
-			Vector3 axis = dir == 0 ? Vector3.right : dir == 1 ? Vector3.up : Vector3.forward;
-			Vector3 c = t.TransformPoint(center), d = t.rotation * axis * half;
-			Shape s = Point(c - d, r);
-			s.b = c + d;
-			return s;
-		}
 
 		internal Vector3 ClosestOnBox (Vector3 p)
 		{
