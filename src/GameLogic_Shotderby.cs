@@ -765,8 +765,8 @@ public class GameLogic_Shotderby : MonoBehaviour
 	
 	/// <summary>
 	/// Start handshake. If the peer's StartSync already arrived, this client replies and starts at
-	/// once. Otherwise it sends its own and polls each frame until the peer's arrives. The wait has
-	/// no timeout.
+	/// once. Otherwise it sends its own and polls each frame until the peer's arrives, then answers
+	/// it too, since the peer may have dropped the first one on its result. The wait has no timeout.
 	/// </summary>
 	IEnumerator Co_StartSync()
 	{
@@ -790,6 +790,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 		{
 			if (Account_Manager.instance.isReceivedStartSync == true)
 			{
+				SendPacket_SimpleAction(SimpleAction.SimpleAction_StartSync);
 				SyncStart();
 				yield break;
 			}

@@ -155,6 +155,27 @@ public class NetTests
 		Assert.Equal(1, bob.Count("to LEADERBOARD_ID_02"));
 	}
 
+	// After a drawn round Ann presses Rematch first, and her start signal reaches Bob while he is still on his
+	// result; Bob presses it seconds later: both rounds start.
+	[Fact]
+	public void ARematchPressedSecondsApartStartsBothRounds()
+	{
+		ShotDerbyScreen();
+		using Host bob = new Host("Bob", "3");
+		bob.Type("wait 4", "click Btn_Play", "wait 2", "click Btn_ShotDerby", "click Btn_MultiPlay");
+		Until(() => bob.Count("searching: waiting") == 1, bob);
+		Game.Type("click Btn_MultiPlay");
+		Until(() => Text("Label_Host") == "Bob", bob);
+		bob.Type("click Btn_Room_Start", "wait 70");
+		Game.Type("wait 70");
+		Until(() => Active("Root_MultiResult") && bob.Count("Sprite_Draw") > 0, bob);
+
+		Game.Type("click Btn_Rematch", "wait 1");
+		bob.Type("wait 3", "click Btn_Rematch");
+		Until(() => Text("Label_Timer") != "65" && bob.Count("Label_Timer : 64") > 0, bob);
+		Assert.False(Active("Root_Sync"));
+	}
+
 	// The other player leaves the waiting room: the popup pauses the game; its Yes goes back to the lobby.
 	[Fact]
 	public void ASideThatQuitsShowsTheOtherTheDisconnectedPopup()
