@@ -52,9 +52,9 @@ public class AIStateShoot : AIState
 		}
 		else if(action == UIEventEnum_Action.UIGameEvent_CbuttonRelese)
 		{
-			// A release within 0.05 s of the press, during the plain Shoot animation, counts as a
-			// tap and turns the shot into a fake.
-			if(Time.realtimeSinceStartup - buttonDownTime <= 0.05f &&
+			// A release within 0.05 s of the press, during the plain Shoot animation and before the
+			// ball has left the hand, counts as a tap and turns the shot into a fake.
+			if(!releseShoot && Time.realtimeSinceStartup - buttonDownTime <= 0.05f &&
 				player.animationControl.IsCurState(StateDictionary.PlayerAnimationState.Shoot))
 			{
 				GotoShootFake();

@@ -244,7 +244,7 @@ public class MatchTests
 		GiveBall(InPlay.south.guard, new Vector3(0f, 0f, 8f));
 		Game.Type("key D 0.5");
 		Assert.Equal("Good", Text("ShootTiming"));
-		Game.Type("wait 2");
+		Game.Type("wait 0.1", "key D", "wait 2");	// a tap after the ball has left the hand is no fake
 		Assert.Equal(2, InPlay.northGoal.score);
 		Assert.Equal("2 Points", Text("Text_ShootSuccess_South"));
 
