@@ -254,8 +254,8 @@ public class AIStateChaseTheBall : AIState
     /// <summary>
     /// Solves |dp + dv*t| = 1 for the time t at which the ball comes within 1 metre of a point 1.2
     /// metres above the player's feet, with both bodies moving at constant velocity. The smallest t
-    /// that is not negative is preferred; -1 means no contact. A dv of zero gives a = 0 and the
-    /// division produces a non-finite result.
+    /// that is not negative is preferred; -1 means no contact, as for a ball moving with the player
+    /// (a dv of zero).
     /// </summary>
     public float GetReachingTheBallTime()
     {
@@ -266,10 +266,12 @@ public class AIStateChaseTheBall : AIState
         a = dv.sqrMagnitude;
         b = Vector3.Dot(dp, dv);
         c = dp.sqrMagnitude;
-        // This is the quarter-discriminant of a*t^2 + 2b*t + (c - 1) = 0 with the constant term
-        // taken as c rather than c - 1, so d is negative whenever the ball is more than 1 metre
-        // away and only the closest-approach branch below can return a time.
-        d = b * b - a * c;
+        if (a == 0f)
+        {
+            return -1;
+        }
+        // The quarter-discriminant of a*t^2 + 2b*t + (c - 1) = 0.
+        d = b * b - a * (c - 1);
         if (d >= 0)
         {
             float t1 = (-b + Mathf.Sqrt(d)) / a;
@@ -326,11 +328,11 @@ public class AIStateChaseTheBall : AIState
         player.animationControl.leftHandWeight = 1f;
         player.animationControl.rightHandWeight = 1f;
         
-        // The predicted height ignores gravity over t. Above 2 metres gives an air catch, below
-        // 0.55 metres a lift from the floor, and anything between a direct receive. Floor and
-        // direct grabs also need the ball to have no action player yet, which stops two players
-        // claiming it.
-        float absBallPosY = Mathf.Abs(player.ball.transform.position.y + player.ball.GetComponent<Rigidbody>().velocity.y * t);
+        // The predicted height ignores gravity over t; with no contact time (-1) it is the height
+        // now. Above 2 metres gives an air catch, below 0.55 metres a lift from the floor, and
+        // anything between a direct receive. Floor and direct grabs also need the ball to have no
+        // action player yet, which stops two players claiming it.
+        float absBallPosY = Mathf.Abs(player.ball.transform.position.y + player.ball.GetComponent<Rigidbody>().velocity.y * Mathf.Max(t, 0f));
         
         if (absBallPosY > 2.0f)
         {

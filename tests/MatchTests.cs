@@ -192,6 +192,24 @@ public class MatchTests
 		Assert.NotEqual("15", Text("OffenseTime_North"));
 	}
 
+	// A chaser's reach time is when the ball first comes within 1 m of his hands (1.2 m up); a ball moving with him never does.
+	[Fact]
+	public void TheReachTimeIsWhenTheBallFirstComesWithinAMetreOfTheHands()
+	{
+		StartMatch();
+		_PlayerInfo p = InPlay.north.guard;
+		AIStateChaseTheBall chase = (AIStateChaseTheBall)p.aiSystem.aistateDic[StateDictionary.AIState.AISTATE_CHASETHEBALL];
+		Rigidbody body = InPlay.ball.GetComponent<Rigidbody>();
+		p.transform.position = Vector3.zero;
+		p.velocity = Vector3.zero;
+		InPlay.ball.transform.position = new Vector3(0f, 1.2f, 5f);
+		body.velocity = new Vector3(0f, 0f, -10f);
+		Assert.Equal(0.4f, chase.GetReachingTheBallTime(), 3);
+		InPlay.ball.transform.position = new Vector3(0f, 0.12f, 0.6f);
+		p.velocity = body.velocity = new Vector3(0f, 0f, 1f);
+		Assert.Equal(-1f, chase.GetReachingTheBallTime());
+	}
+
 	[Fact]
 	public void TheAiStealsFromADribblerAndBlocksAShot()
 	{
