@@ -40,8 +40,8 @@ public class AIStateManMarking : AIState {
 	{
 		if ( player.curUserInput == true ) {
 			targetPlayer = Get_DefenceTargetPlayer();
-			// Within 3 units the marking pose plays, farther away the idle pose.
-			if( Vector3.Distance( targetPlayer.transform.position, player.transform.position ) < 3f ) {
+			// Within 3 units of a target the marking pose plays, farther away or with none the idle pose.
+			if( targetPlayer && Vector3.Distance( targetPlayer.transform.position, player.transform.position ) < 3f ) {
 				player.animationControl.CrossFade_StateName( StateDictionary.PlayerAnimationState.Marking, 0.2f, true );
 			} else {
 				player.animationControl.CrossFade_StateName( StateDictionary.PlayerAnimationState.Idle, 0.2f, true );
@@ -77,20 +77,20 @@ public class AIStateManMarking : AIState {
 				{
 					
 					// Deep help spot: the average of our goal, every active enemy, and the target
-					// a second time. The divisor counts all enemies, including inactive ones, so
-					// with 5 enemies and 1 inactive the sum of 6 points is divided by 7 and the
-					// spot is pulled toward the origin.
+					// a second time.
 					if( targetPlayer.locationDegree <= 1.1f ) {
 						target = player.team.ourGoal.position;
 						target.y = 0f;
+						int activeEnemyCount = 0;
 						for( int i = 0; i < enemyPlayerCount; i++ ) {
 							if( !player.team.enemyTeam.player[i].gameObject.activeInHierarchy ) continue;
 							_PlayerInfo teamMate = player.team.enemyTeam.player[i];
 							target = target + teamMate.transform.position;
+							activeEnemyCount++;
 						}
 						
 						target = target + targetPlayer.transform.position;
-						target = target/(enemyPlayerCount+2);
+						target = target/(activeEnemyCount+2);
 					} else {
 						target = targetPlayer.transform.position;
 						// Stand 1.4 units from the target toward x = 0, the inner side of the
@@ -217,12 +217,10 @@ public class AIStateManMarking : AIState {
 				}
 			}
 			
-			// Below speed 1 and within 3 units, turn to face the target in the marking pose.
+			// Below speed 1 and within 3 units of a target, turn to face it in the marking pose.
 			// Otherwise play the run animation.
 			if( player.speed < 1f ) {
-				if( Vector3.Distance( targetPlayer.transform.position, player.transform.position ) < 3f ) {
-					// targetPlayer is used here even when it was null above, so this line needs a
-					// non-null target.
+				if( targetPlayer && Vector3.Distance( targetPlayer.transform.position, player.transform.position ) < 3f ) {
 					player.transform.forward = targetPlayer.transform.position - player.transform.position;
 					player.animationControl.CrossFade_StateName( StateDictionary.PlayerAnimationState.Marking, 0.2f, true );
 				} else {
