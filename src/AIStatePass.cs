@@ -410,8 +410,7 @@ public class AIStatePass : AIState {
 	/// <returns>수정된 패스될 예정위치</returns>
 	private Vector3 TrimDestination(Vector3 destination)
 	{
-		// A clamped coordinate also sets height to 0. On the upper z side the test starts 2 units
-		// inside leftTop, but the clamp goes to the edge itself.
+		// A clamped coordinate also sets height to 0.
 		if( destination.x < player.zoneSystem.leftTop.position.x ) {
 			destination.x = player.zoneSystem.leftTop.position.x;
 			destination.y = 0;
@@ -423,7 +422,7 @@ public class AIStatePass : AIState {
 		if( destination.z < player.zoneSystem.rightBottom.position.z ) {
 			destination.z = player.zoneSystem.rightBottom.position.z;
 			destination.y = 0;
-		} else if( player.zoneSystem.leftTop.position.z-2f < destination.z ) {
+		} else if( player.zoneSystem.leftTop.position.z < destination.z ) {
 			destination.z = player.zoneSystem.leftTop.position.z;
 			destination.y = 0;
 		}

@@ -223,7 +223,8 @@ public class PlayerAnimationControl : MonoBehaviour {
 
         bipedIK.solvers.leftHand.IKPosition = leftHandIKPosition;
 
-        // dotBallRight is already capped at 0.1, so it now lies in [-0.1, 0.1].
+        // The right hand starts again from the uncapped value, so it can reach to its own side.
+        dotBallRight = Vector3.Dot(player.transform.right, deltaBall);
         if (dotBallRight < -0.1f)
         {
             dotBallRight = -0.1f;

@@ -230,12 +230,13 @@ public class PlayerMovingControl : MonoBehaviour
 				}
 				
 				// Velocity comes from the actual displacement, so warps count too. For example,
-				// 0.1 units over 0.05 s gives 2.0 per second.
+				// 0.1 units over 0.05 s gives 2.0 per second. The first pass, in Start's frame, has
+				// no elapsed time and counts as standing still.
 				Vector3 deltaPosition = this.transform.position - previousPosition;				
 				previousPosition = this.transform.position;
 				
 				//속도, 각 처리
-				player.velocity = deltaPosition/deltaTime;
+				player.velocity = deltaTime > 0f ? deltaPosition/deltaTime : Vector3.zero;
 				player.speed = player.velocity.magnitude;	
 				// +1 means moving toward the player's right, -1 toward the left, and 0 straight
 				// ahead or back. A zero velocity normalizes to zero, so the result is 0.

@@ -266,7 +266,7 @@ public class ShootScope : MonoBehaviour {
 		releseTime			= Mathf.Clamp(releseTime, 0, 2);
 		
 		// 득실 점수에 따른 성공 시간
-		int uncertaintyPoint = Mathf.Clamp((int)(releseTime / 0.25f) - 1, 0, useTable.sucessAddTime.Length);
+		int uncertaintyPoint = Mathf.Clamp((int)(releseTime / 0.25f) - 1, 0, useTable.sucessAddTime.Length - 1);
 
 		// 득실 점수에 따른 오차 범위
 		float uncertaintyScope	= Random.Range(useTable.uncertaintyScope_Min[scopeIndex - 1], 

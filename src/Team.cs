@@ -394,11 +394,13 @@ public class Team : MonoBehaviour
             if (actionState == TeamActionState.DEFENSE || actionState == TeamActionState.RACE)
             {
                 float distance = Vector3.Distance(inPlay.ball.transform.position, player[i].transform.position);
-                // A player that beats the closest only moves into the closest slot; the old
-                // closest is not pushed down to second. closestToTheBall and closestToTheBall2
-                // keep values from earlier frames when no active player updates them.
+                // A player that beats the closest pushes the old closest down to second.
+                // closestToTheBall and closestToTheBall2 keep values from earlier frames when no
+                // active player updates them.
                 if(distance < closestDistanceFromBall)
                 {
+                    secondClosestDistanceFromBall = closestDistanceFromBall;
+                    closestToTheBall2 = closestToTheBall;
                     closestDistanceFromBall = distance;
                     closestToTheBall = player[i];
                 }
