@@ -35,10 +35,6 @@ public class ARPGPlayerMove : MonoBehaviour
 	
 	void Start () 
 	{
-		// After inversion the ray hits every layer not set in the mask. With the default that is
-		// all but layer 7.
-		layerMask = ~layerMask;	//invert, I don't want to collide with char, when I clicked on him
-		
 		myCamera = Camera.main;
 		
 		if (myCamera == null) 

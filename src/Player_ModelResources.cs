@@ -128,8 +128,8 @@ public class Player_ModelResources : MonoBehaviour {
             if (south.forward != null) south.forward.Set_PlayerModel(PlayerModelType.PlayerModel_BlueForward);
             if (south.center != null) south.center.Set_PlayerModel(PlayerModelType.PlayerModel_BlueCenter);
 
-            teamName_Me = "BLUE";
-            teamName_Enemy = "RED";
+            teamName_Me = "RED";
+            teamName_Enemy = "BLUE";
 
             // On the north side both refs are moved to SOUTH_TEAM, so after this call the caller's
             // user team and goal are always SOUTH_TEAM.
