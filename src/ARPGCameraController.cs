@@ -253,9 +253,14 @@ public class ARPGCameraController : MonoBehaviour
 	
 	public void Start_ResultMove(bool win, bool draw, int basicRewardCoin)
 	{
-		// This also ends a running dunk replay, so its closing steps (timeScale reset,
-		// enableThrow, Set_Trans) do not run.
+		// This also ends a running dunk replay before its closing steps, so game time and
+		// throwing are given back here; the result move takes the camera from where it is.
 		StopAllCoroutines();
+		if (ingDunkMove) {
+			Time.timeScale = 1f;
+			ingDunkMove = false;
+			inPlay.enableThrow = true;
+		}
 		StartCoroutine(Co_ResultMove(0.5f, win, draw, basicRewardCoin));
 	}
 	

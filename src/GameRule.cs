@@ -53,15 +53,10 @@ public class GameRule : MonoBehaviour
 	
 	public void Quater_End()
 	{
-		// No jump ball has been won yet, so there is no team to alternate from.
-		if(prevOffenseTeamID == StateDictionary.TeamID.NONE)
-		{
-			return;
-		}
-
 		StateDictionary.TeamID curOffenseTeamID = StateDictionary.TeamID.NONE;
 		// Quarters alternate possession: the stored team is flipped here and Quater_Start later
-		// passes the flipped value on.
+		// passes the flipped value on. With no jump ball won yet there is no team to alternate
+		// from and the stored team stays NONE; the quarter still ends for both teams.
 		if(prevOffenseTeamID == StateDictionary.TeamID.NORTH_TEAM)		curOffenseTeamID = StateDictionary.TeamID.SOUTH_TEAM;
 		else if(prevOffenseTeamID == StateDictionary.TeamID.SOUTH_TEAM)	curOffenseTeamID = StateDictionary.TeamID.NORTH_TEAM;
 		prevOffenseTeamID = curOffenseTeamID;
