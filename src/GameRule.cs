@@ -10,9 +10,10 @@ public class GameRule : MonoBehaviour
 	IEnumerator offenseSecond_CoCheck;
 	
 	/// <summary>
-	/// Called with the team that scored; the other team gets the throw-in, so its active players
-	/// are flagged as starting in the backcourt and the game timer stops. Any other ID, including
-	/// NONE, returns after changing nothing.
+	/// Called with the team that takes the throw-in: the one whose hoop was scored on, or the one
+	/// that gets the ball on a violation. The other team's active players are flagged to drop back
+	/// to the backcourt and the game timer stops. Any other ID, including NONE, returns after
+	/// changing nothing.
 	/// </summary>
 	public void Change_OffenseDeffense(StateDictionary.TeamID goalTeamID)
 	{	

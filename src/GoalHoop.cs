@@ -58,8 +58,8 @@ public class GoalHoop : MonoBehaviour
 					ball.Proccess_ShootSuccess();
 					
 					inPlay.Update_Score (team, score);
-					// This hoop's team is the one that scored, so the opponent gets the throw-in
-					// and the attack clock is cleared.
+					// This hoop's team is the one that defends it, so it takes the throw-in and
+					// the attack clock is cleared.
 					inPlay.gameRule.Change_OffenseDeffense(team);
 
 					inPlay.gameRule.GameRule_OffenseSecondClear();
