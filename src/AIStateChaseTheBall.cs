@@ -332,7 +332,7 @@ public class AIStateChaseTheBall : AIState
         // now. Above 2 metres gives an air catch, below 0.55 metres a lift from the floor, and
         // anything between a direct receive. Floor and direct grabs also need the ball to have no
         // action player yet, which stops two players claiming it.
-        float absBallPosY = Mathf.Abs(player.ball.transform.position.y + player.ball.GetComponent<Rigidbody>().velocity.y * Mathf.Max(t, 0f));
+        float absBallPosY = Mathf.Abs(player.ball.transform.position.y + player.ball.GetComponent<Rigidbody>().velocity.y * (t > 0f ? t : 0f));
         
         if (absBallPosY > 2.0f)
         {

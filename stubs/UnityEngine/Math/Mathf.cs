@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float Sin (float f) { return (float)Math.Sin(f); }
 		public static float Cos (float f) { return (float)Math.Cos(f); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt(f); }
-		public static float Max (float a, float b) { return a > b ? a : b; }
 
 		// Unity's order of tests: below min gives min, else above max gives max.
 		public static float Clamp (float value, float min, float max)
