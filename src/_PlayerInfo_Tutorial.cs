@@ -137,7 +137,7 @@ public class _PlayerInfo_Tutorial : MonoBehaviour {
             previousTime = Time.time;
 
             UpdateBallPosition();
-            if (ball.state == StateDictionary.BallState.FREE || ball.state == StateDictionary.BallState.SHOOTING_BALL)
+            if (ball != null && (ball.state == StateDictionary.BallState.FREE || ball.state == StateDictionary.BallState.SHOOTING_BALL))
             {
                 // ballWatchingTime builds up only while the ball is free or a shot and lies within
                 // 90 degrees of forward; anything else resets it to 0.
