@@ -146,9 +146,11 @@ public class Tutorial_AIStateChaseTheBall : Tutorial_AIState
 		Vector3 relativePos = player.ball.transform.position - (player.transform.position + Vector3.up * 1.2f);
 		Vector3 relativeVel = ballVel - player.velocity; //ballVel - playerVel 인데 이게 최종 벨로시티(공기저항같은 변수 무시)
 		
-		// a is zero when both bodies move with identical velocity, which makes every division
-		// below by a yield infinity or NaN.
+		// a is zero when both bodies move with identical velocity: the gap never changes, so no
+		// contact is predicted (-1) rather than dividing by a below.
 		float a = relativeVel.sqrMagnitude;
+		if (a == 0f)
+			return -1;
 		float b = Vector3.Dot(relativePos, relativeVel);
 		float c = relativePos.sqrMagnitude;
 		
