@@ -193,9 +193,9 @@ public class Tutorial_AIStateChaseTheBall : Tutorial_AIState
 		player.animationControl_Tutorial.rightHandWeight = 1f;
 		
 		// Predicted ball height at time t assuming constant vertical velocity, e.g. y 3 with vy -4
-		// and t 0.25 gives 2.
+		// and t 0.25 gives 2; with t = -1 (no contact predicted, ball within 1 unit) the present height.
 		float ballYPos = Mathf.Abs(player.ball.transform.position.y 
-								   + player.ball.GetComponent<Rigidbody>().velocity.y * t);
+								   + player.ball.GetComponent<Rigidbody>().velocity.y * (t > 0f ? t : 0f));
 	
 		// Above 2 units is an air catch with no owner claimed; below 0.55 is a pick-up; in between
 		// is a direct receive.
