@@ -127,6 +127,7 @@ public class _PlayerInfo_Tutorial : MonoBehaviour {
             // Polls every frame until the tutorial starts, and only then samples every loopPeriod.
             if (!is_Tutorial_Started)
             {
+                previousTime = Time.time;
                 yield return null;
                 continue;
             }
