@@ -208,7 +208,7 @@ public class PlayerMovingControl_Tutorial : MonoBehaviour
 			previousPosition = this.transform.position;
 			
 			//속도, 각 처리
-			player.velocity = deltaPosition/deltaTime;
+			player.velocity = deltaTime > 0f ? deltaPosition/deltaTime : Vector3.zero;
 			player.speed = player.velocity.magnitude;	
 			player.angle = Vector3.Dot(this.transform.right, player.velocity.normalized);
 			
