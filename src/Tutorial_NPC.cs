@@ -22,7 +22,7 @@ public class Tutorial_NPC : MonoBehaviour {
     private BasketBall_Tutorial ball;
     Quaternion passLookDir;
 
-    public void onEnable()
+    public void OnEnable()
     {
         Is_NPC_Receive_Ball = false;
     }
