@@ -146,9 +146,11 @@ public class Tutorial_AIStateChaseTheBall : Tutorial_AIState
 		Vector3 relativePos = player.ball.transform.position - (player.transform.position + Vector3.up * 1.2f);
 		Vector3 relativeVel = ballVel - player.velocity; //ballVel - playerVel 인데 이게 최종 벨로시티(공기저항같은 변수 무시)
 		
-		// a is zero when both bodies move with identical velocity, which makes every division
-		// below by a yield infinity or NaN.
+		// a is zero when both bodies move with identical velocity: the gap never changes, so no
+		// contact is predicted (-1) rather than dividing by a below.
 		float a = relativeVel.sqrMagnitude;
+		if (a == 0f)
+			return -1;
 		float b = Vector3.Dot(relativePos, relativeVel);
 		float c = relativePos.sqrMagnitude;
 		
@@ -191,9 +193,9 @@ public class Tutorial_AIStateChaseTheBall : Tutorial_AIState
 		player.animationControl_Tutorial.rightHandWeight = 1f;
 		
 		// Predicted ball height at time t assuming constant vertical velocity, e.g. y 3 with vy -4
-		// and t 0.25 gives 2.
+		// and t 0.25 gives 2; with t = -1 (no contact predicted, ball within 1 unit) the present height.
 		float ballYPos = Mathf.Abs(player.ball.transform.position.y 
-								   + player.ball.GetComponent<Rigidbody>().velocity.y * t);
+								   + player.ball.GetComponent<Rigidbody>().velocity.y * (t > 0f ? t : 0f));
 	
 		// Above 2 units is an air catch with no owner claimed; below 0.55 is a pick-up; in between
 		// is a direct receive.
