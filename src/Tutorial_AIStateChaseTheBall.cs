@@ -154,8 +154,8 @@ public class Tutorial_AIStateChaseTheBall : Tutorial_AIState
 		float b = Vector3.Dot(relativePos, relativeVel);
 		float c = relativePos.sqrMagnitude;
 		
-		// 판별식
-		float d = b*b - a*c;
+		// 판별식 of a*t^2 + 2b*t + (c - 1) = 0: the ball 1 unit from the hands
+		float d = b*b - a*(c - 1);
 		
 		// 판별식이 0 이상이면 해가 존재
 		if (d >= 0) {
