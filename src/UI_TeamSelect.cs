@@ -517,7 +517,7 @@ public class UI_TeamSelect : MonoBehaviour {
 		// one starts.
 		StopAllCoroutines();
 		// For first-time players a cursor cycles through the buttons as a hint. Otherwise the last
-		// saved country is selected again automatically.
+		// saved country, or with none saved the one picked since, is selected again automatically.
 		if(Account_Manager.instance.gameData.Latest_Selected_Idx == -1 && selected_country_1P == -1)
 		{
 			StartCoroutine("Co_DelayFor_FirstSelection");
@@ -527,8 +527,9 @@ public class UI_TeamSelect : MonoBehaviour {
 			if(Sprite_Yello_Highlight != null) 	Sprite_Yello_Highlight.gameObject.SetActive(false);
 			if(Obj_Click_Finger != null) 		Obj_Click_Finger.SetActive(false);
 
-			ButtonDelegate_SelectA_Country_Base((StateDictionary.Player_Country) (Account_Manager.instance.gameData.Latest_Selected_Idx + 1));
-			Selected_Team_P1(Account_Manager.instance.gameData.Latest_Selected_Idx);
+			int _idx = Account_Manager.instance.gameData.Latest_Selected_Idx != -1 ? Account_Manager.instance.gameData.Latest_Selected_Idx : selected_country_1P;
+			ButtonDelegate_SelectA_Country_Base((StateDictionary.Player_Country) (_idx + 1));
+			Selected_Team_P1(_idx);
 		}
 	}
 

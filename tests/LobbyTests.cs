@@ -235,6 +235,16 @@ public class LobbyTests
 		Assert.Equal(1, China.Numbers_Clear_ThisCountry);
 	}
 
+	// A country picked on a new save, then the tutorial and its Back: the pick stays and Start shows.
+	[Fact]
+	public void TheTeamSelectKeepsAnUnsavedPickOverTheTutorial()
+	{
+		ToLobby(NewFolder());
+		Game.Type("click Btn_Single", "wait 0.5", "click Btn_China", "wait 4", "click Btn_Tutorial", "click Btn_TutorialBack", "wait 2");
+		Assert.Equal("CHINA", Text("Label_P1_Country"));
+		Assert.True(Active("Btn_Start"));
+	}
+
 	// Restart is free before the tip-off and costs 100 coins after it; Exit asks, saves and quits.
 	[Fact]
 	public void PauseRestartIsPaidOncePlayHasBegunAndExitQuits()
