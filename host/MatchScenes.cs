@@ -370,6 +370,10 @@ public static partial class Scenes
 		Button("Btn_ResultRestart", single, inPlay, "Restart_New_Button");
 		Button("Btn_ResultMyTeam", single, ui, "ButtonDelegate_MyTeam");
 		Button("Btn_ResultExit", single, ui, "ButtonDelegate_Exit");
+		ui.label_BasicReward = Label("Reward_Basic", result);
+		ui.label_WinReward = Label("Reward_Win", result);
+		ui.label_SkillReward = Label("Reward_Skill", result);
+		ui.label_TotalReward = Label("Reward_Total", result);
 		ui.root_Morecoin = Obj("Morecoin", result, false);
 		ui.root_CareerResult = Obj("CareerResult", result, false);
 	}

@@ -382,7 +382,7 @@ public class UI_InGame : MonoBehaviour
 
         int winRewawrdCoin = 0;
         int skillRewardCoin = specialShootCount * 200;
-        int totalRewardCoin = 0;
+        int totalRewardCoin = basicRewardCoin + winRewawrdCoin + skillRewardCoin;
 
         if (win)
         {
@@ -396,7 +396,12 @@ public class UI_InGame : MonoBehaviour
             Sound_Manager.PlaySound_InGameBGMLose();
         }
 
-        Account_Manager.instance.gameData.coin += totalRewardCoin;
+        label_BasicReward.text = basicRewardCoin.ToString();
+        label_WinReward.text = winRewawrdCoin.ToString();
+        label_SkillReward.text = skillRewardCoin.ToString();
+        label_TotalReward.text = totalRewardCoin.ToString();
+
+        Account_Manager.instance.IncrementCoin(totalRewardCoin);
     }
 
     private void showAdMobInterstitial()

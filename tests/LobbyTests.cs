@@ -219,6 +219,8 @@ public class LobbyTests
 		Assert.Equal(50, Data.Insert_Coin);
 		Assert.False(China.IsNeedCoin_ToContinue);
 		Assert.Contains(Game.Log, l => l.StartsWith("[ads] interstitial shown"));
+		Assert.Equal("50", Text("Reward_Basic"));
+		Assert.Equal(Data.coin.ToString(), Text("Reward_Total"));
 		Assert.True(Active("Popup_Stage_Clear"));
 		Game.Type("click Btn_StageClear_OK");
 		Assert.Equal(550, Data.Insert_Coin);
