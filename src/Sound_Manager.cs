@@ -176,7 +176,8 @@ public class Sound_Manager : MonoBehaviour
 	// Fever time
 	public static void PlaySound_InGameBGMFever( )
 	{
-		if (instance == null)
+		// With music off nothing plays, as in _PlaySound_BGM.
+		if (instance == null || false == Account_Manager.instance.gameData.Is_Music_ON)
 		{
 			return ;
 		}

@@ -89,11 +89,13 @@ public class DerbyTests
 		Assert.Equal(PlayerState_ShotDerby.ShotDerby_Move, Me.currentState.stateType);
 	}
 
-	// Point item x1.2, time item 100 s; at 5000 points of makes, 10 s of fever: higher points, no moving on.
+	// Point item x1.2, time item 100 s; at 5000 points of makes, 10 s of fever: higher points, no moving on;
+	// with the music off in the settings, no fever music.
 	[Fact]
 	public void ItemsAndFeverChangeThePoints()
 	{
 		StartRound(null, "Btn_ItemPoint", "Btn_ItemTime");
+		Account_Manager.instance.gameData.Is_Music_ON = false;
 		Assert.Equal("99", Text("Label_Timer"));
 		Shoot(0.55f);
 		Assert.Equal("1380", Text("Label_Score"));
@@ -114,6 +116,7 @@ public class DerbyTests
 		Assert.Equal(PlayerState_ShotDerby.ShotDerby_Dribble, Me.currentState.stateType);
 		Assert.Contains("[googleplay] achievement ACHIEVEMENT_ID_19 +1", Game.Log);
 		Assert.Equal(1, Mission(MissionType.Shotderby_SingleFeverTime));
+		Assert.DoesNotContain("[audio] play bgm_Fever on Source_BGM2", Game.Log);
 	}
 
 	// At 0 s: the result, 40 % of the score in coins, the best score kept and reported; Restart plays again.
