@@ -690,14 +690,11 @@ public class GameLogic_Shotderby : MonoBehaviour
 		
 		int winOrder = 1;
 		int changedPoint = 0;
-		// The daily win mission is incremented here even though winOrder is 1.
 		if (Account_Manager.instance.isReceivedStartSync == true)
 		{
 			//lose
 			winOrder = 1;
 			changedPoint = 0;
-
-			Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiWin);
 		}
 		else
 		{
