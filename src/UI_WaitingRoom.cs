@@ -140,6 +140,8 @@ public class UI_WaitingRoom : MonoBehaviour
 
 	public void ButtonDelegate_Start()
 	{
+		// Hidden at the first tap, so a second one cannot start the round twice.
+		button_Start.SetActive(false);
 		NetworkProtocol_StartButton startButton	= new NetworkProtocol_StartButton();
 		startButton.send();
 
