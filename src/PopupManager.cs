@@ -448,12 +448,13 @@ public class PopupManager : MonoBehaviour {
 
     /// <summary>
     /// When the app is paused during live play with no result screen showing, it opens the in-game
-    /// pause. This reads UI_InGame_Root_Obj without a null check.
+    /// pause. Outside a match UI_InGame_Root_Obj is null, as the back key handler also checks.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
         // 인게임 상황일 때
-        if (_SceneControl.UI_InGame_Root_Obj.activeInHierarchy == true
+        if (_SceneControl.UI_InGame_Root_Obj != null &&
+            _SceneControl.UI_InGame_Root_Obj.activeInHierarchy == true
             && _popup_Pause_InGame.activeInHierarchy == false)
         {
             if (InPlayManager.Instnace != null && InPlayManager.Instnace.playState == StateDictionary.PlayState.PLAY
