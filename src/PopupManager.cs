@@ -158,8 +158,8 @@ public class PopupManager : MonoBehaviour {
         }
         else
         {
-            // Is_From_Pause is not reset on this path, so a true value left from an earlier pause
-            // retry still sends the player back to the pause version on cancel.
+            // Is_From_Pause is false here: the continue popup's OnDisable cleared it when it last
+            // closed, so its cancel reopens this retry popup.
             _popup_Retry_Stage.SetActive(false);
             _popup_Reward_Ad_For_Continue.SetActive(true);
         }
