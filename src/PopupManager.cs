@@ -158,8 +158,8 @@ public class PopupManager : MonoBehaviour {
         }
         else
         {
-            // Is_From_Pause is not reset on this path, so a true value left from an earlier pause
-            // retry still sends the player back to the pause version on cancel.
+            // Is_From_Pause is false here: the continue popup's OnDisable cleared it when it last
+            // closed, so its cancel reopens this retry popup.
             _popup_Retry_Stage.SetActive(false);
             _popup_Reward_Ad_For_Continue.SetActive(true);
         }
@@ -448,12 +448,13 @@ public class PopupManager : MonoBehaviour {
 
     /// <summary>
     /// When the app is paused during live play with no result screen showing, it opens the in-game
-    /// pause. This reads UI_InGame_Root_Obj without a null check.
+    /// pause. Outside a match UI_InGame_Root_Obj is null, as the back key handler also checks.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
         // 인게임 상황일 때
-        if (_SceneControl.UI_InGame_Root_Obj.activeInHierarchy == true
+        if (_SceneControl.UI_InGame_Root_Obj != null &&
+            _SceneControl.UI_InGame_Root_Obj.activeInHierarchy == true
             && _popup_Pause_InGame.activeInHierarchy == false)
         {
             if (InPlayManager.Instnace != null && InPlayManager.Instnace.playState == StateDictionary.PlayState.PLAY

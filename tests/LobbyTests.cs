@@ -219,6 +219,8 @@ public class LobbyTests
 		Assert.Equal(50, Data.Insert_Coin);
 		Assert.False(China.IsNeedCoin_ToContinue);
 		Assert.Contains(Game.Log, l => l.StartsWith("[ads] interstitial shown"));
+		Assert.Equal("50", Text("Reward_Basic"));
+		Assert.Equal(Data.coin.ToString(), Text("Reward_Total"));
 		Assert.True(Active("Popup_Stage_Clear"));
 		Game.Type("click Btn_StageClear_OK");
 		Assert.Equal(550, Data.Insert_Coin);
@@ -233,6 +235,16 @@ public class LobbyTests
 		Start(folder);
 		Assert.Equal(550, Data.Insert_Coin);
 		Assert.Equal(1, China.Numbers_Clear_ThisCountry);
+	}
+
+	// A country picked on a new save, then the tutorial and its Back: the pick stays and Start shows.
+	[Fact]
+	public void TheTeamSelectKeepsAnUnsavedPickOverTheTutorial()
+	{
+		ToLobby(NewFolder());
+		Game.Type("click Btn_Single", "wait 0.5", "click Btn_China", "wait 4", "click Btn_Tutorial", "click Btn_TutorialBack", "wait 2");
+		Assert.Equal("CHINA", Text("Label_P1_Country"));
+		Assert.True(Active("Btn_Start"));
 	}
 
 	// Restart is free before the tip-off and costs 100 coins after it; Exit asks, saves and quits.
