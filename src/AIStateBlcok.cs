@@ -217,7 +217,7 @@ public class AIStateBlcok : AIState
 
 					if (player.team.isUserTeam) {
 						// 이벤트 남/섹 : 블락 미션
-						if (InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE) {
+						if (InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE) {
 							Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Block);
 						}
 						else {

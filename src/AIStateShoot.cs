@@ -581,7 +581,7 @@ public class AIStateShoot : AIState
 
 			if(player.team.isUserTeam)
 			{
-				if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+				if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 				{
 					Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Fadeaway);
 				}
@@ -603,7 +603,7 @@ public class AIStateShoot : AIState
 
 			if(player.team.isUserTeam)
 			{
-				if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+				if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 				{
 					Account_Manager.instance.IncreamentDailyMission(MissionType.Single_DoubleClutch);
 				}
@@ -639,7 +639,7 @@ public class AIStateShoot : AIState
 
 				if(player.team.isUserTeam)
 				{
-					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
 						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Hookshoot);
 					}
@@ -679,7 +679,7 @@ public class AIStateShoot : AIState
 
 				if(player.team.isUserTeam)
 				{
-					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
 						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
 					}
@@ -724,7 +724,7 @@ public class AIStateShoot : AIState
 
 				if(player.team.isUserTeam)
 				{
-					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
 						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
 					}
@@ -752,7 +752,7 @@ public class AIStateShoot : AIState
 
 				if(player.team.isUserTeam)
 				{
-					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
 						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
 					}

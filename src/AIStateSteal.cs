@@ -253,7 +253,7 @@ public class AIStateSteal : AIState
 		// 스틸 성공 멘트
 		if(player.team.isUserTeam)
 		{
-			if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+			if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 			{
 				Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Steal);
 			}

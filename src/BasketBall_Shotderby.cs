@@ -215,7 +215,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 		{
 			Sound_Manager.PlaySound_Effect(SoundClipType.SoundClipType_ShottingBounce);
 
-			InPlayManager.Instnace.southGoal.ShotderbyCollisionRing();
+			InPlayManager.Instance.southGoal.ShotderbyCollisionRing();
 
 			// Rim hits off the main goal make a clean shot normal, but never override a bank.
 			if(collision.collider.gameObject != GameLogic_Shotderby.instance.goal.gameObject &&

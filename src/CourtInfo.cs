@@ -15,7 +15,7 @@ public class CourtInfo : MonoBehaviour {
     public Material skyboxMat;
 
 	void Awake() {
-		if(InPlayManager.Instnace == null) {
+		if(InPlayManager.Instance == null) {
 			return;
 		}
 		
@@ -23,14 +23,14 @@ public class CourtInfo : MonoBehaviour {
 			return;
 		}
 
-		root_South.transform.parent = InPlayManager.Instnace.deActive_South.transform;
-		root_North.transform.parent = InPlayManager.Instnace.deActive_North.transform;
+		root_South.transform.parent = InPlayManager.Instance.deActive_South.transform;
+		root_North.transform.parent = InPlayManager.Instance.deActive_North.transform;
 
         if(tex_Court != null) {
 			// Assigning through .material gives the field renderer its own material instance, so
 			// the shared material asset is left unchanged.
-			InPlayManager.Instnace.fieldMat.material.mainTexture = tex_Court;
-			InPlayManager.Instnace.fieldMat.material.color = courtColor;
+			InPlayManager.Instance.fieldMat.material.mainTexture = tex_Court;
+			InPlayManager.Instance.fieldMat.material.color = courtColor;
 			StartCoroutine(Co_SetPlayerShadowTex(tex_Court));
         }
 		
@@ -49,7 +49,7 @@ public class CourtInfo : MonoBehaviour {
 		}
 
 		{ // All Player Cour Ball Tex Changes.
-			_PlayerInfo[] player = InPlayManager.Instnace.player;
+			_PlayerInfo[] player = InPlayManager.Instance.player;
 			for (int i = 0; i < player.Length; ++i) {
 				// Inactive players are skipped, so a player activated later keeps its old shadow
 				// texture.
@@ -59,7 +59,7 @@ public class CourtInfo : MonoBehaviour {
                     ren.material.SetTexture("_ShadowTex", tex);
                 }
             }
-            MeshRenderer render = InPlayManager.Instnace.ball.GetComponent<MeshRenderer>();
+            MeshRenderer render = InPlayManager.Instance.ball.GetComponent<MeshRenderer>();
             if (render != null) {
                 render.material.SetTexture("_ShadowTex", tex);
             }

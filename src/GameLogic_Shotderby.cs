@@ -48,16 +48,16 @@ public class GameLogic_Shotderby : MonoBehaviour
 	{
 		instance = this;
 		
-		goal = InPlayManager.Instnace.southGoal;
-		pos_BackBoard = InPlayManager.Instnace.pos_BackBoard;
+		goal = InPlayManager.Instance.southGoal;
+		pos_BackBoard = InPlayManager.Instance.pos_BackBoard;
 		
 		// Flattened to y = 0 so that the direction tests compare on the ground plane, matching
 		// shootPosArray.
 		groundGoalPos = goal.transform.position;
 		groundGoalPos.y = 0;
 
-		InPlayManager.Instnace.north.Set_ShotDerby();
-		InPlayManager.Instnace.south.Set_ShotDerby();
+		InPlayManager.Instance.north.Set_ShotDerby();
+		InPlayManager.Instance.south.Set_ShotDerby();
 
 
 		Init_ShootPosArray();
@@ -257,8 +257,8 @@ public class GameLogic_Shotderby : MonoBehaviour
 	/// </summary>
 	public void Set_Camera(Transform parent)
 	{
-		InPlayManager.Instnace.gameViewCamera.enabled = false;
-		Transform tr = InPlayManager.Instnace.gameViewCamera.transform;
+		InPlayManager.Instance.gameViewCamera.enabled = false;
+		Transform tr = InPlayManager.Instance.gameViewCamera.transform;
 		tr.parent = parent;
 		tr.localRotation = Quaternion.identity;
 		tr.localScale = Vector3.one;

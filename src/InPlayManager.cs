@@ -3,7 +3,7 @@ using System;
 
 public class InPlayManager : MonoBehaviour {
 	
-	public static InPlayManager Instnace;
+	public static InPlayManager Instance;
 	
 	public StateDictionary.PlayState playState;
 	
@@ -172,7 +172,7 @@ public class InPlayManager : MonoBehaviour {
 	void Awake() {
 		Screen.sleepTimeout 				= -1;
 		
-		Instnace = this;
+		Instance = this;
 		
 		_SceneControl = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneControl>();
 		
@@ -311,22 +311,22 @@ public class InPlayManager : MonoBehaviour {
 					int _array	= Account_Manager.instance.gameData.Data_SingleMode_Team_List[_idx].Used_Random_Array_Idx;	
 					
 					for(int i=0; i < 10 ; ++i) {
-						int _value = Instnace.random_array2D[_array, i];
+						int _value = Instance.random_array2D[_array, i];
 						if(_value == _slot) {
-							Instnace.current_Play_Round = i;
+							Instance.current_Play_Round = i;
 							break;
 						}
 					}
 					
 					if(Player_ModelResources.instance != null) {
-						for(int i=0; i < Instnace.player.Length; ++i) {
-							if(Instnace.player[i].teamID == StateDictionary.TeamID.SOUTH_TEAM) {
-								Instnace.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_idx + 1),
-														   				Instnace.player[i].playerPosition	);
+						for(int i=0; i < Instance.player.Length; ++i) {
+							if(Instance.player[i].teamID == StateDictionary.TeamID.SOUTH_TEAM) {
+								Instance.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_idx + 1),
+														   				Instance.player[i].playerPosition	);
 							}
-							if(Instnace.player[i].teamID == StateDictionary.TeamID.NORTH_TEAM) {
-								Instnace.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_slot + 1),
-														   				Instnace.player[i].playerPosition	);
+							if(Instance.player[i].teamID == StateDictionary.TeamID.NORTH_TEAM) {
+								Instance.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_slot + 1),
+														   				Instance.player[i].playerPosition	);
 							}
 						}
 					}
@@ -342,9 +342,9 @@ public class InPlayManager : MonoBehaviour {
 					int _array	= Account_Manager.instance.gameData.Data_SingleMode_Team_List[_idx].Used_Random_Array_Idx;	
 					
 					for(int i=0; i < 10 ; ++i) {
-						int _value = Instnace.random_array2D[_array, i];
+						int _value = Instance.random_array2D[_array, i];
 						if(_value == _slot) {
-							Instnace.current_Play_Round = i;
+							Instance.current_Play_Round = i;
 							break;
 						}
 					}

@@ -91,7 +91,7 @@ public class PopupManager : MonoBehaviour {
 
             // The stage scene name is the prefix "_Stage_00" plus the stage number. It is unloaded
             // before the main game scene reloads with SINGLE_RESTART.
-            Application.UnloadLevel("_Stage_00" + InPlayManager.Instnace._stage_num);
+            Application.UnloadLevel("_Stage_00" + InPlayManager.Instance._stage_num);
 
             _SceneControl.loadingScene_Unload_MySelf("_Game_Scn_GameMain");
             _SceneControl.current_GameMode = StateDictionary.GameModeState.SINGLE;
@@ -150,7 +150,7 @@ public class PopupManager : MonoBehaviour {
                 GameObject.Destroy(_SceneControl.kill_ball_obj);
             }
 
-            Application.UnloadLevel("_Stage_00" + InPlayManager.Instnace._stage_num);
+            Application.UnloadLevel("_Stage_00" + InPlayManager.Instance._stage_num);
 
             _SceneControl.loadingScene_Unload_MySelf("_Game_Scn_GameMain");
             _SceneControl.current_GameMode = StateDictionary.GameModeState.SINGLE;
@@ -234,7 +234,7 @@ public class PopupManager : MonoBehaviour {
     {
         Time.timeScale = 1.0f;
         // Play goes on, so the pause that opened this popup is over.
-        InPlayManager.Instnace.isShowingPausePopUp = false;
+        InPlayManager.Instance.isShowingPausePopUp = false;
         _popup_Confirm_Exit.SetActive(false);
     }
 
@@ -457,7 +457,7 @@ public class PopupManager : MonoBehaviour {
             _SceneControl.UI_InGame_Root_Obj.activeInHierarchy == true
             && _popup_Pause_InGame.activeInHierarchy == false)
         {
-            if (InPlayManager.Instnace != null && InPlayManager.Instnace.playState == StateDictionary.PlayState.PLAY
+            if (InPlayManager.Instance != null && InPlayManager.Instance.playState == StateDictionary.PlayState.PLAY
                 && _SceneControl.UI_InGame_Root_Obj.GetComponent<UI_InGame>().root_Result.activeInHierarchy == false)
             {
                 _SceneControl.UI_InGame_Root_Obj.GetComponent<UI_InGame>().ButtonDelegate_Pause();
@@ -518,7 +518,7 @@ public class PopupManager : MonoBehaviour {
                 _SceneControl.UI_InGame_Root_Obj.activeInHierarchy == true
                 && _popup_Pause_InGame.activeInHierarchy == false)
             {
-                if (InPlayManager.Instnace != null && InPlayManager.Instnace.playState == StateDictionary.PlayState.PLAY
+                if (InPlayManager.Instance != null && InPlayManager.Instance.playState == StateDictionary.PlayState.PLAY
                     && _SceneControl.UI_InGame_Root_Obj.GetComponent<UI_InGame>().root_Result.activeInHierarchy == false)
                 {
                     _SceneControl.UI_InGame_Root_Obj.GetComponent<UI_InGame>().ButtonDelegate_Pause();

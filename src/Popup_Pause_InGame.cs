@@ -83,7 +83,7 @@ public class Popup_Pause_InGame : MonoBehaviour {
 							Destroy(_SceneControl.kill_ball_obj);
 						// The stage scene name is built from the stage number, so the name must
 						// match the scene in the build.
-						Application.UnloadLevel("_Stage_00"+InPlayManager.Instnace._stage_num);
+						Application.UnloadLevel("_Stage_00"+InPlayManager.Instance._stage_num);
 						_SceneControl.loadingScene_Unload_MySelf("_Game_Scn_GameMain");
 						_SceneControl.current_GameMode = StateDictionary.GameModeState.SINGLE;
 						// Set after the unloads so the reload runs as a single-mode restart.

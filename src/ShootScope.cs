@@ -321,7 +321,7 @@ public class ShootScope : MonoBehaviour {
 			}
 		}
 		
-		InPlayManager inManager = InPlayManager.Instnace;
+		InPlayManager inManager = InPlayManager.Instance;
 		
 		if(minTime <= releseTime && releseTime <= maxTime)
 		{

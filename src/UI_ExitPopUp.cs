@@ -15,14 +15,14 @@ public class UI_ExitPopUp : MonoBehaviour
     }
 
     /// <summary>
-    /// Pauses the game and flags the exit popup on InPlayManager. Requires InPlayManager.Instnace
+    /// Pauses the game and flags the exit popup on InPlayManager. Requires InPlayManager.Instance
     /// to exist.
     /// </summary>
     void OnEnable()
     {
         prevTimeScale = Time.timeScale;
         Time.timeScale = 0f;
-        InPlayManager.Instnace.isShowingExitPopUp = true;
+        InPlayManager.Instance.isShowingExitPopUp = true;
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ public class UI_ExitPopUp : MonoBehaviour
     void OnDisable()
     {
         Time.timeScale = prevTimeScale;
-        InPlayManager.Instnace.isShowingExitPopUp = false;
+        InPlayManager.Instance.isShowingExitPopUp = false;
     }
 
 }

@@ -165,7 +165,7 @@ public class UI_InGame : MonoBehaviour
         {
             _SceneControl.popup_manager._popup_Pause_InGame.SetActive(true);
         }
-        InPlayManager.Instnace.isShowingPausePopUp = true;
+        InPlayManager.Instance.isShowingPausePopUp = true;
     }
 
     public void ButtonDelegate_PauseResume()
@@ -176,7 +176,7 @@ public class UI_InGame : MonoBehaviour
         {
             _SceneControl.popup_manager._popup_Pause_InGame.SetActive(false);
         }
-        InPlayManager.Instnace.isShowingPausePopUp = false;
+        InPlayManager.Instance.isShowingPausePopUp = false;
     }
 
     public void ButtonDelegate_PauseRestart()
@@ -188,13 +188,13 @@ public class UI_InGame : MonoBehaviour
         // Time.timeScale is global and stays set across scene loads. It must be reset before
         // leaving, or the lobby would start at 0.
         Time.timeScale = 1f;
-        InPlayManager.Instnace.isShowingPausePopUp = false;
+        InPlayManager.Instance.isShowingPausePopUp = false;
         Application.LoadLevel("_Game_Scn_FirstMain");
     }
 
     public void ButtonDelegate_Exit()
     {
-        InPlayManager.Instnace.Show_ExitPopUp();
+        InPlayManager.Instance.Show_ExitPopUp();
     }
 
 
@@ -267,12 +267,12 @@ public class UI_InGame : MonoBehaviour
         // at the goal that team scores into.
         if (team.team == StateDictionary.TeamID.SOUTH_TEAM)
         {
-            this.uf_RedShootSuccess.Set_Info(team.enemyGoal, InPlayManager.Instnace.gameViewCamera.GetComponent<Camera>());
+            this.uf_RedShootSuccess.Set_Info(team.enemyGoal, InPlayManager.Instance.gameViewCamera.GetComponent<Camera>());
             StartCoroutine(Co_SetShootText(this.uf_RedShootSuccess.label, text, 2f));
         }
         else 
         {
-            this.uf_BlueShootSuccess.Set_Info(team.enemyGoal, InPlayManager.Instnace.gameViewCamera.GetComponent<Camera>());
+            this.uf_BlueShootSuccess.Set_Info(team.enemyGoal, InPlayManager.Instance.gameViewCamera.GetComponent<Camera>());
             StartCoroutine(Co_SetShootText(this.uf_BlueShootSuccess.label, text, 2f));
         }
     }
@@ -306,7 +306,7 @@ public class UI_InGame : MonoBehaviour
             }
         }
 
-        uf.Set_Info(headBone, InPlayManager.Instnace.gameViewCamera.GetComponent<Camera>());
+        uf.Set_Info(headBone, InPlayManager.Instance.gameViewCamera.GetComponent<Camera>());
         uf.curCo = Co_SetShootText(uf.label, text, 2f, uf);
         StartCoroutine(uf.curCo);
 
@@ -358,10 +358,10 @@ public class UI_InGame : MonoBehaviour
         this.root_Result.SetActive(true);
 
         //트로피 보상 관련 처리.
-        if (InPlayManager.Instnace.is_Need_Trophy == true)
+        if (InPlayManager.Instance.is_Need_Trophy == true)
         {
             // The flag is cleared first so the stage-clear popup is shown once per trophy.
-            InPlayManager.Instnace.is_Need_Trophy = false;
+            InPlayManager.Instance.is_Need_Trophy = false;
             if (_SceneControl != null && _SceneControl.popup_manager != null)
             {
                 _SceneControl.popup_manager._popup_Stage_Clear.SetActive(true);
@@ -375,7 +375,7 @@ public class UI_InGame : MonoBehaviour
             _SceneControl.popup_manager.Show_Interstitial();
         }
 
-        if (InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+        if (InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
         {
             this.root_SingleResult.SetActive(true);
         }
@@ -412,7 +412,7 @@ public class UI_InGame : MonoBehaviour
     public void ButtonDelegate_ResultRestart()
     {
         this.root_Result.SetActive(false);
-        InPlayManager.Instnace.GameReStart();
+        InPlayManager.Instance.GameReStart();
     }
 
     public void ButtonDelegate_ResultLobby()
@@ -449,8 +449,8 @@ public class UI_InGame : MonoBehaviour
 
         // The country value is 1-based. A value of 1 selects the first entry, and only 1 to 10
         // stay inside the array.
-        this.Sprite_flag_P1.spriteName = flag_Sprite_Name[(int)InPlayManager.Instnace.current_Country_P1-1];
-        this.Sprite_flag_P2.spriteName = flag_Sprite_Name[(int)InPlayManager.Instnace.current_Country_P2-1];
+        this.Sprite_flag_P1.spriteName = flag_Sprite_Name[(int)InPlayManager.Instance.current_Country_P1-1];
+        this.Sprite_flag_P2.spriteName = flag_Sprite_Name[(int)InPlayManager.Instance.current_Country_P2-1];
     }
 
     public void GameInfo_Time(int second)

@@ -31,7 +31,7 @@ public class UI_Lobby : MonoBehaviour {
 	public void ButtonDelegate_Single()
 	{
 		_SceneControl.current_GameMode = StateDictionary.GameModeState.SINGLE;
-		InPlayManager.Instnace.gameMode = StateDictionary.GameModeState.SINGLE;
+		InPlayManager.Instance.gameMode = StateDictionary.GameModeState.SINGLE;
 		root_SingleTeamSelect.SetActive(true);
 	}
 

@@ -35,8 +35,8 @@ public class UI_MyTeam : MonoBehaviour {
         Init_Card(info_Center, data.abilitySet.center);
 
         // 카메라 위치 및 로비에 있는 농구공 회전을 멈추게 함
-        InPlayManager.Instnace.gameViewCamera.Set_MyTeamCam();
-        InPlayManager.Instnace.Set_PlayerRenderingSig(false);
+        InPlayManager.Instance.gameViewCamera.Set_MyTeamCam();
+        InPlayManager.Instance.Set_PlayerRenderingSig(false);
 
         root_ResetPopup.SetActive(false);
     }
@@ -61,7 +61,7 @@ public class UI_MyTeam : MonoBehaviour {
         else if (InPlayManager.isMyteam)
         {
             InPlayManager.isMyteam = false;
-            InPlayManager.Instnace.gameMode = StateDictionary.GameModeState.CAREER;
+            InPlayManager.Instance.gameMode = StateDictionary.GameModeState.CAREER;
             root_LeagueSelect.SetActive(true);
         }
         // 닫기 버튼이라면
@@ -74,8 +74,8 @@ public class UI_MyTeam : MonoBehaviour {
         prevUIRoot = null;
 
         // 카메라 위치 및 로비에 있는 농구공 회전을 재개시킴
-        InPlayManager.Instnace.gameViewCamera.Set_LobbyCam();
-        InPlayManager.Instnace.Set_PlayerRenderingSig(true);
+        InPlayManager.Instance.gameViewCamera.Set_LobbyCam();
+        InPlayManager.Instance.Set_PlayerRenderingSig(true);
     }
 
     // UI 갱신 합수

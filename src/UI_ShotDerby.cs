@@ -125,7 +125,7 @@ public class UI_ShotDerby : MonoBehaviour {
 		logic.Init_SingleMode();
 
 		root_Court.SetActive(false);
-		InPlayManager.Instnace.ball.gameObject.SetActive(false);
+		InPlayManager.Instance.ball.gameObject.SetActive(false);
 
 		// After this the screen is off and its coroutines stop; the steps below still run, with no
 		// further yield.

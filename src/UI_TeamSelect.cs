@@ -26,8 +26,8 @@ public class UI_TeamSelect : MonoBehaviour {
 	
 	public void ButtonDelegate_Tutorial()
 	{
-		InPlayManager.Instnace.Tutorial_SetPlayerPosition();
-		InPlayManager.Instnace.gameViewCamera.Set_TutorialCam();
+		InPlayManager.Instance.Tutorial_SetPlayerPosition();
+		InPlayManager.Instance.gameViewCamera.Set_TutorialCam();
 		UI_Tutorial.prevUI = 0;
 		gameObject.SetActive(false);
 		root_Tutorial.SetActive(true);
@@ -222,7 +222,7 @@ public class UI_TeamSelect : MonoBehaviour {
 
 	public void ButtonDelegate_SelectA_Country_Base(StateDictionary.Player_Country _Country)
 	{
-		InPlayManager.Instnace.userTeamID = StateDictionary.TeamID.SOUTH_TEAM;
+		InPlayManager.Instance.userTeamID = StateDictionary.TeamID.SOUTH_TEAM;
 
 
 		// Stops the first-selection hint as soon as a country is chosen. StopCoroutine by name
@@ -240,10 +240,10 @@ public class UI_TeamSelect : MonoBehaviour {
 
 		if(Player_ModelResources.instance != null)
 		{
-			for(int i=0; i<InPlayManager.Instnace.player.Length; i++)
+			for(int i=0; i<InPlayManager.Instance.player.Length; i++)
 			{
-				if(InPlayManager.Instnace.player[i].teamID == StateDictionary.TeamID.SOUTH_TEAM)
-					InPlayManager.Instnace.player[i].Set_PlayerModel_New(_Country, InPlayManager.Instnace.player[i].playerPosition);
+				if(InPlayManager.Instance.player[i].teamID == StateDictionary.TeamID.SOUTH_TEAM)
+					InPlayManager.Instance.player[i].Set_PlayerModel_New(_Country, InPlayManager.Instance.player[i].playerPosition);
 			}
 		}
 
@@ -266,9 +266,9 @@ public class UI_TeamSelect : MonoBehaviour {
 	/// </summary>
 	private void ButtonDelegate_Select(GameObject a, GameObject b, StateDictionary.TeamID id)
 	{
-		if(InPlayManager.Instnace.userTeamID == id) //cancel
+		if(InPlayManager.Instance.userTeamID == id) //cancel
 		{
-			InPlayManager.Instnace.userTeamID = StateDictionary.TeamID.NONE;
+			InPlayManager.Instance.userTeamID = StateDictionary.TeamID.NONE;
 			selectedTeamID = StateDictionary.TeamID.NONE;
 			
 			if(a != null)
@@ -279,7 +279,7 @@ public class UI_TeamSelect : MonoBehaviour {
 		}
 		else
 		{
-			InPlayManager.Instnace.userTeamID = id;
+			InPlayManager.Instance.userTeamID = id;
 			selectedTeamID = id;
 
 			if(a != null)
@@ -340,16 +340,16 @@ public class UI_TeamSelect : MonoBehaviour {
 
 		// Country indexes are 0 based and the enum values start at 1, so index 3 (CHINA) becomes
 		// enum value 4. GameStart and Init_TeamSelect depend on this offset.
-		InPlayManager.Instnace.current_Country_P1 = (StateDictionary.Player_Country) (selected_country_1P+1);
-		InPlayManager.Instnace.current_Country_P2 = (StateDictionary.Player_Country) (selected_country_2P+1);
+		InPlayManager.Instance.current_Country_P1 = (StateDictionary.Player_Country) (selected_country_1P+1);
+		InPlayManager.Instance.current_Country_P2 = (StateDictionary.Player_Country) (selected_country_2P+1);
 
 		// Rounds 0–3 are Easy, 4–6 Normal and 7–9 Hard. Round 10 or more goes back to Easy, and
 		// any country cleared before forces Hard below.
-		if(InPlayManager.Instnace.current_Play_Round < 4)
+		if(InPlayManager.Instance.current_Play_Round < 4)
 			InPlayManager.difficultMode = StateDictionary.DifficultMode.Easy;
-		else if(InPlayManager.Instnace.current_Play_Round < 7)
+		else if(InPlayManager.Instance.current_Play_Round < 7)
 			InPlayManager.difficultMode = StateDictionary.DifficultMode.Normal;
-		else if(InPlayManager.Instnace.current_Play_Round < 10)
+		else if(InPlayManager.Instance.current_Play_Round < 10)
 			InPlayManager.difficultMode = StateDictionary.DifficultMode.Hard;
 		else
 			InPlayManager.difficultMode = StateDictionary.DifficultMode.Easy;
@@ -358,7 +358,7 @@ public class UI_TeamSelect : MonoBehaviour {
 		if(loop_cnt > 0)
 			InPlayManager.difficultMode = StateDictionary.DifficultMode.Hard;
 		
-		InPlayManager.Instnace.GameStart();
+		InPlayManager.Instance.GameStart();
 	}
 
 
@@ -609,18 +609,18 @@ public class UI_TeamSelect : MonoBehaviour {
 						if(Saved_2P != -1)
 						{
 							r_Enemy_idx = Saved_2P;
-							InPlayManager.Instnace.current_Play_Round = 0;
+							InPlayManager.Instance.current_Play_Round = 0;
 
 							// The play round is the column of the saved opponent in the saved
 							// random row, so with Saved_2P 4 found at column 3, the round is 3. If
 							// it is not found, the round stays 0.
 							for(int i=0; i<10; i++)
 							{
-								int chk = InPlayManager.Instnace.random_array2D[ Saved_R_idx, i ];
+								int chk = InPlayManager.Instance.random_array2D[ Saved_R_idx, i ];
 
 								if(chk == Saved_2P)
 								{
-									InPlayManager.Instnace.current_Play_Round = i;
+									InPlayManager.Instance.current_Play_Round = i;
 									break;
 								}
 							}
@@ -631,17 +631,17 @@ public class UI_TeamSelect : MonoBehaviour {
 						if(Account_Manager.instance.gameData.Data_SingleMode_Team_List[selected_country_1P].Latest_Country_Slots != -1)
 						{
 							r_Enemy_idx = Account_Manager.instance.gameData.Data_SingleMode_Team_List[selected_country_1P].Latest_Country_Slots;
-							InPlayManager.Instnace.current_Play_Round = 0;
+							InPlayManager.Instance.current_Play_Round = 0;
 
 							New_R_idx = Account_Manager.instance.gameData.Data_SingleMode_Team_List[selected_country_1P].Used_Random_Array_Idx;
 
 							for(int i=0; i<10; i++)
 							{
-								int chk = InPlayManager.Instnace.random_array2D[ New_R_idx, i ];
+								int chk = InPlayManager.Instance.random_array2D[ New_R_idx, i ];
 								
 								if(chk == r_Enemy_idx)
 								{
-									InPlayManager.Instnace.current_Play_Round = i;
+									InPlayManager.Instance.current_Play_Round = i;
 									break;
 								}
 							}
@@ -651,15 +651,15 @@ public class UI_TeamSelect : MonoBehaviour {
 							int r_value = UnityEngine.Random.Range(0, 10);
 
 							New_R_idx = r_value;
-							InPlayManager.Instnace.current_Play_Round = 0;
-							r_Enemy_idx = InPlayManager.Instnace.random_array2D[ New_R_idx, InPlayManager.Instnace.current_Play_Round ];
+							InPlayManager.Instance.current_Play_Round = 0;
+							r_Enemy_idx = InPlayManager.Instance.random_array2D[ New_R_idx, InPlayManager.Instance.current_Play_Round ];
 
 							// When column 0 holds the player's own country, column 1 is used
 							// instead, so the two sides never share a country in round 0.
 							if(r_Enemy_idx == selected_country_1P)
 							{
-								InPlayManager.Instnace.current_Play_Round = 1;
-								r_Enemy_idx = InPlayManager.Instnace.random_array2D[ New_R_idx, InPlayManager.Instnace.current_Play_Round ];								
+								InPlayManager.Instance.current_Play_Round = 1;
+								r_Enemy_idx = InPlayManager.Instance.random_array2D[ New_R_idx, InPlayManager.Instance.current_Play_Round ];								
 							}
 						}
 					}
@@ -669,13 +669,13 @@ public class UI_TeamSelect : MonoBehaviour {
 					int r_value = UnityEngine.Random.Range(0, 10);
 
 					New_R_idx = r_value;
-					InPlayManager.Instnace.current_Play_Round = 0;
-					r_Enemy_idx = InPlayManager.Instnace.random_array2D[ New_R_idx, InPlayManager.Instnace.current_Play_Round ];
+					InPlayManager.Instance.current_Play_Round = 0;
+					r_Enemy_idx = InPlayManager.Instance.random_array2D[ New_R_idx, InPlayManager.Instance.current_Play_Round ];
 					
 					if(r_Enemy_idx == selected_country_1P)
 					{
-						InPlayManager.Instnace.current_Play_Round = 1;
-						r_Enemy_idx = InPlayManager.Instnace.random_array2D[ New_R_idx, InPlayManager.Instnace.current_Play_Round ];
+						InPlayManager.Instance.current_Play_Round = 1;
+						r_Enemy_idx = InPlayManager.Instance.random_array2D[ New_R_idx, InPlayManager.Instance.current_Play_Round ];
 					}
 				}
 			
@@ -766,10 +766,10 @@ public class UI_TeamSelect : MonoBehaviour {
 
 		if(Player_ModelResources.instance != null)
 		{
-			for(int i=0; i<InPlayManager.Instnace.player.Length; i++)
+			for(int i=0; i<InPlayManager.Instance.player.Length; i++)
 			{
-				if(InPlayManager.Instnace.player[i].teamID == StateDictionary.TeamID.NORTH_TEAM)
-					InPlayManager.Instnace.player[i].Set_PlayerModel_New( (StateDictionary.Player_Country) (cursor_Select_2P+1), InPlayManager.Instnace.player[i].playerPosition);
+				if(InPlayManager.Instance.player[i].teamID == StateDictionary.TeamID.NORTH_TEAM)
+					InPlayManager.Instance.player[i].Set_PlayerModel_New( (StateDictionary.Player_Country) (cursor_Select_2P+1), InPlayManager.Instance.player[i].playerPosition);
 			}	
 		}
 

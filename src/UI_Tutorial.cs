@@ -13,7 +13,7 @@ public class UI_Tutorial : MonoBehaviour {
 	public void ButtonDelegate_Back()
 	{
 		gameObject.SetActive(false);
-		InPlayManager.Instnace.gameViewCamera.Set_LobbyCam();
+		InPlayManager.Instance.gameViewCamera.Set_LobbyCam();
 		root_PrevUI[prevUI].SetActive(true);
 	}
 }

@@ -186,7 +186,7 @@ public class UI_WaitingRoom : MonoBehaviour
 
 		ui_Shotderby.root_Court.SetActive (false);
 		
-		InPlayManager.Instnace.ball.gameObject.SetActive (false);
+		InPlayManager.Instance.ball.gameObject.SetActive (false);
 		ui_Shotderby.gameObject.SetActive (false);
 		
 		root_Search.SetActive (false);

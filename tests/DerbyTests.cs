@@ -38,7 +38,7 @@ public class DerbyTests
 		Assert.Contains(court.name, Game.LoadedScenes());
 		Assert.Same(Logic, court.GetComponent<GameLogic_Shotderby>());
 		Assert.False(Game.Find("UI_ShotDerby").activeSelf);
-		Assert.False(InPlayManager.Instnace.ball.gameObject.activeSelf);
+		Assert.False(InPlayManager.Instance.ball.gameObject.activeSelf);
 		Assert.Equal(Logic.shootPosArray[0], Me.transform.position);
 		Assert.Equal(PlayerState_ShotDerby.ShotDerby_Dribble, Me.currentState.stateType);
 		Assert.Equal(Me.ballBone, Me.ball.transform.parent);

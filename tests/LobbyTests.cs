@@ -47,7 +47,7 @@ public class LobbyTests
 	static void PlayToResult(bool win)
 	{
 		StartMatch();
-		InPlayManager inPlay = InPlayManager.Instnace;
+		InPlayManager inPlay = InPlayManager.Instance;
 		for (int i = 0; i < 150 && !Active("Result"); i++) {
 			if (inPlay.remainedGameTime <= 2)
 				foreach (GoalHoop hoop in new[] { inPlay.northGoal, inPlay.southGoal })
@@ -64,7 +64,7 @@ public class LobbyTests
 	{
 		string folder = NewFolder();
 		ToLobby(folder, d => { d.Insert_Coin = 700; d.coin = 20000; d.abilitySet.guard.speedLevel = 2; });
-		Transform camera = InPlayManager.Instnace.gameViewCamera.transform;
+		Transform camera = InPlayManager.Instance.gameViewCamera.transform;
 		Game.Type("click Btn_MyTeam");
 		Assert.True(Active("UI_MyTeam"));
 		Assert.False(Active("UI_Root_FirstMain"));
@@ -191,7 +191,7 @@ public class LobbyTests
 
 		Game.Type("click Btn_Retry_OK", "wait 5");
 		Assert.Equal(200, Data.Insert_Coin);
-		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instnace.playState);
+		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instance.playState);
 		Assert.Equal(enemy, Text("TeamName_Enemy"));
 
 		Start(folder);
@@ -225,7 +225,7 @@ public class LobbyTests
 		Game.Type("click Btn_StageClear_OK");
 		Assert.Equal(550, Data.Insert_Coin);
 
-		int beaten = (int)InPlayManager.Instnace.current_Country_P2 - 1;
+		int beaten = (int)InPlayManager.Instance.current_Country_P2 - 1;
 		Game.Type("click Btn_NextStage", "wait 6");
 		Assert.True(Active("Btn_Start"));
 		int next = Game.Find("UI_TeamSelect").GetComponent<UI_TeamSelect>().selected_country_2P;
@@ -256,10 +256,10 @@ public class LobbyTests
 		Game.Type("click Btn_Single", "wait 0.5", "click Btn_China", "wait 4", "click Btn_Start");
 		while (!Game.Find("UI_InGame").activeSelf)
 			Game.Type("wait 0.1");
-		Assert.NotEqual(StateDictionary.PlayState.PLAY, InPlayManager.Instnace.playState);
+		Assert.NotEqual(StateDictionary.PlayState.PLAY, InPlayManager.Instance.playState);
 		Game.Type("click Btn_Pause", "click Btn_Restart", "wait 5");
 		Assert.Equal(150, Data.Insert_Coin);
-		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instnace.playState);
+		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instance.playState);
 
 		Game.Type("click Btn_Pause");
 		Assert.Equal(0f, Time.timeScale);
@@ -269,7 +269,7 @@ public class LobbyTests
 		Game.Type("click Btn_RetryPause_OK", "wait 5");
 		Assert.Equal(50, Data.Insert_Coin);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instnace.playState);
+		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instance.playState);
 
 		Game.Type("click Btn_Pause", "click Btn_Exit");
 		Assert.True(Active("Popup_Confirm_Exit"));
@@ -299,9 +299,9 @@ public class LobbyTests
 		StartMatch();
 		Game.Type("click Btn_Pause", "click Btn_Exit", "click Btn_Exit_Cancel");
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(InPlayManager.Instnace.isShowingPausePopUp);
+		Assert.False(InPlayManager.Instance.isShowingPausePopUp);
 
-		InPlayManager.Instnace.root_InGameUI.ButtonDelegate_Exit();	// the result's Exit
+		InPlayManager.Instance.root_InGameUI.ButtonDelegate_Exit();	// the result's Exit
 		Assert.True(Active("UI_ExitPopUp(Clone)"));
 		Assert.Equal(0f, Time.timeScale);
 		Game.Type("click Btn_ExitNo");

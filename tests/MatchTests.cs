@@ -20,7 +20,7 @@ public class MatchTests
 		Game.Type("click Btn_China", "wait 4", "click Btn_Start", "wait 7");
 	}
 
-	static InPlayManager InPlay { get { return InPlayManager.Instnace; } }
+	static InPlayManager InPlay { get { return InPlayManager.Instance; } }
 	static bool Shown(string name) { return Game.Find(name).activeInHierarchy; }
 	static IEnumerable<string> Labels(string root) { return Game.Find(root).GetComponentsInChildren<UILabel>().Select(l => l.text); }
 
@@ -71,7 +71,7 @@ public class MatchTests
 		Assert.True(Game.Find("Sprite_VS").activeSelf);
 		Game.Type("wait 5");
 		Assert.False(Game.Find("UI_TeamSelect").activeSelf);
-		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instnace.playState);
+		Assert.Equal(StateDictionary.PlayState.PLAY, InPlayManager.Instance.playState);
 		Assert.Equal("CHINA", Text("TeamName_User"));
 		Assert.True(Game.Find("South_CENTER").GetComponent<_PlayerInfo>().curUserInput);
 	}
@@ -95,7 +95,7 @@ public class MatchTests
 	public void AQuarterIsPlayedByTheAiAndEndsInTheResult()
 	{
 		StartMatch();
-		InPlayManager inPlay = InPlayManager.Instnace;
+		InPlayManager inPlay = InPlayManager.Instance;
 		HashSet<StateDictionary.AIState> seen = new HashSet<StateDictionary.AIState>();
 		for (int i = 0; i < 120 && !Game.Find("Result").activeSelf; i++) {
 			// the user's player is left to the AI too: a pass when it has the ball
@@ -126,12 +126,12 @@ public class MatchTests
 	public void TheUserMovesWithArrowsAndStickAndPausesWithEscape()
 	{
 		StartMatch();
-		_PlayerInfo user = InPlayManager.Instnace.player.First(p => p.curUserInput);
+		_PlayerInfo user = InPlayManager.Instance.player.First(p => p.curUserInput);
 		Vector3 from = user.transform.position;
 		Game.Type("key LeftArrow 1");
 		Assert.True(Vector3.Distance(from, user.transform.position) > 1f);
 
-		user = InPlayManager.Instnace.player.First(p => p.curUserInput);
+		user = InPlayManager.Instance.player.First(p => p.curUserInput);
 		from = user.transform.position;
 		UI_JoyStick stick = Game.Find("Stick").GetComponent<UI_JoyStick>();
 		typeof(UI_JoyStick).GetMethod("OnPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(stick, new object[] { true });
