@@ -240,7 +240,7 @@ public static partial class Scenes
 		AIStateRoaming roaming = Add<AIStateRoaming>("Roaming", system.gameObject);
 		AIStateManMarking marking = Add<AIStateManMarking>("ManMarking", system.gameObject);
 		AIStateSteal steal = Add<AIStateSteal>("Steal", system.gameObject);
-		AIStateBlcok block = Add<AIStateBlcok>("Block", system.gameObject);
+		AIStateBlock block = Add<AIStateBlock>("Block", system.gameObject);
 		AIStateBackCourt backCourt = Add<AIStateBackCourt>("BackCourt", system.gameObject);
 		AIStateTryAirGrab airGrab = Add<AIStateTryAirGrab>("TryAirGrab", system.gameObject);
 		Add<AIStateDribbleDamaged>("DribbleDamaged", system.gameObject);

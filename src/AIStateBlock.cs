@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Jumps to block the defence target's shot and deflects the ball toward the nearest teammate.
 /// </summary>
-public class AIStateBlcok : AIState
+public class AIStateBlock : AIState
 {
 	bool enableCheckChild = false;
 	public float blockAngle = 30;
@@ -15,7 +15,7 @@ public class AIStateBlcok : AIState
 	float enterTime;
 	public StateDictionary.PersonalActionState prevTargetState;
 
-	public AIStateBlcok ()
+	public AIStateBlock ()
 	{
 	}
 	
@@ -126,7 +126,7 @@ public class AIStateBlcok : AIState
 		player.animationControl.leftHandWeight = 0f;
 		player.animationControl.rightHandWeight = 0f;
 
-		StopCoBlcok ();
+		StopCoBlock ();
 
 		player.animationControl.blockJump = false;
 		player.animationControl.transform.localPosition = Vector3.zero;
@@ -151,16 +151,16 @@ public class AIStateBlcok : AIState
 		isUserInputBlock = isUserInputChange;
 		player.movingControl.ClearChase ();
 		player.movingControl.Stop ();
-		StopCoBlcok ();
+		StopCoBlock ();
 
 		targetPlayer = null;
 		player.movingControl.LookAt (player.ball.transform);
-		// Started by name. StopCoBlcok's StopAllCoroutines ends it.
+		// Started by name. StopCoBlock's StopAllCoroutines ends it.
 		StartCoroutine ("JumpBlock");
 		
 	}
 
-	void StopCoBlcok()
+	void StopCoBlock()
 	{
 		StopAllCoroutines ();
 		targetPlayer = null;
