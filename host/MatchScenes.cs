@@ -505,7 +505,7 @@ public static partial class Scenes
 		info.tex_Court = new Texture();
 		info.courtColor = n == 1 ? new Color { r = 0.9f, g = 0.7f, b = 0.5f, a = 1f } : new Color { r = 0.6f, g = 0.7f, b = 0.9f, a = 1f };
 		for (int i = 0; i < 2; i++) {
-			statge1_car_move car = Add<statge1_car_move>("Car_" + i, info.gameObject);
+			stage1_car_move car = Add<stage1_car_move>("Car_" + i, info.gameObject);
 			car.transform.position = new Vector3(-30f - 5f * i, 0f, 20f * i);
 			car.isReverse = i == 1;
 		}

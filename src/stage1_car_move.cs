@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Moves the object along local z and wraps it to the other end, so scenery cars loop forever.
 /// </summary>
-public class statge1_car_move : MonoBehaviour {
+public class stage1_car_move : MonoBehaviour {
 	public bool isReverse = false;
 
 	public float max_z = 75f;
