@@ -17,7 +17,7 @@ public class AIStateShoot : AIState
 	bool isAttachRing;
 	bool isOnehandDunk;
 
-	bool isSpecail;
+	bool isSpecial;
 
 	float prevIgnoreShootTime;
 
@@ -87,7 +87,7 @@ public class AIStateShoot : AIState
 			// Pressing again during a fake cancels it and plays the real shot animation.
 			if(isFake)
 			{
-				RunturnToShoot();
+				ReturnToShoot();
 			}
 		}
 		
@@ -102,14 +102,14 @@ public class AIStateShoot : AIState
 		player.animationControl.Play_StateName(StateDictionary.PlayerAnimationState.Shoot_Fake);
 	}
 
-	void RunturnToShoot()
+	void ReturnToShoot()
 	{
 		isFake = false;
 		player.animationControl.Play_StateName(StateDictionary.PlayerAnimationState.Shoot);
 		player.animationControl.Set_BallToDefaultBone();
 	}
 
-	float maxShootDistance = 2.2f;
+	float minLocationDegree = 2.2f;
 	float minOpen = -2.5f;
 
 	float allowAfterReleseTime = 0.15f;
@@ -228,15 +228,15 @@ public class AIStateShoot : AIState
 		switch(player.playerPosition)
 		{
 			case StateDictionary.PlayerPosition.CENTER:
-				maxShootDistance = 7;
+				minLocationDegree = 7;
 				minOpen = 1.5f;
 				break;
 			case StateDictionary.PlayerPosition.FORWARD:
-				maxShootDistance = 4.5f;
+				minLocationDegree = 4.5f;
 				minOpen = 2.5f;
 				break;
 			case StateDictionary.PlayerPosition.GUARD:
-				maxShootDistance = 2.2f;
+				minLocationDegree = 2.2f;
 				minOpen = 3.5f;
 				// A guard needs less space when fewer enemies are active, scaled as 3.5 per 3
 				// enemies; any other count keeps 3.5.
@@ -259,12 +259,11 @@ public class AIStateShoot : AIState
 				
 				break;
 			default:
-				maxShootDistance = 3;
+				minLocationDegree = 3;
 				break;
 		}
 		
-		// Despite its name, maxShootDistance is a lower bound on locationDegree here.
-		if(player.locationDegree > maxShootDistance && player.openDegree > minOpen &&
+		if(player.locationDegree > minLocationDegree && player.openDegree > minOpen &&
 		   player.animationControl.isJumping == false)
 		{
 			// Within shootIgnoreTime of a declined shot, no shot is taken at all, not even a
@@ -315,7 +314,7 @@ public class AIStateShoot : AIState
 		isDunk = false;
 		isAttachRing = false;
 		isOnehandDunk = false;
-		isSpecail = false;
+		isSpecial = false;
 
 		player.inPlay.isPlayingSpecialShootAni = false;
 	}
@@ -375,7 +374,7 @@ public class AIStateShoot : AIState
 
 		// Special shots always fly with perfect timing, and they undo any dunk slowdown at the
 		// moment of release.
-		if(isSpecail)
+		if(isSpecial)
 		{
 			randVel = 1;
 
@@ -515,29 +514,29 @@ public class AIStateShoot : AIState
 		// this one.
 		StopAllCoroutines();
 		
-		isSpecail = false;
+		isSpecial = false;
 		// The special shot choosers may set isDunk, so they must run before the isDunk check
 		// below.
 		if(ShootScope.Get_EnableShootPos(player.transform.position , player.team.enemyGoal.transform.position))
 		{
 			if(player.playerPosition == StateDictionary.PlayerPosition.GUARD)
 			{
-				isSpecail = PlaySpecialShoot_Guard();
+				isSpecial = PlaySpecialShoot_Guard();
 			}
 			else if(player.playerPosition == StateDictionary.PlayerPosition.FORWARD)
 			{
-				isSpecail = PlaySpecialShoot_Forward();
+				isSpecial = PlaySpecialShoot_Forward();
 			}
 			else if(player.playerPosition == StateDictionary.PlayerPosition.CENTER)
 			{
-				isSpecail = PlaySpecialShoot_Center();
+				isSpecial = PlaySpecialShoot_Center();
 			}
 		}
 
-		player.ball.isSpecialShoot = isSpecail;
-		player.inPlay.isPlayingSpecialShootAni = isSpecail;
+		player.ball.isSpecialShoot = isSpecial;
+		player.inPlay.isPlayingSpecialShootAni = isSpecial;
 
-		if(isSpecail == false)
+		if(isSpecial == false)
 		{
 			player.animationControl.Play_StateName(StateDictionary.PlayerAnimationState.Shoot);
 			player.animationControl.Set_BallToDefaultBone();
