@@ -84,8 +84,8 @@ public class AIStateManMarking : AIState {
 						int activeEnemyCount = 0;
 						for( int i = 0; i < enemyPlayerCount; i++ ) {
 							if( !player.team.enemyTeam.player[i].gameObject.activeInHierarchy ) continue;
-							_PlayerInfo teamMate = player.team.enemyTeam.player[i];
-							target = target + teamMate.transform.position;
+							_PlayerInfo enemy = player.team.enemyTeam.player[i];
+							target = target + enemy.transform.position;
 							activeEnemyCount++;
 						}
 						

@@ -210,12 +210,12 @@ public class AIStatePass : AIState {
 			_PlayerInfo enemy = enemyTeam.player[i];
 			
 			Vector3 passToEnemy = enemy.transform.position-player.transform.position;
-			float friendDistance = passToEnemy.magnitude;
+			float enemyDistance = passToEnemy.magnitude;
 			
 			// A passer-side enemy closer than 2 units and ahead of the pass line (dot above 0.2)
 			// bends the facing halfway toward the direction away from that enemy. Only the first
 			// such enemy counts.
-			if ( friendDistance < 2f  ) {
+			if ( enemyDistance < 2f  ) {
 				
 				float cosTheta = Vector3.Dot(passToEnemy, dir);
 				if( cosTheta > 0.2f ) {

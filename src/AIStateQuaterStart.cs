@@ -58,17 +58,17 @@ public class AIStateQuaterStart : AIState {
 		ourGoalToEnemyGoal.y = 0f;
 		ourGoalToEnemyGoal.Normalize();
 		
-		float xOffset = 0;
+		float zOffset = 0;
 		
 		if( player.playerPosition == StateDictionary.PlayerPosition.CENTER ) {
-			xOffset = 1.25f;
+			zOffset = 1.25f;
 		} else if( player.playerPosition == StateDictionary.PlayerPosition.FORWARD ) {
-			xOffset = 5.25f;
+			zOffset = 5.25f;
 		} else if( player.playerPosition == StateDictionary.PlayerPosition.GUARD ) {
-			xOffset = 9.25f;
+			zOffset = 9.25f;
 		}
 		
-		Vector3 stgPos = player.team.ourGoal.position + ourGoalToEnemyGoal * xOffset;		
+		Vector3 stgPos = player.team.ourGoal.position + ourGoalToEnemyGoal * zOffset;		
 		stgPos.x = Random.Range( -5f, 5f );
 		
 		player.movingControl.SetPosition( stgPos );	

@@ -102,10 +102,10 @@ public class AIStateSteal : AIState
 		Vector3 ballPos = player.ball.transform.position;
 		Vector3 myPos = player.transform.position;
 
-		Vector3 vecA = ballPos - myPos;
-		vecA.y = 0;
+		Vector3 toBall = ballPos - myPos;
+		toBall.y = 0;
 
-		return vecA.magnitude;
+		return toBall.magnitude;
 	}
 
 	/// <summary>

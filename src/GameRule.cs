@@ -17,29 +17,29 @@ public class GameRule : MonoBehaviour
 	/// </summary>
 	public void Change_OffenseDeffense(StateDictionary.TeamID goalTeamID)
 	{	
-		Team thorwInTeam = null;
+		Team backCourtTeam = null;
 
 		if(goalTeamID == StateDictionary.TeamID.SOUTH_TEAM)
 		{
 			inPlay.ball.state = StateDictionary.BallState.THROW_IN_SOUTH;
-			thorwInTeam = inPlay.north;
+			backCourtTeam = inPlay.north;
 		}
 		else if(goalTeamID == StateDictionary.TeamID.NORTH_TEAM)
 		{
 			inPlay.ball.state = StateDictionary.BallState.THROW_IN_NORTH;
-			thorwInTeam = inPlay.south;
+			backCourtTeam = inPlay.south;
 		}
 
-		if(thorwInTeam == null)
+		if(backCourtTeam == null)
 		{
 			return;
 		}
 
-		for(int i=0, imax=thorwInTeam.player.Length; i<imax; i++)
+		for(int i=0, imax=backCourtTeam.player.Length; i<imax; i++)
 		{
-			if(thorwInTeam.player[i].gameObject.activeInHierarchy)
+			if(backCourtTeam.player[i].gameObject.activeInHierarchy)
 			{
-				thorwInTeam.player[i].backCourtSign = true;			
+				backCourtTeam.player[i].backCourtSign = true;			
 			}
 		}
 
