@@ -425,32 +425,32 @@ public class InPlayManager : MonoBehaviour {
 		is_Need_Trophy = false;
 		
 		GoalHoop resultWinner;
-		GoalHoop resultLosser;
+		GoalHoop resultLoser;
 		
 		bool isDraw = false;
 		
 		if(northGoal.score > southGoal.score) {
 			resultWinner = northGoal;
-			resultLosser = southGoal;
+			resultLoser = southGoal;
 		} else if(northGoal.score < southGoal.score) {
 			resultWinner = southGoal;
-			resultLosser = northGoal;
+			resultLoser = northGoal;
 		} else {
 			if(userTeamID == StateDictionary.TeamID.SOUTH_TEAM) {
 				if(northGoal.team == StateDictionary.TeamID.SOUTH_TEAM) {
 					resultWinner = northGoal;
-					resultLosser = southGoal;
+					resultLoser = southGoal;
 				} else {
 					resultWinner = southGoal;
-					resultLosser = northGoal;
+					resultLoser = northGoal;
 				}
 			} else {
 				if(northGoal.team == StateDictionary.TeamID.NORTH_TEAM) {
 					resultWinner = northGoal;
-					resultLosser = southGoal;
+					resultLoser = southGoal;
 				} else {
 					resultWinner = southGoal;
-					resultLosser = northGoal;
+					resultLoser = northGoal;
 				}
 			}
 			isDraw = true;
@@ -562,9 +562,9 @@ public class InPlayManager : MonoBehaviour {
 			Label_P1_1Q_Score.text		= score_1P_1Q.ToString();
 			Label_P2_1Q_Score.text		= score_2P_1Q.ToString();
 			Label_P1_2Q_Score.text		= (resultWinner.score - score_1P_1Q).ToString();
-			Label_P2_2Q_Score.text		= (resultLosser.score - score_2P_1Q).ToString();
+			Label_P2_2Q_Score.text		= (resultLoser.score - score_2P_1Q).ToString();
 			Label_P1_Total_Score.text	= resultWinner.score.ToString();
-			Label_P2_Total_Score.text	= resultLosser.score.ToString();
+			Label_P2_Total_Score.text	= resultLoser.score.ToString();
 			
 			Label_Result_Coin.text		= "+ " + Calcu_BasicRewardCoin().ToString();
 			
@@ -576,7 +576,7 @@ public class InPlayManager : MonoBehaviour {
 			Button_Retry_Stage.SetActive(true);
 			Button_Return_To_Lobby.SetActive(true);
 			
-			if(resultLosser.score == resultWinner.score) {
+			if(resultLoser.score == resultWinner.score) {
 				Label_Win_Lose.text		= "YOU DRAW !!";
 			} else {
 				Label_Win_Lose.text		= "YOU LOSE !!";
@@ -587,9 +587,9 @@ public class InPlayManager : MonoBehaviour {
 			
 			Label_P1_1Q_Score.text		= score_1P_1Q.ToString();
 			Label_P2_1Q_Score.text		= score_2P_1Q.ToString();
-			Label_P1_2Q_Score.text		= (resultLosser.score - score_1P_1Q).ToString();
+			Label_P1_2Q_Score.text		= (resultLoser.score - score_1P_1Q).ToString();
 			Label_P2_2Q_Score.text		= (resultWinner.score - score_2P_1Q).ToString();
-			Label_P1_Total_Score.text	= resultLosser.score.ToString();
+			Label_P1_Total_Score.text	= resultLoser.score.ToString();
 			Label_P2_Total_Score.text	= resultWinner.score.ToString();
 			
 			Label_Result_Coin.text		= "+ 0";
@@ -608,9 +608,9 @@ public class InPlayManager : MonoBehaviour {
 			
 			Label_P1_1Q_Score.text		= score_1P_1Q.ToString();
 			Label_P2_1Q_Score.text		= score_2P_1Q.ToString();
-			Label_P1_2Q_Score.text		= (resultLosser.score - score_1P_1Q).ToString();
+			Label_P1_2Q_Score.text		= (resultLoser.score - score_1P_1Q).ToString();
 			Label_P2_2Q_Score.text		= (resultWinner.score - score_2P_1Q).ToString();
-			Label_P1_Total_Score.text	= resultLosser.score.ToString();
+			Label_P1_Total_Score.text	= resultLoser.score.ToString();
 			Label_P2_Total_Score.text	= resultWinner.score.ToString();
 			
 			Label_Result_Coin.text		= "+ 0";
@@ -623,11 +623,11 @@ public class InPlayManager : MonoBehaviour {
 		
 		if(userTeamID != resultWinner.team) {
 			userScore					= resultWinner.score;
-			enemyScore					= resultLosser.score;
+			enemyScore					= resultLoser.score;
 			
 			gameViewCamera_SideView.Start_ResultMove(true, isDraw, Calcu_BasicRewardCoin());
 		} else {
-			userScore					= resultLosser.score;
+			userScore					= resultLoser.score;
 			enemyScore					= resultWinner.score;
 			gameViewCamera_SideView.Start_ResultMove(false, isDraw, Calcu_BasicRewardCoin());
 		}

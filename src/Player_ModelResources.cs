@@ -28,12 +28,12 @@ public class Player_ModelResources : MonoBehaviour {
         return instance._Get_PlayerModel( modelType );
     }
 
-    public static GameObject Get_PlayerModel_New(Player_Country contry_id, PlayerPosition player_role)
+    public static GameObject Get_PlayerModel_New(Player_Country country_id, PlayerPosition player_role)
     {
         if (instance == null)
             return null;
 
-        return instance._Get_PlayerModel_New(contry_id, player_role);
+        return instance._Get_PlayerModel_New(country_id, player_role);
     }
 
     /// <summary>
@@ -53,25 +53,25 @@ public class Player_ModelResources : MonoBehaviour {
     /// Loads the prefab by its path under a Resources folder. A null, empty or wrong path makes
     /// Resources.Load return null, and the GetComponent calls below then throw.
     /// </summary>
-    public GameObject _Get_PlayerModel_New(Player_Country contry_id, PlayerPosition player_role)
+    public GameObject _Get_PlayerModel_New(Player_Country country_id, PlayerPosition player_role)
     {
-        PlayerModelInfo_New playerModelInfo = list_Player_New_Model.Find(x => (x.country_id == contry_id && x.player_role == player_role));
+        PlayerModelInfo_New playerModelInfo = list_Player_New_Model.Find(x => (x.country_id == country_id && x.player_role == player_role));
         if (playerModelInfo == null)
             return null;
 
         // This is the loaded prefab asset itself, not an instance, so the pose names written below
         // stay on the asset and are seen by every later load and instantiate of it.
-        GameObject temp_PlayerMode_New = Resources.Load(playerModelInfo.Str_Model_Prefab) as GameObject;
+        GameObject temp_PlayerModel_New = Resources.Load(playerModelInfo.Str_Model_Prefab) as GameObject;
         // Only non-null pose names overwrite the prefab; a null entry keeps whatever pose was set
         // on it before.
         if (playerModelInfo.Str_Idle_Pose != null)
-            temp_PlayerMode_New.GetComponent<PlayerAnimationControl>().Str_Idle_Pose = playerModelInfo.Str_Idle_Pose;
+            temp_PlayerModel_New.GetComponent<PlayerAnimationControl>().Str_Idle_Pose = playerModelInfo.Str_Idle_Pose;
         if (playerModelInfo.Str_Win_Pose != null)
-            temp_PlayerMode_New.GetComponent<PlayerAnimationControl>().Str_Win_Pose = playerModelInfo.Str_Win_Pose;
+            temp_PlayerModel_New.GetComponent<PlayerAnimationControl>().Str_Win_Pose = playerModelInfo.Str_Win_Pose;
         if (playerModelInfo.Str_Lose_Pose != null)
-            temp_PlayerMode_New.GetComponent<PlayerAnimationControl>().Str_Lose_Pose = playerModelInfo.Str_Lose_Pose;
+            temp_PlayerModel_New.GetComponent<PlayerAnimationControl>().Str_Lose_Pose = playerModelInfo.Str_Lose_Pose;
 
-        return temp_PlayerMode_New;
+        return temp_PlayerModel_New;
     }
 
     /// <summary>

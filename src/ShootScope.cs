@@ -148,7 +148,7 @@ public class ShootScope : MonoBehaviour {
 		
 		int scopeIndex = -1;
 		
-		int uncertianyScopeIndex = -1;
+		int uncertaintyScopeIndex = -1;
 		
 		float cos_60 = Mathf.Cos(60 * Mathf.Deg2Rad);
 		float cos_120 = Mathf.Cos(120 * Mathf.Deg2Rad);
@@ -191,20 +191,20 @@ public class ShootScope : MonoBehaviour {
 		
 		if( dirValue >= cos_60)
 		{
-			uncertianyScopeIndex = 13;
+			uncertaintyScopeIndex = 13;
 		}
 		else if( dirValue >= cos_120)
 		{
-			uncertianyScopeIndex = 2;
+			uncertaintyScopeIndex = 2;
 		}
 		else
 		{
-			uncertianyScopeIndex = 8;
+			uncertaintyScopeIndex = 8;
 		}
 		
-		uncertianyScopeIndex += scopeIndex;
+		uncertaintyScopeIndex += scopeIndex;
 		
-		return uncertianyScopeIndex;
+		return uncertaintyScopeIndex;
 	}
 	
 	public static Vector3 Get_Uncertainty()
