@@ -31,7 +31,7 @@ public class BoosterEffect : MonoBehaviour {
 				hands2[i].isBoosterEffectDummy = true;
 			}
 
-			Animator anim = (Instantiate(gameObject, transform.position, transform.rotation) as GameObject).GetComponent<Animator>();
+			Animator anim = Instantiate(gameObject, transform.position, transform.rotation).GetComponent<Animator>();
 
 			for (int i = 0; i < hands2.Length; i++)
 			{

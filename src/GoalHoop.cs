@@ -41,13 +41,13 @@ public class GoalHoop : MonoBehaviour
 					if(ball.isSpecialShoot)
 					{
 						// A special shot keeps the goal effect for 2 seconds, a normal one for 1.
-						GameObject goalEffect = Instantiate(effect_Goal, transform.position, Quaternion.identity) as GameObject;
+						GameObject goalEffect = Instantiate(effect_Goal, transform.position, Quaternion.identity);
 						goalEffect.transform.parent = this.transform;
 						Destroy(goalEffect, 2f);
 					}
 					else
 					{
-						GameObject goalEffect = Instantiate(effect_Goal, transform.position, Quaternion.identity) as GameObject;
+						GameObject goalEffect = Instantiate(effect_Goal, transform.position, Quaternion.identity);
 						goalEffect.transform.parent = this.transform;
 						Destroy(goalEffect, 1f);
 					}
@@ -70,7 +70,7 @@ public class GoalHoop : MonoBehaviour
 	
 	void SendMessage_ShotderbyComoboGoalSuccess()
 	{
-		GameObject goalEffect = Instantiate(effect_ComboGoal, transform.position, Quaternion.identity) as GameObject;
+		GameObject goalEffect = Instantiate(effect_ComboGoal, transform.position, Quaternion.identity);
 		goalEffect.transform.parent = this.transform;
 		goalEffect.transform.localPosition = Vector3.zero;
 		Destroy(goalEffect, 2f);
@@ -80,7 +80,7 @@ public class GoalHoop : MonoBehaviour
 
 	void SendMessage_ShotderbyGoalSuccess()
 	{
-		GameObject goalEffect = Instantiate(effect_Goal, transform.position, Quaternion.identity) as GameObject;
+		GameObject goalEffect = Instantiate(effect_Goal, transform.position, Quaternion.identity);
 		goalEffect.transform.parent = this.transform;
 		Destroy(goalEffect, 2f);
 		aNet.Play();

@@ -860,7 +860,7 @@ public class InPlayManager : MonoBehaviour {
 	}
 	
 	public void Show_ExitPopUp() {
-		createdExitPopUp = (GameObject)Instantiate(root_ExitPopUp);
+		createdExitPopUp = Instantiate(root_ExitPopUp);
 	}
 	
 	

@@ -415,7 +415,7 @@ public class PlayerAnimationControl : MonoBehaviour {
         }
         
         // With isDoublecheck, the same state already tracked is not restarted.
-        if (isDoublecheck && IsCurState((StateDictionary.PlayerAnimationState)state)) {
+        if (isDoublecheck && IsCurState(state)) {
             return;
         }
         curState = state;
@@ -428,7 +428,7 @@ public class PlayerAnimationControl : MonoBehaviour {
             return;
         }
 
-        if (isDoublecheck && IsCurState((StateDictionary.PlayerAnimationState)state)) {
+        if (isDoublecheck && IsCurState(state)) {
             return;
         }
 

@@ -389,7 +389,7 @@ public class PlayerMovingControl : MonoBehaviour
 		int playerLength = this.player.inPlay.player.Length;
 		for(int i =0; i <playerLength; i ++)
 		{
-			_PlayerInfo compPlayer = this.player.inPlay.player[i] as _PlayerInfo;
+			_PlayerInfo compPlayer = this.player.inPlay.player[i];
 			
 			if(compPlayer == this.player)
 				continue;

@@ -73,7 +73,7 @@ public class Player_InputController : MonoBehaviour
 		else
 		{
 			//새로 생성
-			selectedSprite = Instantiate(this.selectedEffectPrefab) as GameObject;
+			selectedSprite = Instantiate(this.selectedEffectPrefab);
 			selectedSprite.transform.parent = this.transform;
 			// It sits 0.02 above the player's origin and is turned 90° about x.
 			selectedSprite.transform.localPosition = new Vector3(0.0f, 0.02f, 0.0f);

@@ -121,7 +121,7 @@ public class _PlayerInfo : MonoBehaviour {
 			{
 				Destroy(aiSystem.gameObject);
 			}
-			aiSystem = Instantiate(aiSystemPrefab) as AISystem;
+			aiSystem = Instantiate(aiSystemPrefab);
 			aiSystem.transform.parent = transform;
 		}
 		if (aiSystem)
@@ -280,7 +280,7 @@ public class _PlayerInfo : MonoBehaviour {
 		if(modelPrefab == null)
 			return;
 
-		GameObject model = Instantiate(modelPrefab) as GameObject;
+		GameObject model = Instantiate(modelPrefab);
 		model.transform.parent = transform;
 		model.transform.localPosition = Vector3.zero;
 		model.transform.localRotation = Quaternion.identity;
