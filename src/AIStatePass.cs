@@ -395,10 +395,8 @@ public class AIStatePass : AIState {
 	private float GetFlyingTime(Vector3 start, Vector3 end, float min, float max, float factor)
 	{
 		float distance = Vector3.Distance(end, start);
-		float t;
 		float range = 1f/(min-max);
-		t = -1f/(factor * distance - range) + max;
-		return t;
+		return -1f/(factor * distance - range) + max;
 	}
 	
 	

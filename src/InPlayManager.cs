@@ -634,9 +634,7 @@ public class InPlayManager : MonoBehaviour {
 	}
 	
 	private int Calcu_BasicRewardCoin() {
-		int _coin = 50;
-		
-		return _coin;
+		return 50;
 	}
 	
 	public void GameStart_SetTeamInfo() {
