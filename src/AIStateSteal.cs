@@ -102,10 +102,10 @@ public class AIStateSteal : AIState
 		Vector3 ballPos = player.ball.transform.position;
 		Vector3 myPos = player.transform.position;
 
-		Vector3 vecA = ballPos - myPos;
-		vecA.y = 0;
+		Vector3 toBall = ballPos - myPos;
+		toBall.y = 0;
 
-		return vecA.magnitude;
+		return toBall.magnitude;
 	}
 
 	/// <summary>
@@ -253,7 +253,7 @@ public class AIStateSteal : AIState
 		// 스틸 성공 멘트
 		if(player.team.isUserTeam)
 		{
-			if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
+			if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 			{
 				Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Steal);
 			}

@@ -3,7 +3,7 @@ using System;
 
 public class InPlayManager : MonoBehaviour {
 	
-	public static InPlayManager Instnace;
+	public static InPlayManager Instance;
 	
 	public StateDictionary.PlayState playState;
 	
@@ -172,7 +172,7 @@ public class InPlayManager : MonoBehaviour {
 	void Awake() {
 		Screen.sleepTimeout 				= -1;
 		
-		Instnace = this;
+		Instance = this;
 		
 		_SceneControl = GameObject.FindGameObjectWithTag("SceneManager").GetComponent<SceneControl>();
 		
@@ -311,22 +311,22 @@ public class InPlayManager : MonoBehaviour {
 					int _array	= Account_Manager.instance.gameData.Data_SingleMode_Team_List[_idx].Used_Random_Array_Idx;	
 					
 					for(int i=0; i < 10 ; ++i) {
-						int _value = Instnace.random_array2D[_array, i];
+						int _value = Instance.random_array2D[_array, i];
 						if(_value == _slot) {
-							Instnace.current_Play_Round = i;
+							Instance.current_Play_Round = i;
 							break;
 						}
 					}
 					
 					if(Player_ModelResources.instance != null) {
-						for(int i=0; i < Instnace.player.Length; ++i) {
-							if(Instnace.player[i].teamID == StateDictionary.TeamID.SOUTH_TEAM) {
-								Instnace.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_idx + 1),
-														   				Instnace.player[i].playerPosition	);
+						for(int i=0; i < Instance.player.Length; ++i) {
+							if(Instance.player[i].teamID == StateDictionary.TeamID.SOUTH_TEAM) {
+								Instance.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_idx + 1),
+														   				Instance.player[i].playerPosition	);
 							}
-							if(Instnace.player[i].teamID == StateDictionary.TeamID.NORTH_TEAM) {
-								Instnace.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_slot + 1),
-														   				Instnace.player[i].playerPosition	);
+							if(Instance.player[i].teamID == StateDictionary.TeamID.NORTH_TEAM) {
+								Instance.player[i].Set_PlayerModel_New(	(StateDictionary.Player_Country)(_slot + 1),
+														   				Instance.player[i].playerPosition	);
 							}
 						}
 					}
@@ -342,9 +342,9 @@ public class InPlayManager : MonoBehaviour {
 					int _array	= Account_Manager.instance.gameData.Data_SingleMode_Team_List[_idx].Used_Random_Array_Idx;	
 					
 					for(int i=0; i < 10 ; ++i) {
-						int _value = Instnace.random_array2D[_array, i];
+						int _value = Instance.random_array2D[_array, i];
 						if(_value == _slot) {
-							Instnace.current_Play_Round = i;
+							Instance.current_Play_Round = i;
 							break;
 						}
 					}
@@ -425,32 +425,32 @@ public class InPlayManager : MonoBehaviour {
 		is_Need_Trophy = false;
 		
 		GoalHoop resultWinner;
-		GoalHoop resultLosser;
+		GoalHoop resultLoser;
 		
 		bool isDraw = false;
 		
 		if(northGoal.score > southGoal.score) {
 			resultWinner = northGoal;
-			resultLosser = southGoal;
+			resultLoser = southGoal;
 		} else if(northGoal.score < southGoal.score) {
 			resultWinner = southGoal;
-			resultLosser = northGoal;
+			resultLoser = northGoal;
 		} else {
 			if(userTeamID == StateDictionary.TeamID.SOUTH_TEAM) {
 				if(northGoal.team == StateDictionary.TeamID.SOUTH_TEAM) {
 					resultWinner = northGoal;
-					resultLosser = southGoal;
+					resultLoser = southGoal;
 				} else {
 					resultWinner = southGoal;
-					resultLosser = northGoal;
+					resultLoser = northGoal;
 				}
 			} else {
 				if(northGoal.team == StateDictionary.TeamID.NORTH_TEAM) {
 					resultWinner = northGoal;
-					resultLosser = southGoal;
+					resultLoser = southGoal;
 				} else {
 					resultWinner = southGoal;
-					resultLosser = northGoal;
+					resultLoser = northGoal;
 				}
 			}
 			isDraw = true;
@@ -562,9 +562,9 @@ public class InPlayManager : MonoBehaviour {
 			Label_P1_1Q_Score.text		= score_1P_1Q.ToString();
 			Label_P2_1Q_Score.text		= score_2P_1Q.ToString();
 			Label_P1_2Q_Score.text		= (resultWinner.score - score_1P_1Q).ToString();
-			Label_P2_2Q_Score.text		= (resultLosser.score - score_2P_1Q).ToString();
+			Label_P2_2Q_Score.text		= (resultLoser.score - score_2P_1Q).ToString();
 			Label_P1_Total_Score.text	= resultWinner.score.ToString();
-			Label_P2_Total_Score.text	= resultLosser.score.ToString();
+			Label_P2_Total_Score.text	= resultLoser.score.ToString();
 			
 			Label_Result_Coin.text		= "+ " + Calcu_BasicRewardCoin().ToString();
 			
@@ -576,7 +576,7 @@ public class InPlayManager : MonoBehaviour {
 			Button_Retry_Stage.SetActive(true);
 			Button_Return_To_Lobby.SetActive(true);
 			
-			if(resultLosser.score == resultWinner.score) {
+			if(resultLoser.score == resultWinner.score) {
 				Label_Win_Lose.text		= "YOU DRAW !!";
 			} else {
 				Label_Win_Lose.text		= "YOU LOSE !!";
@@ -587,9 +587,9 @@ public class InPlayManager : MonoBehaviour {
 			
 			Label_P1_1Q_Score.text		= score_1P_1Q.ToString();
 			Label_P2_1Q_Score.text		= score_2P_1Q.ToString();
-			Label_P1_2Q_Score.text		= (resultLosser.score - score_1P_1Q).ToString();
+			Label_P1_2Q_Score.text		= (resultLoser.score - score_1P_1Q).ToString();
 			Label_P2_2Q_Score.text		= (resultWinner.score - score_2P_1Q).ToString();
-			Label_P1_Total_Score.text	= resultLosser.score.ToString();
+			Label_P1_Total_Score.text	= resultLoser.score.ToString();
 			Label_P2_Total_Score.text	= resultWinner.score.ToString();
 			
 			Label_Result_Coin.text		= "+ 0";
@@ -608,9 +608,9 @@ public class InPlayManager : MonoBehaviour {
 			
 			Label_P1_1Q_Score.text		= score_1P_1Q.ToString();
 			Label_P2_1Q_Score.text		= score_2P_1Q.ToString();
-			Label_P1_2Q_Score.text		= (resultLosser.score - score_1P_1Q).ToString();
+			Label_P1_2Q_Score.text		= (resultLoser.score - score_1P_1Q).ToString();
 			Label_P2_2Q_Score.text		= (resultWinner.score - score_2P_1Q).ToString();
-			Label_P1_Total_Score.text	= resultLosser.score.ToString();
+			Label_P1_Total_Score.text	= resultLoser.score.ToString();
 			Label_P2_Total_Score.text	= resultWinner.score.ToString();
 			
 			Label_Result_Coin.text		= "+ 0";
@@ -623,20 +623,18 @@ public class InPlayManager : MonoBehaviour {
 		
 		if(userTeamID != resultWinner.team) {
 			userScore					= resultWinner.score;
-			enemyScore					= resultLosser.score;
+			enemyScore					= resultLoser.score;
 			
 			gameViewCamera_SideView.Start_ResultMove(true, isDraw, Calcu_BasicRewardCoin());
 		} else {
-			userScore					= resultLosser.score;
+			userScore					= resultLoser.score;
 			enemyScore					= resultWinner.score;
 			gameViewCamera_SideView.Start_ResultMove(false, isDraw, Calcu_BasicRewardCoin());
 		}
 	}
 	
 	private int Calcu_BasicRewardCoin() {
-		int _coin = 50;
-		
-		return _coin;
+		return 50;
 	}
 	
 	public void GameStart_SetTeamInfo() {
@@ -860,7 +858,7 @@ public class InPlayManager : MonoBehaviour {
 	}
 	
 	public void Show_ExitPopUp() {
-		createdExitPopUp = (GameObject)Instantiate(root_ExitPopUp);
+		createdExitPopUp = Instantiate(root_ExitPopUp);
 	}
 	
 	
