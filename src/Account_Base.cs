@@ -21,7 +21,7 @@ public abstract class Account_Base {
 
 	public abstract void LoadGameData(Action<Account_GameData> callBack);
 
-	public virtual void Test_OnCloundInitAction(bool success)
+	public virtual void Test_OnCloudInitAction(bool success)
 	{
 	}
 

@@ -58,15 +58,15 @@ public class Test_Mgr : MonoBehaviour {
     // icloud 초기 연결 테스트
     public void Test_Cloud_Init() {
         // Fakes the cloud init result through the account base object without a real cloud call.
-        GameObject.Find("AccountManager").GetComponent<Account_Manager>().getAccountBaseObj().Test_OnCloundInitAction(true);
+        GameObject.Find("AccountManager").GetComponent<Account_Manager>().getAccountBaseObj().Test_OnCloudInitAction(true);
     }
 
     public void Test_Cloud_Init_Success() {
-        GameObject.Find("AccountManager").GetComponent<Account_Manager>().getAccountBaseObj().Test_OnCloundInitAction(true);
+        GameObject.Find("AccountManager").GetComponent<Account_Manager>().getAccountBaseObj().Test_OnCloudInitAction(true);
     }
 
     public void Test_Cloud_Init_Fail() {
-        GameObject.Find("AccountManager").GetComponent<Account_Manager>().getAccountBaseObj().Test_OnCloundInitAction(false);
+        GameObject.Find("AccountManager").GetComponent<Account_Manager>().getAccountBaseObj().Test_OnCloudInitAction(false);
     }
 
     // icloud 데이터 확인 테스트
