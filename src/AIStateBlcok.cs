@@ -218,10 +218,10 @@ public class AIStateBlcok : AIState
 					if (player.team.isUserTeam) {
 						// 이벤트 남/섹 : 블락 미션
 						if (InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE) {
-							Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Block);
+							Account_Manager.instance.IncrementDailyMission(MissionType.Single_Block);
 						}
 						else {
-							Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Block);
+							Account_Manager.instance.IncrementDailyMission(MissionType.Career_Block);
 						}
 					}
 				}

@@ -583,11 +583,11 @@ public class AIStateShoot : AIState
 			{
 				if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Fadeaway);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Single_Fadeaway);
 				}
 				else
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Fadeaway);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Career_Fadeaway);
 				}
 			}
 
@@ -605,11 +605,11 @@ public class AIStateShoot : AIState
 			{
 				if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Single_DoubleClutch);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Single_DoubleClutch);
 				}
 				else
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Career_DoubleClutch);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Career_DoubleClutch);
 				}
 			}
 
@@ -641,11 +641,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Hookshoot);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Hookshoot);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Hookshoot);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Hookshoot);
 					}
 				}
 			}
@@ -681,11 +681,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Dunk);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Dunk);
 					}
 				}
 			}
@@ -726,11 +726,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Dunk);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Dunk);
 					}
 				}
 			}
@@ -754,11 +754,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Dunk);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Dunk);
 					}
 				}
 			}

@@ -255,11 +255,11 @@ public class AIStateSteal : AIState
 		{
 			if(InPlayManager.Instnace.gameMode == StateDictionary.GameModeState.SINGLE)
 			{
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Steal);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Single_Steal);
 			}
 			else
 			{
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Steal);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Career_Steal);
 			}
 		}
 		

@@ -137,7 +137,7 @@ public class Account_Manager : MonoBehaviour {
 	/// <summary>
 	/// dailyMissionList holds one mission per MissionType, in the enum's order; the count stops at its goal.
 	/// </summary>
-	public void IncreamentDailyMission(MissionType missionType)
+	public void IncrementDailyMission(MissionType missionType)
 	{
 		Account_Mission mission = gameData.dailyMissionList[(int)missionType];
 		if (mission.curCount < mission.rewardCount)

@@ -189,7 +189,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 		playerMe = playerHost;
 
 
-		Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_SinglePlay);
+		Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_SinglePlay);
 	}
 
 	public void Init_MultiMode()
@@ -224,7 +224,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 
 
-		Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiPlay);
+		Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiPlay);
 	}
 
 
@@ -518,7 +518,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 			winOrder = 0;
 			changedPoint = 10;
 			
-			Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiWin);
+			Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiWin);
 		}
 		else if (curScore < enemyScore)
 		{
@@ -607,7 +607,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 			winOrder = 0;
 			changedPoint = 10;
 
-			Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiWin);
+			Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiWin);
 		}
 		else
 		{
@@ -879,22 +879,22 @@ public class GameLogic_Shotderby : MonoBehaviour
 		{
 			if (IsMultiMode() == true)
 			{
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiCleanshot);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiCleanshot);
 			}
 			else
 			{
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_SingleCleanshot);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_SingleCleanshot);
 			}
 		}
 		else if (goalType == ShotderbyGoalType.GoalType_Bank)
 		{
 			if (IsMultiMode() == true)
 			{
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiBankshot);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiBankshot);
 			}
 			else
 			{
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_SingleBankshot);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_SingleBankshot);
 			}
 		}
 
@@ -956,7 +956,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 				if (IsMultiMode() == false)
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_SingleFeverTime);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_SingleFeverTime);
 					
 					Account_Manager.instance.IncrementAchievement("ACHIEVEMENT_ID_19", 1f, null);
 					Account_Manager.instance.IncrementAchievement("ACHIEVEMENT_ID_20", 1f, null);
@@ -968,7 +968,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 				}
 				else
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiFeverTime);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiFeverTime);
 
 					Account_Manager.instance.IncrementAchievement("ACHIEVEMENT_ID_26", 1f, null);
 					Account_Manager.instance.IncrementAchievement("ACHIEVEMENT_ID_27", 1f, null);

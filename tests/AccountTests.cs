@@ -103,8 +103,8 @@ public class AccountTests
 		Data.Data_SingleMode_Team_List[5].Country_Clear_Slots[2] = 1;
 		Data.Data_SingleMode_Team_List[5].Latest_Country_Slots = 2;
 		for (int i = 0; i < 7; i++)
-			Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Steal);
-		Account_Manager.instance.IncreamentDailyMission(MissionType.Shotderby_MultiWin);
+			Account_Manager.instance.IncrementDailyMission(MissionType.Single_Steal);
+		Account_Manager.instance.IncrementDailyMission(MissionType.Shotderby_MultiWin);
 		Account_Manager.instance.SaveGameData();
 
 		Game.Start(folder);

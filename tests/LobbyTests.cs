@@ -118,7 +118,7 @@ public class LobbyTests
 		string folder = NewFolder();
 		ToLobby(folder, d => {
 			for (int i = 0; i < 5; i++)
-				Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Steal);
+				Account_Manager.instance.IncrementDailyMission(MissionType.Single_Steal);
 		});
 		Game.Type("click Btn_Mission");
 		UI_MissionItemInfo row = Game.Find("Daily0").GetComponent<UI_MissionItemInfo>();
