@@ -190,7 +190,7 @@ public class Team : MonoBehaviour
             {
                 if(enemyTeam.actionState == TeamActionState.OFFENSE || inPlay.ball.state == BallState.SHOOTING_BALL)
                 {
-                    inPlay.root_InGameUI.VirtualPad_SetDefneseUI(this);
+                    inPlay.root_InGameUI.VirtualPad_SetDefenseUI(this);
                 }
             }
         }

@@ -120,7 +120,7 @@ public class UI_InGame : MonoBehaviour
 	void Start ()
     {
         // The pad starts with the defence icons until a team switches to attack.
-        VirtualPad_SetDefneseUI(null);
+        VirtualPad_SetDefenseUI(null);
         counting_ad_cnt = 0;
     }
 
@@ -146,7 +146,7 @@ public class UI_InGame : MonoBehaviour
         sprite_C.normalSprite = "btn_shoot";
     }
 
-    public void VirtualPad_SetDefneseUI(Team team)
+    public void VirtualPad_SetDefenseUI(Team team)
     {
         sprite_A.normalSprite = "btn_switch";
         sprite_B.normalSprite = "btn_steal";
@@ -380,9 +380,9 @@ public class UI_InGame : MonoBehaviour
             this.root_SingleResult.SetActive(true);
         }
 
-        int winRewawrdCoin = 0;
+        int winRewardCoin = 0;
         int skillRewardCoin = specialShootCount * 200;
-        int totalRewardCoin = basicRewardCoin + winRewawrdCoin + skillRewardCoin;
+        int totalRewardCoin = basicRewardCoin + winRewardCoin + skillRewardCoin;
 
         if (win)
         {
@@ -397,7 +397,7 @@ public class UI_InGame : MonoBehaviour
         }
 
         label_BasicReward.text = basicRewardCoin.ToString();
-        label_WinReward.text = winRewawrdCoin.ToString();
+        label_WinReward.text = winRewardCoin.ToString();
         label_SkillReward.text = skillRewardCoin.ToString();
         label_TotalReward.text = totalRewardCoin.ToString();
 
@@ -579,7 +579,7 @@ public class UI_InGame : MonoBehaviour
     {
     }
 
-    public void ArrowToPlayer_Disalble()
+    public void ArrowToPlayer_Disable()
     {
     }
 }
