@@ -174,20 +174,20 @@ public class UI_Mission : MonoBehaviour {
             string gainedCoinMission = Account_Manager.instance.gameData.getCoinList.Find(x => x == mission.id_GooglePlay);
             // The claim record is the presence of the Google Play id in getCoinList, so a claimed
             // achievement stays claimed after a rebuild.
-            bool cointReceived = (gainedCoinMission != null) ? true : false;
+            bool coinReceived = (gainedCoinMission != null) ? true : false;
 
             // 미션 완료 퍼센트가 100 미만이고, 미션을 완료했지만, 해당 미션의 코인은 안받았다면 
-            if (mission.addPercent < 100 && mission.isCompleted && !cointReceived)
+            if (mission.addPercent < 100 && mission.isCompleted && !coinReceived)
             {
                 challengeInfo[i].button_Get.isEnabled = true;
             }
             // 미션 완료 퍼센트 100 이고, 미션을 완료했지만, 해당 미션의 코인은 안받았다면
-            else if (mission.addPercent == 100 && mission.isCompleted && !cointReceived)
+            else if (mission.addPercent == 100 && mission.isCompleted && !coinReceived)
             {
                 challengeInfo[i].button_Get.isEnabled = true;
             }
             // 해당 챌린지 미션의 보상을 받았는지
-            else if (cointReceived)
+            else if (coinReceived)
             {
                 challengeInfo[i].button_Get.normalSprite = "btn_done";
                 challengeInfo[i].button_Get.isEnabled = false;

@@ -115,10 +115,10 @@ public class UI_SkillUpProgress : MonoBehaviour
 		float[] probabilityArray = {0.9f,0.7f,0.52f,0.36f,0.22f,0.1f,0.07f,0.02f};
 		// uiLevel + curLevel of 2 uses the first entry (0.9 chance); each extra level moves one
 		// entry down. A sum outside 2 to 9 is beyond the table.
-		int probabilitIndex = uiLevel + curLevel - 2;
+		int probabilityIndex = uiLevel + curLevel - 2;
 		
 		float randomValue = Random.value;
-		float probability = probabilityArray[probabilitIndex];
+		float probability = probabilityArray[probabilityIndex];
 		
 		// Random.value can return 1.0, so a 0.9 chance is counted as "at most", not "less than".
 		if(randomValue <= probability)

@@ -581,17 +581,17 @@ public class UI_TeamSelect : MonoBehaviour {
 
 	/// <summary>
 	/// Turns the globe toward the chosen country, then picks the opponent once the turn ends. Each
-	/// frame lerps from the current rotation, so with s_peed 1 and t_ime 1 the end comes after
+	/// frame lerps from the current rotation, so with speed 1 and time 1 the end comes after
 	/// about one second.
 	/// </summary>
-	IEnumerator Co_RotateEarth(Quaternion start, Quaternion desti, float t_ime, float s_peed)
+	IEnumerator Co_RotateEarth(Quaternion start, Quaternion desti, float time, float speed)
 	{
 		float t = 0.0f;
 		while(true)
 		{
-			// The clamp happens before the divide by t_ime, so t reaches 1 only when t_ime is 1 or
-			// less; a larger t_ime would keep this loop running forever.
-			t = Mathf.Clamp( t + Time.deltaTime * s_peed, 0.0f, 1.0f ) / t_ime;
+			// The clamp happens before the divide by time, so t reaches 1 only when time is 1 or
+			// less; a larger time would keep this loop running forever.
+			t = Mathf.Clamp( t + Time.deltaTime * speed, 0.0f, 1.0f ) / time;
 			
 			if(earth_model != null)
 				earth_model.transform.rotation = Quaternion.Lerp( earth_model.transform.rotation, desti, t );
