@@ -53,7 +53,7 @@ public class SceneControl : MonoBehaviour {
 	public void loadingScene(string scn_name) {
 		current_GameMode = StateDictionary.GameModeState.NONE;
 		Reload_GameMode = StateDictionary.ReloadModeState.NONE;
-		Loading_Manager _mClsLoadingManager = ((GameObject)Instantiate (prefab_LoadingManager)).GetComponent<Loading_Manager> ();
+		Loading_Manager _mClsLoadingManager = Instantiate (prefab_LoadingManager).GetComponent<Loading_Manager> ();
 		_mClsLoadingManager.loadingScene (scn_name);
 	}
 
@@ -63,7 +63,7 @@ public class SceneControl : MonoBehaviour {
 	public void loadingScene_Unload_MySelf(string scn_name) {
 		current_GameMode = StateDictionary.GameModeState.NONE;
 		Reload_GameMode = StateDictionary.ReloadModeState.NONE;
-		Loading_Manager _mClsLoadingManager = ((GameObject)Instantiate (prefab_LoadingManager)).GetComponent<Loading_Manager> ();
+		Loading_Manager _mClsLoadingManager = Instantiate (prefab_LoadingManager).GetComponent<Loading_Manager> ();
 		_mClsLoadingManager.loadingScene_Unload_MySelf (scn_name);
 	}
 
@@ -73,7 +73,7 @@ public class SceneControl : MonoBehaviour {
 	public void loading_Replace_Scene(string scn_name) {
 		current_GameMode = StateDictionary.GameModeState.NONE;
 		Reload_GameMode = StateDictionary.ReloadModeState.NONE;
-		Loading_Manager _mClsLoadingManager = ((GameObject)Instantiate (prefab_LoadingManager)).GetComponent<Loading_Manager> ();
+		Loading_Manager _mClsLoadingManager = Instantiate (prefab_LoadingManager).GetComponent<Loading_Manager> ();
 		_mClsLoadingManager.loading_Replace_Scene (scn_name);
 	}
 }
