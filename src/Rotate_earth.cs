@@ -18,9 +18,7 @@ public class Rotate_earth : MonoBehaviour
 	void Update ()
 	{
 		if(isStoped == false) {
-			float tmpRotate = rotate_speed * Time.deltaTime;
-			
-			this.transform.Rotate(tmpRotate,0,0);
+			this.transform.Rotate(rotate_speed * Time.deltaTime,0,0);
 		}
 	}
 

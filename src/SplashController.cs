@@ -195,7 +195,6 @@ public class SplashController : MonoBehaviour
 		language	= AndroidString.GetLanguage();
 		country		= AndroidString.GetCountry();
 
-		string result				= GetGameLanguage(language, country);
 		Localization.language 	= GetGameLanguage(language, country);
 	}
 }

@@ -648,9 +648,7 @@ public class UI_TeamSelect : MonoBehaviour {
 						}
 						else
 						{
-							int r_value = UnityEngine.Random.Range(0, 10);
-
-							New_R_idx = r_value;
+							New_R_idx = UnityEngine.Random.Range(0, 10);
 							InPlayManager.Instnace.current_Play_Round = 0;
 							r_Enemy_idx = InPlayManager.Instnace.random_array2D[ New_R_idx, InPlayManager.Instnace.current_Play_Round ];
 
@@ -666,9 +664,7 @@ public class UI_TeamSelect : MonoBehaviour {
 				}
 				else
 				{
-					int r_value = UnityEngine.Random.Range(0, 10);
-
-					New_R_idx = r_value;
+					New_R_idx = UnityEngine.Random.Range(0, 10);
 					InPlayManager.Instnace.current_Play_Round = 0;
 					r_Enemy_idx = InPlayManager.Instnace.random_array2D[ New_R_idx, InPlayManager.Instnace.current_Play_Round ];
 					
