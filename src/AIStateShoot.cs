@@ -582,11 +582,11 @@ public class AIStateShoot : AIState
 			{
 				if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Fadeaway);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Single_Fadeaway);
 				}
 				else
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Fadeaway);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Career_Fadeaway);
 				}
 			}
 
@@ -604,11 +604,11 @@ public class AIStateShoot : AIState
 			{
 				if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Single_DoubleClutch);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Single_DoubleClutch);
 				}
 				else
 				{
-					Account_Manager.instance.IncreamentDailyMission(MissionType.Career_DoubleClutch);
+					Account_Manager.instance.IncrementDailyMission(MissionType.Career_DoubleClutch);
 				}
 			}
 
@@ -640,11 +640,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Hookshoot);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Hookshoot);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Hookshoot);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Hookshoot);
 					}
 				}
 			}
@@ -680,11 +680,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Dunk);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Dunk);
 					}
 				}
 			}
@@ -725,11 +725,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Dunk);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Dunk);
 					}
 				}
 			}
@@ -753,11 +753,11 @@ public class AIStateShoot : AIState
 				{
 					if(InPlayManager.Instance.gameMode == StateDictionary.GameModeState.SINGLE)
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Single_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Single_Dunk);
 					}
 					else
 					{
-						Account_Manager.instance.IncreamentDailyMission(MissionType.Career_Dunk);
+						Account_Manager.instance.IncrementDailyMission(MissionType.Career_Dunk);
 					}
 				}
 			}
