@@ -20,8 +20,8 @@ public static partial class Scenes
 	{
 		// First, as its Awake loads the save that the others read.
 		Account_Manager account = Add<Account_Manager>("AccountManager");
-		account.leaderBoard_Single_ShotDerby = GPGSlds.leaderboard_board_01;
-		account.leaderBoard_Multi_ShotDerby = GPGSlds.leaderboard_board_02;
+		account.leaderBoard_Single_ShotDerby = GPGSIds.leaderboard_board_01;
+		account.leaderBoard_Multi_ShotDerby = GPGSIds.leaderboard_board_02;
 
 		GameObject manager = Obj("SceneManager");
 		manager.tag = "SceneManager";

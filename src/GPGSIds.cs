@@ -1,7 +1,7 @@
 /// <summary>
 /// Leaderboard and achievement ids; these strings must match the ids registered with the service.
 /// </summary>
-public static class GPGSlds
+public static class GPGSIds
 {
     // 리더보드
     public const string leaderboard_board_02 = "LEADERBOARD_ID_02";
