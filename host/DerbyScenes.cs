@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The shot derby: the six courts that GameLogic_Shotderby.SceneLoad_Shoyderby loads into the main scene,
+// The shot derby: the six courts that GameLogic_Shotderby.SceneLoad_Shotderby loads into the main scene,
 // _ShootDerby_Scn_Root (loaded by LoadScene), the players' prefabs (Resources ShotDerby/D_team_*_lod_set) and,
 // for the main scene's builder, the shot derby screen of the lobby with the in-game HUD (BuildShotDerbyPanel).
 public static partial class Scenes
@@ -15,8 +15,8 @@ public static partial class Scenes
 			new Color { r = 0.8f, g = 0.6f, b = 0.4f, a = 1f }, new Color { r = 0.9f, g = 0.8f, b = 0.6f, a = 1f },
 			new Color { r = 0.3f, g = 0.3f, b = 0.5f, a = 1f }, new Color { r = 0.4f, g = 0.3f, b = 0.3f, a = 1f },
 			new Color { r = 0.9f, g = 0.9f, b = 0.7f, a = 1f }, new Color { r = 0.5f, g = 0.5f, b = 0.5f, a = 1f } };
-		for (int i = 0; i < GameLogic_Shotderby.sceneAraay.Length; i++) {
-			string court = GameLogic_Shotderby.sceneAraay[i];
+		for (int i = 0; i < GameLogic_Shotderby.sceneArray.Length; i++) {
+			string court = GameLogic_Shotderby.sceneArray[i];
 			Color floor = floors[i];
 			EngineHost.RegisterScene(court, () => BuildDerbyCourt(court, floor));
 		}

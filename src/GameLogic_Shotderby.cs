@@ -42,7 +42,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 	public static bool isMultiRestart = false;
 
 
-	public static string[] sceneAraay = { "2. Game_Village", "2. Game_Championship", "Court_City_Night", "Court_village_Night", "Court_Beach", "2. Game_Downtown" };
+	public static string[] sceneArray = { "2. Game_Village", "2. Game_Championship", "Court_City_Night", "Court_village_Night", "Court_Beach", "2. Game_Downtown" };
 
 	void Awake()
 	{
@@ -1195,14 +1195,14 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 
 	/// <summary>
-	/// Returns the index into sceneAraay that was loaded additively. Single mode picks a court at
+	/// Returns the index into sceneArray that was loaded additively. Single mode picks a court at
 	/// random; multi mode uses shootDerbyCourtNum_Multi, falling back to index 0 when it is 0, so
 	/// both peers load the same court when they share that value. A value outside 0..5 would throw
 	/// on the array access.
 	/// </summary>
-	public static int SceneLoad_Shoyderby(bool isMulti)
+	public static int SceneLoad_Shotderby(bool isMulti)
 	{
-		int array = UnityEngine.Random.Range(0, sceneAraay.Length);
+		int array = UnityEngine.Random.Range(0, sceneArray.Length);
 		if (isMulti == true)
 		{
 			array = 0;
@@ -1213,7 +1213,7 @@ public class GameLogic_Shotderby : MonoBehaviour
 			}
 		}
 
-		Application.LoadLevelAdditive(sceneAraay[array]);
+		Application.LoadLevelAdditive(sceneArray[array]);
 		
 		return array;
 	}

@@ -112,7 +112,7 @@ public class UI_ShotDerby : MonoBehaviour {
 	IEnumerator Co_ChangeScene()
 	{
 		Sound_Manager.Stop_BGM();
-		GameLogic_Shotderby.SceneLoad_Shoyderby(false);
+		GameLogic_Shotderby.SceneLoad_Shotderby(false);
 		// Waits one frame for the loaded court, so the object tagged Root_Court can be found.
 		yield return null;
 

@@ -108,7 +108,7 @@ public class UI_WaitingRoom : MonoBehaviour
 	{
 		// The court is picked here and sent in the match info, so both players use the same court
 		// index.
-		int court		= Random.Range (0, GameLogic_Shotderby.sceneAraay.Length);
+		int court		= Random.Range (0, GameLogic_Shotderby.sceneArray.Length);
 
 		Account_Manager.instance.shootDerbyCourtNum_Multi	= court;
 		NetworkProtocol_MatchInfo matchInfo	= new NetworkProtocol_MatchInfo(GameCenterManager.Player.Alias, court);
@@ -176,7 +176,7 @@ public class UI_WaitingRoom : MonoBehaviour
 	IEnumerator Co_ChangeScene()
 	{
 		Sound_Manager.Stop_BGM ();
-		GameLogic_Shotderby.SceneLoad_Shoyderby(true);
+		GameLogic_Shotderby.SceneLoad_Shotderby(true);
 		// Waits one frame for the loaded scene, so the object tagged Root_Court can be found.
 		yield return null;
 

@@ -34,7 +34,7 @@ public class DerbyTests
 	{
 		StartRound();
 		GameObject court = GameObject.FindWithTag("Root_Court");
-		Assert.Contains(court.name, GameLogic_Shotderby.sceneAraay);
+		Assert.Contains(court.name, GameLogic_Shotderby.sceneArray);
 		Assert.Contains(court.name, Game.LoadedScenes());
 		Assert.Same(Logic, court.GetComponent<GameLogic_Shotderby>());
 		Assert.False(Game.Find("UI_ShotDerby").activeSelf);
