@@ -68,13 +68,13 @@ public class BasketBall_Shotderby : MonoBehaviour {
 	void Update()
 	{
 		Check_BallStop();
-		Check_BallDwon();
+		Check_BallDown();
 	}
 
 	/// <summary>
 	/// Ends the shot once the ball is falling below 2.5 units, scored or not.
 	/// </summary>
-	void Check_BallDwon()
+	void Check_BallDown()
 	{
 		if(player == null)	// 던진 사람이 죽었을 경우
 		{
