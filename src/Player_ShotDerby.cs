@@ -185,7 +185,7 @@ public class Player_ShotDerby : MonoBehaviour {
 			return;
 		}
 
-		ball = (Instantiate(ballPrefab) as GameObject).GetComponent<BasketBall_Shotderby>();
+		ball = Instantiate(ballPrefab).GetComponent<BasketBall_Shotderby>();
 		ball.player = this;
 		ball.transform.parent = ballBone;
 		ball.transform.localPosition = Vector3.zero;
