@@ -83,31 +83,31 @@ public class GameLogic_Shotderby : MonoBehaviour
 		Vector3 rightDir = leftDir;
 		rightDir.x *= -1;
 
-		Vector3 go = goal.transform.position;
-		go.y = 0;
+		Vector3 goalPos = goal.transform.position;
+		goalPos.y = 0;
 
 		shootPosArray = new Vector3[17];
 
-		shootPosArray[0] = go + Vector3.forward * 6.8f;
-		shootPosArray[1] = go + leftDir * 6.8f;
-		shootPosArray[2] = go + Vector3.right * 6.65f;
-		shootPosArray[3] = go + rightDir * 6.8f;
-		shootPosArray[4] = go + Vector3.left * 6.65f;
+		shootPosArray[0] = goalPos + Vector3.forward * 6.8f;
+		shootPosArray[1] = goalPos + leftDir * 6.8f;
+		shootPosArray[2] = goalPos + Vector3.right * 6.65f;
+		shootPosArray[3] = goalPos + rightDir * 6.8f;
+		shootPosArray[4] = goalPos + Vector3.left * 6.65f;
 
-		shootPosArray[5] = go + Vector3.forward * 5.3f;
-		shootPosArray[6] = go + leftDir * 5.3f;
-		shootPosArray[7] = go + Vector3.right * 5.15f;
-		shootPosArray[8] = go + rightDir * 5.3f;
-		shootPosArray[9] = go + Vector3.left * 5.15f;
+		shootPosArray[5] = goalPos + Vector3.forward * 5.3f;
+		shootPosArray[6] = goalPos + leftDir * 5.3f;
+		shootPosArray[7] = goalPos + Vector3.right * 5.15f;
+		shootPosArray[8] = goalPos + rightDir * 5.3f;
+		shootPosArray[9] = goalPos + Vector3.left * 5.15f;
 
-		shootPosArray[10] = go + Vector3.forward * 3.0f;
-		shootPosArray[11] = go + leftDir * 3.0f;
-		shootPosArray[12] = go + Vector3.right * 2.85f;
-		shootPosArray[13] = go + rightDir * 3.0f;
-		shootPosArray[14] = go + Vector3.left * 2.85f;
+		shootPosArray[10] = goalPos + Vector3.forward * 3.0f;
+		shootPosArray[11] = goalPos + leftDir * 3.0f;
+		shootPosArray[12] = goalPos + Vector3.right * 2.85f;
+		shootPosArray[13] = goalPos + rightDir * 3.0f;
+		shootPosArray[14] = goalPos + Vector3.left * 2.85f;
 
-		shootPosArray[15] = go + leftDir * 1.25f;
-		shootPosArray[16] = go + rightDir * 1.25f;
+		shootPosArray[15] = goalPos + leftDir * 1.25f;
+		shootPosArray[16] = goalPos + rightDir * 1.25f;
 	}
 	
 	/// <summary>
@@ -1202,19 +1202,19 @@ public class GameLogic_Shotderby : MonoBehaviour
 	/// </summary>
 	public static int SceneLoad_Shotderby(bool isMulti)
 	{
-		int array = UnityEngine.Random.Range(0, sceneArray.Length);
+		int sceneIndex = UnityEngine.Random.Range(0, sceneArray.Length);
 		if (isMulti == true)
 		{
-			array = 0;
+			sceneIndex = 0;
 			
 			if (Account_Manager.instance.shootDerbyCourtNum_Multi != 0)
 			{
-				array = Account_Manager.instance.shootDerbyCourtNum_Multi;
+				sceneIndex = Account_Manager.instance.shootDerbyCourtNum_Multi;
 			}
 		}
 
-		Application.LoadLevelAdditive(sceneArray[array]);
+		Application.LoadLevelAdditive(sceneArray[sceneIndex]);
 		
-		return array;
+		return sceneIndex;
 	}
 }
