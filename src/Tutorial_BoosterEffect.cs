@@ -31,7 +31,7 @@ public class Tutorial_BoosterEffect : MonoBehaviour {
                 hands2[i].isBoosterEffectDummy = true;
             }
             //Instantiate boosterEffectDummy
-            Animator anim = (Instantiate(gameObject, transform.position, transform.rotation) as GameObject).GetComponent<Animator>();
+            Animator anim = Instantiate(gameObject, transform.position, transform.rotation).GetComponent<Animator>();
             PlayerAnimationControl_Tutorial p_ctrl = gameObject.GetComponentInChildren<PlayerAnimationControl_Tutorial>();
             //Play Animation
             StateDictionary.PlayerAnimationState _curState = p_ctrl.GetCurState();

@@ -46,7 +46,7 @@ public class Tutorial_GoalHoop : MonoBehaviour
                 // Any other team value leaves the hoop inert.
                 if(team == StateDictionary.TeamID.SOUTH_TEAM || team == StateDictionary.TeamID.NORTH_TEAM)
                 {
-                    GameObject effect = Instantiate(effect_Goal, transform.position, Quaternion.identity) as GameObject;
+                    GameObject effect = Instantiate(effect_Goal, transform.position, Quaternion.identity);
                     effect.transform.parent = transform;
                     // The goal effect follows the hoop and is removed after 1 s.
                     Destroy(effect, 1f);

@@ -91,7 +91,7 @@ public class _PlayerInfo_Tutorial : MonoBehaviour {
         }
         if (aiSystemPrefab != null)
         {
-            aiSystem = Instantiate(aiSystemPrefab) as Tutorial_AISystem;
+            aiSystem = Instantiate(aiSystemPrefab);
             aiSystem.transform.parent = transform;
         }
         if (aiSystem)
