@@ -63,8 +63,8 @@ public class TutorialManager : MonoBehaviour {
 	public UILabel label_BlueScore;
 
 	void Awake() {
-		// -1 keeps the screen from dimming or sleeping during the tutorial.
-		Screen.sleepTimeout = -1;
+		// NeverSleep keeps the screen from dimming or sleeping during the tutorial.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// The stage scene loads additively alongside this one.
 		loadOp_Stage = Application.LoadLevelAdditiveAsync("_Stage_001");
 	}
