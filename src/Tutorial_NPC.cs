@@ -248,9 +248,9 @@ public class Tutorial_NPC : MonoBehaviour {
     {
         float distance = Vector3.Distance(end, start);
         float time;
-        float height = 1.0f / (min - max);
+        float range = 1.0f / (min - max);
 
-        time = (-1.0f / (factor * distance - height)) + max;
+        time = (-1.0f / (factor * distance - range)) + max;
 
         return time;
     }
