@@ -50,7 +50,7 @@ public class PlayerMovingControl_Tutorial : MonoBehaviour
 	
 	public Vector3 groundDestination;
 	private Vector3 destination;
-	private Vector3 goundLookDestination;
+	private Vector3 groundLookDestination;
 	private Transform chaseTarget;
 	public bool haveDestination;
 	private bool haveLookTarget;
@@ -149,10 +149,10 @@ public class PlayerMovingControl_Tutorial : MonoBehaviour
 							this.navMeshAgent.Resume();
 							this.navMeshAgent.Warp(trimedDestination);
 							
-							this.goundLookDestination = this.lookTarget.transform.position;
-							this.goundLookDestination.y = 0.0f;
+							this.groundLookDestination = this.lookTarget.transform.position;
+							this.groundLookDestination.y = 0.0f;
 							
-							this.lookDirection = this.goundLookDestination - this.transform.position;
+							this.lookDirection = this.groundLookDestination - this.transform.position;
 							this.lookDirection.y = 0.0f;
 							this.lookDirection.Normalize();
 							
@@ -193,10 +193,10 @@ public class PlayerMovingControl_Tutorial : MonoBehaviour
 			}
 			else if (this.lookTarget != null)
 			{
-				this.goundLookDestination = this.lookTarget.transform.position;
-				this.goundLookDestination.y = 0.0f;
+				this.groundLookDestination = this.lookTarget.transform.position;
+				this.groundLookDestination.y = 0.0f;
 				
-				this.lookDirection = this.goundLookDestination - this.transform.position;
+				this.lookDirection = this.groundLookDestination - this.transform.position;
 				this.lookDirection.y = 0.0f;
 				this.lookDirection.Normalize();
 				
