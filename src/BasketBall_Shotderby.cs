@@ -87,13 +87,13 @@ public class BasketBall_Shotderby : MonoBehaviour {
 			{
 				if(this.transform.position.y < 2.5f)
 				{
-					ChangState();
+					ChangeState();
 				}
 			}
 		}
 	}
 
-	void ChangState()
+	void ChangeState()
 	{
 		if(player.isMe)
 		{
@@ -179,7 +179,7 @@ public class BasketBall_Shotderby : MonoBehaviour {
 					isGoalSuccess = true;
 
 					if(player.isMe && !isFeverMode && GameLogic_Shotderby.instance.comboCount >= 0) {
-						other.SendMessage("SendMessage_ShotderbyComoboGoalSuccess", SendMessageOptions.DontRequireReceiver);
+						other.SendMessage("SendMessage_ShotderbyComboGoalSuccess", SendMessageOptions.DontRequireReceiver);
 					}
 					else {
 						other.SendMessage("SendMessage_ShotderbyGoalSuccess", SendMessageOptions.DontRequireReceiver);

@@ -1160,9 +1160,9 @@ public class GameLogic_Shotderby : MonoBehaviour
 
 
 
-	public void ReceivePacket_Shoot(Vector3 goalPos, Vector3 shootPos, bool isFever, int enemyComoboCount, bool isSpecial)
+	public void ReceivePacket_Shoot(Vector3 goalPos, Vector3 shootPos, bool isFever, int enemyComboCount, bool isSpecial)
 	{
-		playerEnemy.Enemy_ChangeToShoot(goalPos, shootPos, isFever, enemyComoboCount, isSpecial);
+		playerEnemy.Enemy_ChangeToShoot(goalPos, shootPos, isFever, enemyComboCount, isSpecial);
 	}
 
 	public void ReceivePacket_Move(int moveIndex)

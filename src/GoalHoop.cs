@@ -68,7 +68,7 @@ public class GoalHoop : MonoBehaviour
 		}
 	}
 	
-	void SendMessage_ShotderbyComoboGoalSuccess()
+	void SendMessage_ShotderbyComboGoalSuccess()
 	{
 		GameObject goalEffect = Instantiate(effect_ComboGoal, transform.position, Quaternion.identity);
 		goalEffect.transform.parent = this.transform;

@@ -63,7 +63,7 @@ public class Tutorial_GoalHoop : MonoBehaviour
     }
     #endregion
 
-    private void SendMessage_ShotderbyComoboGoalSuccess()
+    private void SendMessage_ShotderbyComboGoalSuccess()
     {
     }
 
